@@ -1,0 +1,11 @@
+namespace galriVex.JALNOTO
+{
+    public partial class bancos
+    {
+        protected System.Web.UI.WebControls.RadioButton rdrNao;
+        protected System.Web.UI.WebControls.RadioButton rdrYes;
+        protected System.Web.UI.WebControls.DropDownList ddlBanco;
+        protected System.Web.UI.WebControls.DropDownList ddlIdadeMaxima;
+        protected System.Web.UI.WebControls.Button btnExecute;
+    }
+}

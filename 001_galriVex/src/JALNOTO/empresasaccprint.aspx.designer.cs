@@ -1,0 +1,7 @@
+namespace galriVex.JALNOTO
+{
+    public partial class empresasaccprint
+    {
+        protected global::System.Web.UI.WebControls.Literal ltrHistorico;
+    }
+}

@@ -1,0 +1,12 @@
+namespace galriVex.Veloz.Framework
+{
+    public enum ConnectorProvider
+    {
+        None,
+        SqlServer,
+        MySQL
+    }
+
+
+  
+}

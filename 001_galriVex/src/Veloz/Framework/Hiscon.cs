@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using System.Web;
+
+namespace galriVex.Veloz.Framework
+{
+    public class Hiscon
+    {
+        public IEnumerable<Emprestimos> Emprestimos { get; set; }
+        public List<Emprestimos> EmprestimosAtuais { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace galriVex.Interfaces
+{
+    public interface ICNPJ : IDbNumeralType
+    {
+        int DV { get; }
+        int Filiais { get; }
+        int Inscrição { get; }
+    }
+}

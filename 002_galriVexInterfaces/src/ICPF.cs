@@ -1,0 +1,9 @@
+namespace galriVex.Interfaces
+{
+    public interface ICPF : IDbNumeralType
+    {
+        int DV { get; }
+        int ValorUnico { get; }
+        double Value { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace galriVex.Interfaces
+{
+    interface ICep : IDbNumeralType
+    {
+        string GetUF();
+        double Value { get; }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace galriVex.Interfaces
+{
+    interface INascimento : IDbNumeralType
+    {
+        DateTime Data { get; }
+        int GetIdade();
+    }
+}

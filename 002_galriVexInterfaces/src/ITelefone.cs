@@ -1,0 +1,8 @@
+namespace galriVex.Interfaces
+{
+    interface ITelefone : IDbNumeralType
+    {
+        string DDD { get; }
+        string Numero { get; }
+    }
+}

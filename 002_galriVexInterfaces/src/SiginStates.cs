@@ -1,0 +1,11 @@
+namespace galriVex.Interfaces
+{
+    public enum SiginStates
+    {
+        LoggedSucessful,
+        AlreadLogged,
+        InactiveUser,
+        Connectionerror,
+        LogedUnsuccessful
+    }
+}

@@ -1,0 +1,4 @@
+namespace galriVex.Interfaces
+{
+    public enum TiposDePessoas { NI, Juridica, Fisica }
+}
