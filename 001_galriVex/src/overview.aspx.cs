@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using galriVex.Veloz.Framework;
 using galriVex.JALNOTO;
-using galriVex.Veloz.Framework.Cache;
 using DotNet.Highcharts;
 using DotNet.Highcharts.Enums;
 using DotNet.Highcharts.Helpers;

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using galriVex.Veloz.Business;
 using galriVex.Veloz.Framework;
 using DotNet.Highcharts;
 using DotNet.Highcharts.Options;

@@ -9,7 +9,7 @@ namespace galriVex.JALNOTO
         public static void DeleteCookie(Session SLDSession, HttpResponse Response, HttpRequest Request)
         {
             HttpCookie c1 = new HttpCookie("loginssid2");
-            c1.Value = "0";
+            c1.Value = "";
             c1.Expires = DateTime.Now + new TimeSpan(24, 0, 0);
             AddLoginCookie(Response, Request, c1);
         }
@@ -137,7 +137,7 @@ namespace galriVex.JALNOTO
                 int calc = n - cadastrados;
                 if (calc <= 0) return calc;
 
-                return n;
+                return calc;
             }
 
             return 0;
@@ -157,7 +157,7 @@ namespace galriVex.JALNOTO
             int calc = n - cadastrados;
             if (calc <= 0) return calc;
 
-            return n;
+            return calc;
         }
 
         private static int GetUsuariosCadastrados(Session SLDSession, int p)

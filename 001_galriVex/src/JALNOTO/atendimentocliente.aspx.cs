@@ -45,7 +45,7 @@ namespace galriVex.JALNOTO
                     string convenio = Request["convenio"];
                     if (convenio == "inss")
                     {
-                        ltrContent.Text = "<div><h1>Que tal uma região?</h1></div><div><h4>Clique em uma região e inicie o atendimento para clientes do INSS agora mesmo!</h4></div><div><iframe frameborder=\0\" height=\"400px\" src=\"mapp.aspx?convenio=1\" width=\"600px\"></iframe></div>";
+                        ltrContent.Text = "<div><h1>Que tal uma região?</h1></div><div><h4>Clique em uma região e inicie o atendimento para clientes do INSS agora mesmo!</h4></div><div><iframe frameborder=\"0\" height=\"400px\" src=\"mapp.aspx?convenio=1\" width=\"600px\"></iframe></div>";
                     }
                     else
 
@@ -61,12 +61,12 @@ namespace galriVex.JALNOTO
                             else
                                 if (convenio == "mex")
                                 {
-                                    ltrContent.Text = "<div><h1>Que tal uma região?</h1></div><div><h4>Clique em uma região e inicie o atendimento para clientes do Exercito agora mesmo!</h4></div><div><iframe frameborder=\0\" height=\"400px\" src=\"mapp.aspx?convenio=3\" width=\"600px\"></iframe></div>";
+                                    ltrContent.Text = "<div><h1>Que tal uma região?</h1></div><div><h4>Clique em uma região e inicie o atendimento para clientes do Exercito agora mesmo!</h4></div><div><iframe frameborder=\"0\" height=\"400px\" src=\"mapp.aspx?convenio=3\" width=\"600px\"></iframe></div>";
                                 }
                                 else
                                     if (convenio == "siape")
                                     {
-                                        ltrContent.Text = "<div><h1>Que tal uma região?</h1></div><div><h4>Clique em uma região e inicie o atendimento para clientes do SIAPE agora mesmo!</h4></div><div><iframe frameborder=\0\" height=\"400px\" src=\"mapp.aspx?convenio=5\" width=\"600px\"></iframe></div>";
+                                        ltrContent.Text = "<div><h1>Que tal uma região?</h1></div><div><h4>Clique em uma região e inicie o atendimento para clientes do SIAPE agora mesmo!</h4></div><div><iframe frameborder=\"0\" height=\"400px\" src=\"mapp.aspx?convenio=5\" width=\"600px\"></iframe></div>";
                                     }
                 }
                 else

@@ -2,7 +2,6 @@ namespace galriVex.JALNOTO
 {
     using galriVex.Framework.Business;
     using galriVex.Veloz.Framework;
-    using galriVex.JALNOTO.Framework.Business;
     using System;
     using System.Data.OleDb;
     using System.Collections.Generic;

@@ -7,6 +7,7 @@ using galriVex.Veloz.Framework;
 using System.Security.Cryptography;
 using galriVex.JALNOTO.Framework;
 using galriVex.Framework.Business;
+using Usuarios = galriVex.Framework.Business.Usuarios;
 namespace galriVex.JALNOTO
 {
     public partial class changekey : System.Web.UI.Page    

@@ -9,6 +9,7 @@ using galriVex.Framework.Business;
 using galriVex.JALNOTO.Framework;
 using galriVex.JALNOTO;
 using System.Web.UI.HtmlControls;
+using Usuarios = galriVex.Framework.Business.Usuarios;
 
 namespace galriVex.JALNOTO
 {
@@ -628,7 +629,7 @@ namespace galriVex.JALNOTO
 
                 Open(cpf, matricula, Convenios.Marinha, this.SLDSession);
 
-                this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser, this.SLDSession.LoggedEmpresa);
+                this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser.ID, this.SLDSession.LoggedEmpresa);
             }
             else
             {
@@ -712,7 +713,7 @@ namespace galriVex.JALNOTO
 
                     Open(cpf, matricula_, Convenios.INSS, this.SLDSession);
 
-                    this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser, this.SLDSession.LoggedEmpresa);
+                    this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser.ID, this.SLDSession.LoggedEmpresa);
                 }
             }
             else
@@ -752,7 +753,7 @@ namespace galriVex.JALNOTO
 
                 Open(cpf, matricula, Convenios.Aeronautica, this.SLDSession);
 
-                this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser, this.SLDSession.LoggedEmpresa);
+                this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser.ID, this.SLDSession.LoggedEmpresa);
             }
             else
             {
@@ -798,7 +799,7 @@ namespace galriVex.JALNOTO
 
                 Open(cpf, matricula, Convenios.SIAPE, this.SLDSession);
 
-                this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser, this.SLDSession.LoggedEmpresa);
+                this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser.ID, this.SLDSession.LoggedEmpresa);
             }
             else
             {
@@ -842,7 +843,7 @@ namespace galriVex.JALNOTO
 
                 Open(cpf, matricula, Convenios.Exercito, this.SLDSession);
                 this.UltimaMatricula = matricula;
-                this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser, this.SLDSession.LoggedEmpresa);
+                this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser.ID, this.SLDSession.LoggedEmpresa);
             }
             else
             {
@@ -945,7 +946,7 @@ namespace galriVex.JALNOTO
 
                 Open(cpf, matricula, Convenios.SIAPE, this.SLDSession);
 
-                this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser, this.SLDSession.LoggedEmpresa);
+                this.SLDSession.ExecuteNonQuery("insert ignore into logcampanha(cpf,matricula,usuario,empresa,data,filtro) values (@arg1,@arg2, @arg3, @arg4,NOW(),0)", this.UltimoCPF, this.UltimaMatricula.Value, this.SLDSession.LoggedUser.ID, this.SLDSession.LoggedEmpresa);
             }
             else
             {

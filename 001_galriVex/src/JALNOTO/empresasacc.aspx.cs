@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using galriVex.Veloz.Framework.Classes;
 using galriVex.Veloz.Framework;
 using galriVex.Framework.Business;
 using System.Collections.Specialized;

@@ -10,6 +10,7 @@ namespace galriVex.JALNOTO
     using System.Web.UI;
     using System.Web.UI.WebControls;
     using System.Linq;
+    using Usuarios = galriVex.Framework.Business.Usuarios;
     using System.Web.UI.HtmlControls;
     
     

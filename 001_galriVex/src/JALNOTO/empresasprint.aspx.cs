@@ -5,10 +5,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using galriVex.Veloz.Business;
 using galriVex.Veloz.Framework;
 using galriVex.Framework.Business;
-using galriVex.Veloz.Interfaces;
 
 
 namespace galriVex.JALNOTO

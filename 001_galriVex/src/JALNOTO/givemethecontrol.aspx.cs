@@ -6,9 +6,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using galriVex.Veloz.Framework;
-using galriVex.Veloz.Interfaces;
-using galriVex.Veloz.JALNOTO;
 using galriVex.Framework.Business;
+using Usuarios = galriVex.Framework.Business.Usuarios;
 
 namespace galriVex.JALNOTO
 {
@@ -52,7 +51,7 @@ namespace galriVex.JALNOTO
 
 
             Usuarios u = new Usuarios(this.SLDSession);
-            if (u.Open(" email = @arg1", txtEmail.Text.Trim()))
+            if (u.Open(u, " email = @arg1", txtEmail.Text.Trim()))
             {
                 if (u.ID > 0 && u.Disabled == PublishStatus.Inativo)
                 {

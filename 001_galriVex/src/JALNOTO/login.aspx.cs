@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using galriVex.Veloz.Framework;
 using galriVex.Framework.Business;
 using System.Security.Cryptography;
+using Usuarios = galriVex.Framework.Business.Usuarios;
 
 namespace galriVex.JALNOTO
 {

@@ -43,7 +43,7 @@ namespace galriVex.JALNOTO
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            txtPagamento.Text = "2";
+            if (!IsPostBack) txtPagamento.Text = "2";
         }
 
         protected void btnExecutar_Click(object sender, EventArgs e)

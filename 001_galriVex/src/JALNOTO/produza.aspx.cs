@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using galriVex.Framework.Business;
 using galriVex.JALNOTO.Framework;
 using galriVex.Veloz.Framework;
+using Usuarios = galriVex.Framework.Business.Usuarios;
 
 namespace galriVex.JALNOTO
 {

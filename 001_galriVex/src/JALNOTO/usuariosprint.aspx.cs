@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using galriVex.Framework;
 using galriVex.Framework.Business;
 using galriVex.Veloz.Framework;
+using Usuarios = galriVex.Framework.Business.Usuarios;
 
 namespace galriVex.JALNOTO
 {

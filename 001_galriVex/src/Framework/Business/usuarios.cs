@@ -6,6 +6,8 @@ namespace galriVex.Framework.Business
     [galriVex.Veloz.Framework.DBTableClass("usuarios")]
     public class Usuarios : galriVex.Veloz.Framework.Usuarios
     {
+        public enum Empresas { PJ = 2, PJP4 = 101, VELOZ = 137, LANVOTOR = 134 }
+
         public Usuarios()
         {
         }

@@ -21,15 +21,15 @@ namespace galriVex.Veloz.Framework
             Nome = "";
         }
 
-        [DBColumnPropertyAttribute("nome", DBFieldTypes.dbVarChar, 50, false, false)]
+        [DBColumnProperty("nome", DBFieldTypes.dbVarChar, 50, false, false)]
         public string Nome { set; get; }
-        [DBColumnPropertyAttribute("listar", DBFieldTypes.dbInt, 0, false, false)]
+        [DBColumnProperty("listar", DBFieldTypes.dbInt, 0, false, false)]
         public bool Listar { set; get; }
-        [DBColumnPropertyAttribute("visualizar", DBFieldTypes.dbInt, 0, false, false)]
+        [DBColumnProperty("visualizar", DBFieldTypes.dbInt, 0, false, false)]
         public bool Visualizar { set; get; }
-        [DBColumnPropertyAttribute("modificar", DBFieldTypes.dbInt, 0, false, false)]
+        [DBColumnProperty("modificar", DBFieldTypes.dbInt, 0, false, false)]
         public bool Modificar { set; get; }
-        [DBColumnPropertyAttribute("gpoid", DBFieldTypes.dbInt, 0, false, false)]
+        [DBColumnProperty("gpoid", DBFieldTypes.dbInt, 0, false, false)]
         public int GPOID { set; get; }
     }
 }

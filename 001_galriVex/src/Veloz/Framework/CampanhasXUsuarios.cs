@@ -4,7 +4,7 @@ using System.Web;
 using MySql.Data.MySqlClient;
 namespace galriVex.Veloz.Framework
 {
-    [DBTableClassAttribute("campanhasxusers")]
+    [DBTableClass("campanhasxusers")]
     public class CampanhasXUsuarios : BaseClass
     {
         #region Constructors
@@ -21,9 +21,9 @@ namespace galriVex.Veloz.Framework
         }
         #endregion
 
-        [DBColumnPropertyAttribute("usuario", DBFieldTypes.dbInt, 0, false, false)]
+        [DBColumnProperty("usuario", DBFieldTypes.dbInt, 0, false, false)]
         public int Usuario { get; set; }
-        [DBColumnPropertyAttribute("campanha", DBFieldTypes.dbInt, 0, false, false)]
+        [DBColumnProperty("campanha", DBFieldTypes.dbInt, 0, false, false)]
         public int Campanha { get; set; }
 
 

@@ -155,6 +155,7 @@ namespace galriVex.Veloz.Framework
     public enum Servers
     {
         NI,
+        Any = 0,
         Dedicated,
         Shared
     }

@@ -6,8 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.SessionState;
-using galriVex.Veloz.Framework.Classes;
-using galriVex.Veloz.Framework.Business;
 using System.Security.Cryptography;
 using galriVex.JALNOTO.Framework;
 

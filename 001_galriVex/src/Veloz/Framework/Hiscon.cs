@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Web;
+using galriVex.JALNOTO;
 
 namespace galriVex.Veloz.Framework
 {

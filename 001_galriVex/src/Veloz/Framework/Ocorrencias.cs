@@ -12,7 +12,7 @@ namespace galriVex.Veloz.Framework
             Nome = "";
         }
 
-        [DBColumnPropertyAttribute("nome", DBFieldTypes.dbVarChar, 50, false, false)]
+        [DBColumnProperty("nome", DBFieldTypes.dbVarChar, 50, false, false)]
         public string Nome { set; get; }
     }
 }

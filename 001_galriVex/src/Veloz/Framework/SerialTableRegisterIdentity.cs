@@ -3,7 +3,7 @@ using MySql.Data.MySqlClient;
 
 namespace galriVex.Veloz.Framework
 {
-    [DBTableClassAttribute("SequentialRegistersTable")]
+    [DBTableClass("SequentialRegistersTable")]
     public class SerialTableRegisterIdentity 
     {
         private Session baseSession;
@@ -26,13 +26,13 @@ namespace galriVex.Veloz.Framework
             }
         }
 
-        [DBColumnPropertyAttribute("ID", DBFieldTypes.dbInt, 0, false, true), DBPrimaryKeyAttribute]
+        [DBColumnProperty("ID", DBFieldTypes.dbInt, 0, false, true), DBPrimaryKey]
         public int ID { get; set; }
 
-        [DBColumnPropertyAttribute("TableName", DBFieldTypes.dbVarChar, 50, false, true), DBPrimaryKeyAttribute]
+        [DBColumnProperty("TableName", DBFieldTypes.dbVarChar, 50, false, true), DBPrimaryKey]
         public Type Entity { get; set; }
 
-        [DBColumnPropertyAttribute("RequisitedDate", DBFieldTypes.dbdatetime, 0, false, false)]
+        [DBColumnProperty("RequisitedDate", DBFieldTypes.dbdatetime, 0, false, false)]
         public System.DateTime RequisitedDate { get; set; }
 
         public SerialTableRegisterIdentity GetUniqueID(Object DataClass)

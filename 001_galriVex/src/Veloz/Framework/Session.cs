@@ -654,15 +654,15 @@ namespace galriVex.Veloz.Framework
                {
                   switch (ação)
                   {
-                     case Bloqueios.Action.List:
+                     case galriVex.Veloz.Framework.Bloqueios.Action.List:
                         return item.Listar;
-                     case Bloqueios.Action.View:
+                     case galriVex.Veloz.Framework.Bloqueios.Action.View:
                         return item.Visualizar;
-                     case Bloqueios.Action.Modify:
+                     case galriVex.Veloz.Framework.Bloqueios.Action.Modify:
                         return item.Modificar;
-                     case Bloqueios.Action.All:
+                     case galriVex.Veloz.Framework.Bloqueios.Action.All:
                         return (item.Listar && item.Modificar && item.Visualizar);
-                     case Bloqueios.Action.Any:
+                     case galriVex.Veloz.Framework.Bloqueios.Action.Any:
                         return (item.Listar || item.Modificar || item.Visualizar);
                   }
                }

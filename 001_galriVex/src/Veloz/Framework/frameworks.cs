@@ -1,5 +1,4 @@
 using System;
-using galriVex.Veloz.JALNOTO;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data.Odbc;

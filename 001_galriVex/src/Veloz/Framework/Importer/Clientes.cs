@@ -1,5 +1,4 @@
 using System;
-using galriVex.Veloz.Framework.Classes;
 using galriVex.Veloz.Framework;
 
 namespace galriVex.Veloz.Framework.Importer

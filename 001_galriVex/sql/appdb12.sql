@@ -1,0 +1,37 @@
+-- appdb12: Connections.INFBENDBSession (DataPrev answers cache). Idempotent: safe to run again on an existing database.
+SET NAMES utf8mb4;
+CREATE DATABASE IF NOT EXISTS appdb12 CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;
+CREATE USER IF NOT EXISTS 'appdb12'@'%' IDENTIFIED BY 'DB_PASSWORD';
+CREATE USER IF NOT EXISTS 'appdb12'@'localhost' IDENTIFIED BY 'DB_PASSWORD';
+ALTER USER 'appdb12'@'%' IDENTIFIED BY 'DB_PASSWORD';
+ALTER USER 'appdb12'@'localhost' IDENTIFIED BY 'DB_PASSWORD';
+GRANT ALL PRIVILEGES ON appdb12.* TO 'appdb12'@'%';
+GRANT ALL PRIVILEGES ON appdb12.* TO 'appdb12'@'localhost';
+USE appdb12;
+
+CREATE TABLE IF NOT EXISTS dinfben (
+  ano INT NOT NULL DEFAULT 0,
+  mes INT NOT NULL DEFAULT 0,
+  dia INT NOT NULL DEFAULT 0,
+  matricula VARCHAR(20) NOT NULL DEFAULT '',
+  html MEDIUMTEXT NOT NULL DEFAULT '',
+  UNIQUE KEY (matricula, ano, mes, dia)
+);
+
+CREATE TABLE IF NOT EXISTS dtitula (
+  ano INT NOT NULL DEFAULT 0,
+  mes INT NOT NULL DEFAULT 0,
+  dia INT NOT NULL DEFAULT 0,
+  cpf BIGINT NOT NULL DEFAULT 0,
+  html MEDIUMTEXT NOT NULL DEFAULT '',
+  UNIQUE KEY (cpf, ano, mes, dia)
+);
+
+CREATE TABLE IF NOT EXISTS drv (
+  ano INT NOT NULL DEFAULT 0,
+  mes INT NOT NULL DEFAULT 0,
+  dia INT NOT NULL DEFAULT 0,
+  matricula VARCHAR(20) NOT NULL DEFAULT '',
+  html MEDIUMTEXT NOT NULL DEFAULT '',
+  UNIQUE KEY (matricula, ano, mes, dia)
+);

@@ -1,0 +1,6 @@
+namespace galriVex.JALNOTO
+{
+    public class BaseWebUi : System.Web.UI.Page
+    {
+    }
+}

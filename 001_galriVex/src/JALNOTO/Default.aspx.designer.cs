@@ -1,0 +1,7 @@
+namespace galriVex.JALNOTO
+{
+    public partial class Default
+    {
+        protected global::System.Web.UI.WebControls.Literal ltrContent;
+    }
+}

@@ -1,0 +1,9 @@
+<%@ Page Title="Apresentação" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" CodeBehind="apresentacao.aspx.cs" Inherits="galriVex.JALNOTO.apresentacao" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
+</asp:Content>
+<asp:Content ID="Content3" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:Timer ID="Timer1" runat="server" Interval="5000" OnTick="Timer1_Tick" />
+    <h2>Consulta de clientes</h2>
+    <p>Pesquise clientes pelo CPF ou pela matrícula.</p>
+</asp:Content>

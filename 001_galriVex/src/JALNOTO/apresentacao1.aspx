@@ -1,0 +1,9 @@
+<%@ Page Title="Apresentação" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" CodeBehind="apresentacao1.aspx.cs" Inherits="galriVex.JALNOTO.apresentacao1" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
+</asp:Content>
+<asp:Content ID="Content3" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:Timer ID="Timer1" runat="server" Interval="5000" OnTick="Timer1_Tick" />
+    <h2>Atendimento automático</h2>
+    <p>Escolha o estado, a região, a idade e o banco, e receba o próximo cliente a atender.</p>
+</asp:Content>

@@ -1,0 +1,7 @@
+<%@ Page Title="Contato" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" CodeBehind="contato.aspx.cs" Inherits="galriVex.JALNOTO.contato" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
+</asp:Content>
+<asp:Content ID="Content3" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <h2>Contato</h2>
+    <p>Para contratar um upgrade do seu plano ou tirar dúvidas, escreva para <a href="mailto:suporte@correio.example">suporte@correio.example</a>.</p>
+</asp:Content>

@@ -1,0 +1,55 @@
+#!/bin/bash
+# Starts the program: the database, the outside stand-ins, fastcgi-mono-server4 behind nginx on 127.0.0.1.
+set -e
+ROOT=$(cd "$(dirname "$0")/.." && pwd)
+WEB=$ROOT/001_galriVex/src/JALNOTO
+RUN=/tmp/galrivex
+mkdir -p $RUN/mail $RUN/stubs $RUN/pagseguro $RUN/nginx
+bash "$ROOT/scripts/db.sh"
+for h in www010.dataprev.gov.br consulta2.confirmeonline.com.br; do
+  grep -q " $h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts
+done
+[ -f $RUN/stubs/people.tsv ] || cp "$ROOT/stubs/OutsideServers/people.tsv" $RUN/stubs/people.tsv
+pkill -f OutsideServers.exe || true
+pkill -f fastcgi-mono-server4 || true
+[ -f $RUN/nginx/nginx.pid ] && kill "$(cat $RUN/nginx/nginx.pid)" 2>/dev/null || true
+nohup mono "$ROOT/stubs/OutsideServers/bin/OutsideServers.exe" http://127.0.0.1:8091/ $RUN/stubs/people.tsv > $RUN/stubs.log 2>&1 &
+export MONO_IOMAP=all
+nohup fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:9000 > $RUN/fastcgi.log 2>&1 &
+cat > $RUN/nginx/nginx.conf <<CONF
+worker_processes 1;
+pid $RUN/nginx/nginx.pid;
+error_log $RUN/nginx/error.log;
+events { worker_connections 256; }
+http {
+  access_log off;
+  client_body_temp_path $RUN/nginx;
+  fastcgi_temp_path $RUN/nginx;
+  proxy_temp_path $RUN/nginx;
+  server {
+    listen 127.0.0.1:80 default_server;
+    server_name localhost 127.0.0.1;
+    root $WEB;
+    index Default.aspx;
+    location /pagseguro/ { proxy_pass http://127.0.0.1:8091; }
+    location / {
+      fastcgi_pass 127.0.0.1:9000;
+      include /etc/nginx/fastcgi_params;
+      fastcgi_index Default.aspx;
+      fastcgi_param PATH_INFO "";
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+    }
+  }
+  server {
+    listen 127.0.0.1:80;
+    server_name www010.dataprev.gov.br consulta2.confirmeonline.com.br;
+    location / { proxy_pass http://127.0.0.1:8091; proxy_set_header Host \$host; }
+  }
+}
+CONF
+nginx -c $RUN/nginx/nginx.conf
+for i in $(seq 1 60); do
+  curl -s -o /dev/null http://127.0.0.1/login.aspx && break
+  sleep 2
+done
+echo "Open http://127.0.0.1/login.aspx"
