@@ -49,7 +49,7 @@ http {
 CONF
 nginx -c $RUN/nginx/nginx.conf
 for i in $(seq 1 60); do
-  curl -s -o /dev/null http://127.0.0.1/login.aspx && break
+  [ "$(curl -s -o /dev/null -w "%{http_code}" http://127.0.0.1/login.aspx)" != 502 ] && break
   sleep 2
 done
 echo "Open http://127.0.0.1/login.aspx"

@@ -45,6 +45,8 @@ namespace galriVex.JALNOTO.Framework
                 using (SmtpClient client = new SmtpClient())
                 {
                     msg.IsBodyHtml = true;
+                    client.DeliveryMethod = smtp.DeliveryMethod;
+                    client.PickupDirectoryLocation = smtp.SpecifiedPickupDirectory.PickupDirectoryLocation;
                     client.Send(msg);
                 }
                 return true;
