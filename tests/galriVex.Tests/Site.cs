@@ -82,10 +82,10 @@ namespace galriVex.Tests
 
         public static object Scalar(string sql, params object[] args)
         {
-            return Scalar("appdb06", sql, args);
+            return ScalarIn("appdb06", sql, args);
         }
 
-        public static object Scalar(string catalog, string sql, params object[] args)
+        public static object ScalarIn(string catalog, string sql, params object[] args)
         {
             using (var c = Db(catalog))
             using (var cmd = c.CreateCommand())
