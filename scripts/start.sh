@@ -11,11 +11,8 @@ for h in www010.dataprev.gov.br consulta2.confirmeonline.com.br; do
 done
 [ -f $RUN/stubs/people.tsv ] || cp "$ROOT/stubs/OutsideServers/people.tsv" $RUN/stubs/people.tsv
 pkill -f OutsideServers.exe || true
-pkill -f fastcgi-mono-server4 || true
-[ -f $RUN/nginx/nginx.pid ] && kill "$(cat $RUN/nginx/nginx.pid)" 2>/dev/null || true
+[ -f $RUN/nginx/nginx.pid ] && kill "$(cat $RUN/nginx/nginx.pid)" 2>/dev/null && sleep 1 || true
 nohup mono "$ROOT/stubs/OutsideServers/bin/OutsideServers.exe" http://127.0.0.1:8091/ $RUN/stubs/people.tsv > $RUN/stubs.log 2>&1 &
-export MONO_IOMAP=all
-nohup fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:9000 > $RUN/fastcgi.log 2>&1 &
 cat > $RUN/nginx/nginx.conf <<CONF
 worker_processes 1;
 pid $RUN/nginx/nginx.pid;
@@ -48,8 +45,5 @@ http {
 }
 CONF
 nginx -c $RUN/nginx/nginx.conf
-for i in $(seq 1 60); do
-  [ "$(curl -s -o /dev/null -w "%{http_code}" http://127.0.0.1/login.aspx)" != 502 ] && break
-  sleep 2
-done
+bash "$ROOT/scripts/restart-web.sh"
 echo "Open http://127.0.0.1/login.aspx"
