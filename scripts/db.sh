@@ -1,5 +1,6 @@
 #!/bin/bash
 # Starts Debian's MariaDB on 127.0.0.1:3306 and loads 001_galriVex/sql/*.sql (run as root; safe to run again).
+# With --reset it first drops the databases and the run data, so the tests start from an empty program.
 set -e
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 
@@ -37,6 +38,12 @@ if [ "$(settings)" != "3306 0 127.0.0.1 1" ]; then
   [ "$(settings)" = "3306 0 127.0.0.1 1" ] || { echo "MariaDB settings: $(settings)" >&2; exit 1; }
 fi
 
+if [ "$1" = "--reset" ]; then
+  for f in "$ROOT"/001_galriVex/sql/*.sql; do
+    mysql --protocol=socket -uroot -e "drop database if exists $(basename "$f" .sql)"
+  done
+  rm -rf /tmp/galrivex/mail /tmp/galrivex/pagseguro /tmp/galrivex/stubs
+fi
 for f in "$ROOT"/001_galriVex/sql/*.sql; do
   mysql --protocol=socket -uroot --default-character-set=utf8mb4 < "$f"
 done
