@@ -29,9 +29,9 @@
     </div>
     <asp:Button ID="Button3" runat="server" Text="INSS Max" style="display:none" OnClick="Button3_Click" />
     <asp:Button ID="Button4" runat="server" Text="Próximo cliente" style="display:none" OnClick="Button4_Click" />
-    <asp:Literal ID="ltrNavigate" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server">
         <ContentTemplate>
+        <asp:Literal ID="ltrNavigate" runat="server" />
         <asp:Panel ID="pnlControls" runat="server">
             <div>Nome: <asp:Label ID="txtNome" runat="server" /></div>
             <div>CPF: <asp:Label ID="txtCPF" runat="server" /></div>

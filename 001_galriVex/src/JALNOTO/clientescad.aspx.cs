@@ -623,8 +623,6 @@ namespace galriVex.JALNOTO
                 CPF cpf = (CPF)this.hdfCPF.Value;
                 Matricula matricula = (Matricula)this.hdfMatricula.Value;
 
-                Empresas empresa = this.LoggedUser.Empresa;
-
                 this.UltimaMatricula = matricula;
 
                 Open(cpf, matricula, Convenios.Marinha, this.SLDSession);
@@ -747,8 +745,6 @@ namespace galriVex.JALNOTO
                 CPF cpf = (CPF)this.hdfCPF.Value;
                 Matricula matricula = (Matricula)this.hdfMatricula.Value;
 
-                Empresas empresa = this.LoggedUser.Empresa;
-
                 this.UltimaMatricula = matricula;
 
                 Open(cpf, matricula, Convenios.Aeronautica, this.SLDSession);
@@ -793,8 +789,6 @@ namespace galriVex.JALNOTO
                 CPF cpf = (CPF)this.hdfCPF.Value;
                 Matricula matricula = (Matricula)this.hdfMatricula.Value;
 
-                Empresas empresa = this.LoggedUser.Empresa;
-
                 this.UltimaMatricula = matricula;
 
                 Open(cpf, matricula, Convenios.SIAPE, this.SLDSession);
@@ -838,8 +832,6 @@ namespace galriVex.JALNOTO
 
                 CPF cpf = (CPF)this.hdfCPF.Value;
                 Matricula matricula = (Matricula)this.hdfMatricula.Value;
-
-                Empresas empresa = this.LoggedUser.Empresa;
 
                 Open(cpf, matricula, Convenios.Exercito, this.SLDSession);
                 this.UltimaMatricula = matricula;
@@ -939,8 +931,6 @@ namespace galriVex.JALNOTO
 
                 CPF cpf = (CPF)this.hdfCPF.Value;
                 Matricula matricula = (Matricula)this.hdfMatricula.Value;
-
-                Empresas empresa = this.LoggedUser.Empresa;
 
                 this.UltimaMatricula = matricula;
 

@@ -1,0 +1,160 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace galriVex.Tests
+{
+    public class ClientTests
+    {
+        static readonly Random random = new Random();
+
+        /// <summary>A new valid CPF (11 digits, check digits computed).</summary>
+        static string NewCpf()
+        {
+            string s = (random.Next(1, 10)).ToString();
+            while (s.Length < 9) s += random.Next(10);
+            for (int n = 9; n < 11; n++)
+            {
+                int sum = 0;
+                for (int i = 0; i < n; i++) sum += (s[i] - '0') * (n + 1 - i);
+                s += sum % 11 < 2 ? 0 : 11 - sum % 11;
+            }
+            return s;
+        }
+
+        class Client
+        {
+            public string Cpf = NewCpf(), Matricula = "1" + random.Next(100000000, 999999999), Nome = Site.Unique("CLIENTE TESTE ");
+            public string Formatted { get { return Cpf.Substring(0, 3) + "." + Cpf.Substring(3, 3) + "." + Cpf.Substring(6, 3) + "-" + Cpf.Substring(9); } }
+            public string Record { get { return "clientescad.aspx?op=view&cpf=" + Cpf + "&matricula=" + Matricula + "&convenio=1"; } }
+        }
+
+        /// <summary>An INSS client in the name index and the INSS registrations.</summary>
+        static Client NewInssClient()
+        {
+            var c = new Client();
+            Site.Execute("appdb13", "insert into nomes (cpf, matricula, nome, convenio) values (@arg1, @arg2, @arg3, 1)", c.Cpf, c.Matricula, c.Nome);
+            Site.Execute("appdb04", "insert into matriculas (cpf, matricula, nome, especie, nascimento) values (@arg1, @arg2, @arg3, '41', 520815)", c.Cpf, c.Matricula, c.Nome);
+            return c;
+        }
+
+        /// <summary>Its payslip in the DataPrev cache: income 2.000,00, contribution 110,00 and a 250,00 loan, margin 317,00.</summary>
+        static Client NewInssClientWithPayslip()
+        {
+            var c = NewInssClient();
+            string Row(string s) { return s.PadRight(80) + "\n"; }
+            string html = "<html><body><pre>\n" + Row("NB <input name=\"NB\" value=\"" + c.Matricula + "\">" + c.Nome + " Situacao: ATIVO Ult.Atualiz: 05/06/2013")
+                + Row("MR: 2.000,00 Valor Liquido") + Row("Cpt 05/2013 Periodo: 01/05/2013") + Row("OP 1 Vld 31/12/2013")
+                + Row("Banco:00237 CEP: 01001-000 MACICA") + Row("|".PadRight(57) + "MACICA")
+                + Row("  101VALOR TOTAL DO MR      2.000,00  +") + Row("  201CONTRIB. PREVID.         110,00  -")
+                + Row("  216CONSIGNACAO EMPREST      250,00  -") + Row(" Val. Bruto") + "Liq. R$ 1.640,00   |\n</pre></body></html>";
+            Site.Execute("appdb12", "insert into drv (ano, mes, dia, matricula, html) values (@arg1, @arg2, @arg3, @arg4, @arg5)",
+                DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, c.Matricula, html);
+            return c;
+        }
+
+        static string Span(string html, string id)
+        {
+            return Regex.Match(html, "id=\"ctl00_ContentPlaceHolder1_" + id + "\"[^>]*>([^<]*)<").Groups[1].Value;
+        }
+
+        /// <summary>The master's search box, from the page the site is on.</summary>
+        static void Search(Site site, string text)
+        {
+            site.Post("ctl00$s", text, "ctl00$btnBuscaConsulta.x", "1", "ctl00$btnBuscaConsulta.y", "1");
+            Assert.EndsWith("localizar.aspx", site.Url.AbsolutePath);
+        }
+
+        [Fact]
+        public void SearchByCpfAndByMatriculaListsTheClientAndViewOpensTheRecord()
+        {
+            var c = NewInssClient();
+            var site = Account.NewActive().SignIn();
+            Search(site, c.Matricula);
+            Assert.Contains(c.Nome, site.Html);
+            Search(site, c.Cpf);
+            Assert.Contains("<td>" + c.Formatted + "</td><td>" + c.Matricula + "</td><td>" + c.Nome + "</td><td>INSS</td>", site.Html);
+            site.PostEvent("ctl00$ContentPlaceHolder1$dgvMais", "View$0");
+            Assert.EndsWith("clientescad.aspx", site.Url.AbsolutePath);
+            Assert.Equal(c.Nome, Span(site.Html, "txtNome"));
+            Assert.Equal(c.Formatted, Span(site.Html, "txtCPF"));
+            Assert.Equal("15/08/1952", Span(site.Html, "txtNascimento"));
+        }
+
+        [Fact]
+        public void RecordShowsTheLoansAndTheMargin()
+        {
+            var c = NewInssClientWithPayslip();
+            var site = Account.NewActive().SignIn();
+            site.Get(c.Record);
+            Assert.Equal("317,00", Span(site.Html, "txtMargem"));
+            Assert.Matches("<td>-</td><td>250,00</td>", site.Html);
+        }
+
+        [Fact]
+        public void PostItIsSavedAndShownAgain()
+        {
+            var c = NewInssClient();
+            var site = Account.NewActive().SignIn();
+            site.Get(c.Record);
+            string note = Site.Unique("ligar de manha ");
+            site.Post("ctl00$ContentPlaceHolder1$txtPostit", note, "ctl00$ContentPlaceHolder1$ImageButton1.x", "1", "ctl00$ContentPlaceHolder1$ImageButton1.y", "1");
+            site.Get(c.Record);
+            Assert.Matches("<textarea[^>]*txtPostit\"[^>]*>\\s*" + note + "</textarea>", site.Html);
+        }
+
+        [Fact]
+        public void CoefficientGivesTheNovoValue()
+        {
+            var c = NewInssClientWithPayslip();
+            var site = Account.NewActive().SignIn();
+            site.Get(c.Record);
+            site.Post("ctl00$ContentPlaceHolder1$txtCoeficiente", "0,02", "ctl00$ContentPlaceHolder1$btnCoeficiente.x", "1", "ctl00$ContentPlaceHolder1$btnCoeficiente.y", "1");
+            Assert.Equal("15850,00", Span(site.Html, "txtNovo"));
+        }
+
+        [Fact]
+        public void InssMaxShowsTheBenefitFromDataPrev()
+        {
+            var c = NewInssClient();
+            string name = Site.Unique("BENEFICIARIA DATAPREV ");
+            File.AppendAllText("/tmp/galrivex/stubs/people.tsv", string.Join("\t", c.Cpf, c.Matricula, name, "15/08/1952", "41", "ATIVO", "3.000,00",
+                "101:3.000,00:+:VALOR TOTAL DO MR;216:400,00:-:CONSIGNACAO EMPREST", "1132105000", "RUA A", "1", "", "CENTRO", "01001000", "SAO PAULO", "SP", "F") + "\n");
+            var site = Account.NewActive().SignIn();
+            site.Get(c.Record);
+            site.Post("ctl00$ContentPlaceHolder1$Button3", "INSS Max");
+            Assert.Contains("convenio=-1", site.Url.Query);
+            Assert.Contains(name, site.Html);
+            Assert.Equal("500,00", Span(site.Html, "txtMargem"));
+            Assert.Matches("<td>-</td><td>400,00</td>", site.Html);
+        }
+
+        [Fact]
+        public void CallBackIsScheduledListedAndMarkedAttended()
+        {
+            var c = NewInssClient();
+            var site = Account.NewActive().SignIn();
+            DateTime due = DateTime.Now.AddMinutes(-5);
+            site.Get("clientes_agendamento.aspx?cpf=" + c.Cpf + "&matricula=" + c.Matricula);
+            site.Post("hdfData", due.ToString("dd/MM/yyyy"), "hdfAgenda", due.ToString("HH:mm"), "btnAgendar", "Agendar");
+            Assert.Contains("Agendamento incluso", site.Html);
+            site.Get(c.Record);
+            string link = Regex.Match(site.Html, "clientescad\\.aspx\\?op=agendamento&(amp;)?matricula=" + c.Matricula + "&(amp;)?cpf=" + Regex.Escape(c.Formatted) + "&(amp;)?agid=(\\d+)").Value;
+            Assert.NotEqual("", link);
+            site.Get(link.Replace("&amp;", "&"));
+            Assert.Equal(c.Nome, Span(site.Html, "txtNome"));
+            Assert.Equal(1, Convert.ToInt32(Site.Scalar("select min(atendido) from clientesagendamentos where cpf = @arg1", c.Cpf)));
+            Assert.DoesNotContain("op=agendamento&amp;matricula=" + c.Matricula, site.Html);
+        }
+
+        [Fact]
+        public void SearchForTextThatMatchesNothingListsNothing()
+        {
+            var site = Account.NewActive().SignIn();
+            Search(site, Site.Unique("nadaconsta"));
+            Assert.Contains("Nenhum registro encontrado.", site.Html);
+            Assert.DoesNotContain("View$0", site.Html);
+        }
+    }
+}
