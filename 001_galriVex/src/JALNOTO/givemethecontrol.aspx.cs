@@ -51,7 +51,7 @@ namespace galriVex.JALNOTO
 
 
             Usuarios u = new Usuarios(this.SLDSession);
-            if (u.Open(u, " email = @arg1", txtEmail.Text.Trim()))
+            if (u.Open(u, " email = @arg1 order by version desc", txtEmail.Text.Trim()))
             {
                 if (u.ID > 0 && u.Disabled == PublishStatus.Inativo)
                 {

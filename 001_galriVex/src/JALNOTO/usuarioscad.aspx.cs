@@ -52,7 +52,7 @@ namespace galriVex.JALNOTO
                 if (Request["op"] == "novo" || Request["op"] == "edit")
                 {
                     Clear();
-                    int users = Global.FreeUsers(SLDSession) - 1;
+                    int users = Global.FreeUsers(SLDSession);
                     if (users < 0)
                     {
                         users = 0;
@@ -195,7 +195,7 @@ namespace galriVex.JALNOTO
 
                 if (Request["op"] == "novo")
                 {
-                    int users = Global.FreeUsers(SLDSession) - 1;
+                    int users = Global.FreeUsers(SLDSession);
                     if (users < 0)
                     {
                         users = 0;

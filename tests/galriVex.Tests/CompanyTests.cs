@@ -1,0 +1,199 @@
+using System;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace galriVex.Tests
+{
+    public class CompanyTests
+    {
+        const string F = "ctl00$ContentPlaceHolder1$";
+
+        /// <summary>Saves a company under the admin's own through empresascad.aspx?op=novo; returns its id.</summary>
+        static int NewCompany(Site site, Account a, string fantasia, string razao = "Filial de Teste Ltda")
+        {
+            site.Get("empresascad.aspx?object=empresas&op=novo");
+            site.Post(F + "txtRazaoSocial", razao, F + "txtNomeFantasia", fantasia, F + "txtCNPJ", Site.Unique("2"),
+                F + "txtCidade", "Campinas", F + "ddlUF", "SP", F + "txtEmail", fantasia + "@filial.example",
+                F + "txtTelefone1", "1932105000", F + "ddlSublocadoDe", a.Empresa.ToString(), F + "chkAtivo", "on");
+            Match m = Regex.Match(site.Url.Query, "op=view&id=(\\d+)");
+            Assert.True(m.Success, site.Url.ToString());
+            return int.Parse(m.Groups[1].Value);
+        }
+
+        /// <summary>Posts a popup that answers with a redirect to "javascript: window.close();", which no browser follows.</summary>
+        static void PostToWindowClose(Site site, params string[] nameValues)
+        {
+            var e = Assert.Throws<AggregateException>(() => site.Post(nameValues));
+            Assert.Contains("Only 'http' and 'https'", e.InnerException.Message);
+        }
+
+        static object Latest(string column, int empresa)
+        {
+            return Site.Scalar("select " + column + " from empresas where id = @arg1 order by version desc limit 1", empresa);
+        }
+
+        [Fact]
+        public void NewCompanyIsSavedWithItsAdminAndTheOperatorIsMailed()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            string dom = Site.Unique("filial");
+            int id = NewCompany(site, a, dom);
+            Assert.Contains("Filial de Teste Ltda", site.Html);
+            Assert.Equal(a.Empresa, Convert.ToInt32(Latest("master", id)));
+            Assert.Equal(id, Convert.ToInt32(Site.Scalar("select empresa from usuarios where login = @arg1 and disabled = 0", "admin@" + dom)));
+            Assert.Contains("O login admin@" + dom + " foi criado", Site.LastMailTo(a.Email));
+        }
+
+        [Fact]
+        public void EmptyNameIsRefusedWithItsMessage()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            string dom = Site.Unique("semnome");
+            site.Get("empresascad.aspx?object=empresas&op=novo");
+            site.Post(F + "txtRazaoSocial", "", F + "txtNomeFantasia", dom, F + "txtCNPJ", Site.Unique("2"),
+                F + "txtEmail", dom + "@filial.example", F + "txtTelefone1", "1932105000", F + "ddlSublocadoDe", a.Empresa.ToString());
+            Assert.Contains("Razão social inválida. Empresa não salva!", site.Html);
+            Assert.Equal(0L, Convert.ToInt64(Site.Scalar("select count(*) from empresas where dominio = @arg1", dom)));
+        }
+
+        [Fact]
+        public void ListShowsTheTreesCompaniesAndSearchNarrowsIt()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            string one = Site.Unique("alfa"), two = Site.Unique("beta");
+            NewCompany(site, a, one, "Alfa " + one);
+            NewCompany(site, a, two, "Beta " + two);
+            site.Get("empresaslist.aspx");
+            Assert.Contains("Alfa " + one, site.Html);
+            Assert.Contains("Beta " + two, site.Html);
+            site.Post(F + "txtPesquisa", one, F + "ImageButton1.x", "1", F + "ImageButton1.y", "1");
+            Assert.Contains("filter=" + one, site.Url.Query);
+            Assert.Contains("Alfa " + one, site.Html);
+            Assert.DoesNotContain("Beta " + two, site.Html);
+        }
+
+        [Fact]
+        public void EditSavesTheChangedName()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            int id = NewCompany(site, a, Site.Unique("edit"));
+            site.Get("empresaslist.aspx");
+            site.PostEvent("ctl00$ContentPlaceHolder1$dgvRegistros", "Edit$1"); // row 0 is the admin's own company
+            Assert.Contains("op=edit&id=" + id, site.Url.Query);
+            Assert.Contains("function submitform()", site.Html);
+            Assert.Contains("javascript:submitform()", site.Html);
+            site.Post(F + "txtRazaoSocial", "Nome Alterado Ltda", F + "txtEmail", Convert.ToString(Latest("email", id)),
+                F + "txtTelefone1", "1932105001", F + "ddlSublocadoDe", a.Empresa.ToString(), F + "chkAtivo", "on");
+            Assert.Contains("op=view&id=" + id, site.Url.Query);
+            Assert.Contains("Nome Alterado Ltda", site.Html);
+            Assert.Equal("Nome Alterado Ltda", Latest("razao", id));
+        }
+
+        [Fact]
+        public void DeleteConfirmedTakesItOutOfTheList()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            string dom = Site.Unique("apagar");
+            int id = NewCompany(site, a, dom, "Apagar " + dom);
+            site.Get("empresascad.aspx?object=empresas&op=delete&id=" + id);
+            Assert.Contains("&Op=confirmaexclusao", System.Net.WebUtility.HtmlDecode(site.Html));
+            site.Get("empresascad.aspx?object=empresas&id=" + id + "&Op=confirmaexclusao");
+            Assert.EndsWith("empresaslist.aspx", site.Url.AbsolutePath);
+            Assert.DoesNotContain("Apagar " + dom, site.Html);
+            Assert.Equal(3, Convert.ToInt32(Latest("disabled", id)));
+        }
+
+        [Fact]
+        public void ContactLogEntryIsShownInItsPrint()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            int id = NewCompany(site, a, Site.Unique("contato"));
+            string note = "Ligamos e falamos com o gerente " + Site.Unique("n");
+            site.Get("empresasacc.aspx?id=" + id);
+            PostToWindowClose(site, F + "txtResumo", note);
+            site.Get("empresasacc.aspx?id=" + id);
+            Assert.Contains(note, site.Html);
+            site.Get("empresasaccprint.aspx?id=" + id);
+            Assert.Contains(note, site.Html);
+            Assert.Contains(a.Login, site.Html);
+        }
+
+        [Fact]
+        public void PrintsShowTheListAndTheRecord()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            string dom = Site.Unique("impr");
+            int id = NewCompany(site, a, dom, "Impressa " + dom);
+            site.Get("empresaslistprint.aspx");
+            Assert.Contains("Empresa de Teste Ltda", site.Html);
+            Assert.Contains("Impressa " + dom, site.Html);
+            site.Get("empresasprint.aspx?id=" + id);
+            Assert.Contains("Impressa " + dom, site.Html);
+            Assert.Contains(dom + "@filial.example", site.Html);
+        }
+
+        [Fact]
+        public void SendMailFromTheRecordReachesTheCompany()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            string dom = Site.Unique("mail");
+            int id = NewCompany(site, a, dom);
+            string email = dom + "@filial.example";
+            Assert.Contains("sendmail.aspx?email=" + email, site.Html);
+            site.Get("sendmail.aspx?email=" + email);
+            site.Post(F + "txtTitulo", "Informativo", F + "txtMSG", "Nova tabela de juros " + dom, F + "btnSend", "Enviar");
+            Assert.Contains("Email enviado com sucesso para " + email, site.Html);
+            Assert.Contains("Nova tabela de juros " + dom, Site.LastMailTo(email));
+        }
+
+        [Fact]
+        public void DebitIsAddedToTheLedger()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            int id = NewCompany(site, a, Site.Unique("deb"));
+            site.Get("financeiro_debito.aspx?id=" + id);
+            site.Post(F + "txtTitulo", "Taxa de adesao", F + "txtValor", "150,00", F + "txtDataBase", DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"), F + "btnConfirm", "Confirmar");
+            site.Get("extratofinanceiro.aspx?object=empresas&op=extratofinanceiro&id=" + id);
+            Assert.Contains("Taxa de adesao", site.Html);
+            Assert.Contains("Debito Presente: -150", site.Html);
+        }
+
+        [Fact]
+        public void PaymentIsRecordedAndMovesTheDueDate()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            int id = NewCompany(site, a, Site.Unique("cred"));
+            Assert.Equal(DateTime.Today.AddDays(30), Convert.ToDateTime(Latest("proximovencimento", id)).Date);
+            site.Get("financeiro_credito.aspx?id=" + id);
+            site.Post(F + "txtDocumento", "REC-1", F + "txtValor", "159,00", F + "txtDataBase", DateTime.Today.ToString("dd/MM/yyyy"), F + "btnConfirm", "Confirmar");
+            Assert.Equal(DateTime.Today.AddDays(31), Convert.ToDateTime(Latest("proximovencimento", id)).Date);
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(Latest("ultimopagamento", id)).Date);
+            site.Get("extratofinanceiro.aspx?object=empresas&op=extratofinanceiro&id=" + id);
+            Assert.Contains("Pagamento|REC-1", site.Html);
+            Assert.Contains("Mensalidade plano", site.Html);
+        }
+
+        [Fact]
+        public void PlusWithAWrongPasswordIsRefusedAndAddsNothing()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            int id = NewCompany(site, a, Site.Unique("plus"));
+            site.Get("plusadd.aspx?id=" + id);
+            site.Post(F + "txtPagamento", "5", F + "txtSenha", "errada", F + "btnExecutar", "Executar");
+            Assert.Contains("ops.aspx", site.Url.AbsolutePath);
+            Assert.Contains("senha invalida", Uri.UnescapeDataString(site.Url.Query));
+            Assert.Equal(0, Convert.ToInt32(Latest("plus", id)));
+        }
+    }
+}
