@@ -37,6 +37,19 @@ namespace galriVex.Tests
         }
 
         [Fact]
+        public void ReenvioSendsTheLinkAgainWhileTheCompanyIsInactive()
+        {
+            var site = new Site();
+            var a = Account.SignUp(site);
+            string first = Site.LastMailTo(a.Email);
+            System.Threading.Thread.Sleep(1100);
+            site.PostEvent("ctl00$ContentPlaceHolder1$lnkReenvio", "");
+            string again = Site.LastMailTo(a.Email);
+            Assert.NotEqual(first, again);
+            Assert.Contains("activating.aspx?ssid=" + a.MailedKey(), again);
+        }
+
+        [Fact]
         public void LinkActivatesASevenDayTrialAndTheAdminSignsIn()
         {
             var a = Account.NewActive();
