@@ -184,6 +184,34 @@ namespace galriVex.Tests
         }
 
         [Fact]
+        public void OpeningTheAccountSetsPlanFirstDebitAndDueDate()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            int id = NewCompany(site, a, Site.Unique("conta"));
+            site.Get("financeiro_criaconta.aspx?id=" + id);
+            site.Post(F + "ddlPlano", "11", F + "txtDataBase", DateTime.Today.AddDays(-10).ToString("dd/MM/yyyy"), F + "Button1", "Confirmar");
+            Assert.Equal(11, Convert.ToInt32(Latest("plano", id)));
+            Assert.Equal(DateTime.Today.AddDays(-9), Convert.ToDateTime(Latest("proximovencimento", id)).Date);
+            Assert.Equal(3, Convert.ToInt32(Site.Scalar("select limiteusuarios from usuarios where empresa = @arg1 and login like 'admin%' and disabled = 0", id)));
+            site.Get("extratofinanceiro.aspx?object=empresas&op=extratofinanceiro&id=" + id);
+            Assert.Contains("Mensalidade plano " + Site.Scalar("select nome from planos where id = 11"), site.Html);
+        }
+
+        [Fact]
+        public void AddOnPlanIsRecordedWithItsDebit()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            int id = NewCompany(site, a, Site.Unique("adic"));
+            site.Get("financeiro_addproduto.aspx?id=" + id);
+            site.Post(F + "ddlPlano", "12", F + "txtDataBase", DateTime.Today.ToString("dd/MM/yyyy"), F + "Button1", "Confirmar");
+            Assert.Equal(1L, Convert.ToInt64(Site.Scalar("select count(*) from produtosadicionais where empresa = @arg1 and plano = 12", id)));
+            site.Get("extratofinanceiro.aspx?object=empresas&op=extratofinanceiro&id=" + id);
+            Assert.Contains("Mensalidade plano adicional", site.Html);
+        }
+
+        [Fact]
         public void PlusWithAWrongPasswordIsRefusedAndAddsNothing()
         {
             var a = Account.NewActive();
