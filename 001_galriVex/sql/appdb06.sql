@@ -418,6 +418,10 @@ INSERT IGNORE INTO bloqueios (id, version, nome, listar, visualizar, modificar, 
   (9, 1, 'CAMPANHAS-ATENDIMENTO', 1, 1, 1, 5),
   (10, 1, 'CAMPANHAS-FILTRO', 1, 1, 1, 5);
 
+-- Empresas and Usuarios start past 2: company 2 is the vendor's root company (sign-up makes it every company's
+-- master) and user 2 its operator, so no new company or user may take those ids and become its own ancestor.
 INSERT IGNORE INTO SequentialRegistersTable (ID, TableName, RequisitedDate) VALUES
   (6, 'Grupos', NOW()),
-  (10, 'Bloqueios', NOW());
+  (10, 'Bloqueios', NOW()),
+  (2, 'Empresas', NOW()),
+  (2, 'Usuarios', NOW());
