@@ -1,17 +1,19 @@
 #!/bin/bash
 # Starts the program: the database, the outside stand-ins, fastcgi-mono-server4 behind nginx on 127.0.0.1.
+# --reset is handed to db.sh: the program starts from empty databases.
 set -e
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 WEB=$ROOT/001_galriVex/src/JALNOTO
 RUN=/tmp/galrivex
+pkill -f OutsideServers.exe || true
+pkill -f fastcgi-mono-server4 && sleep 1 || true
+[ -f $RUN/nginx/nginx.pid ] && kill "$(cat $RUN/nginx/nginx.pid)" 2>/dev/null && sleep 1 || true
+bash "$ROOT/scripts/db.sh" "$@"
 mkdir -p $RUN/mail $RUN/stubs $RUN/pagseguro $RUN/nginx
-bash "$ROOT/scripts/db.sh"
 for h in www010.dataprev.gov.br consulta2.confirmeonline.com.br; do
   grep -q " $h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts
 done
 [ -f $RUN/stubs/people.tsv ] || cp "$ROOT/stubs/OutsideServers/people.tsv" $RUN/stubs/people.tsv
-pkill -f OutsideServers.exe || true
-[ -f $RUN/nginx/nginx.pid ] && kill "$(cat $RUN/nginx/nginx.pid)" 2>/dev/null && sleep 1 || true
 nohup mono "$ROOT/stubs/OutsideServers/bin/OutsideServers.exe" http://127.0.0.1:8091/ $RUN/stubs/people.tsv > $RUN/stubs.log 2>&1 &
 cat > $RUN/nginx/nginx.conf <<CONF
 worker_processes 1;
