@@ -45,11 +45,6 @@ namespace galriVex.Tests
             return HttpUtility.HtmlDecode(Regex.Match(site.Html, "id=\"ctl00_ContentPlaceHolder1_" + id + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
         }
 
-        static string Span(Site site, string id)
-        {
-            return HttpUtility.HtmlDecode(Regex.Match(site.Html, "<span id=\"ctl00_ContentPlaceHolder1_" + id + "\"[^>]*>([^<]*)<").Groups[1].Value);
-        }
-
         static string Left(Site site)
         {
             return Regex.Match(site.Html, "Consultas restantes</h4></div><div><h1>(-?\\d+)</h1>").Groups[1].Value;
@@ -261,13 +256,13 @@ namespace galriVex.Tests
                 "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "30%", "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
             Assert.Equal("clientescad.aspx?op=express&uf=AC&cidade=" + cidade + "&idademinima=30&idademaxima=65&consignaveis=1&convenio=1&banco=0&porcentagem=30&localidade=&regiao=&telefones=0", Here(site));
 
-            string first = Span(site, "txtNome");
+            string first = site.Text("txtNome");
             Assert.Contains(first, new[] { a.Nome, b.Nome });
             Assert.Equal(cidade, Hidden(site, "hdfCidade"));
             Assert.Equal("9", Left(site));
             Assert.Contains("<a href=\"javascript:document.getElementById('ctl00_ContentPlaceHolder1_Button4').click();\"><li><img src=\"images/play_green.png\">Próximo cliente", site.Html);
             site.Post("ctl00$ContentPlaceHolder1$Button4", "Próximo cliente");
-            Assert.Equal(first == a.Nome ? b.Nome : a.Nome, Span(site, "txtNome"));
+            Assert.Equal(first == a.Nome ? b.Nome : a.Nome, site.Text("txtNome"));
             Assert.Equal("8", Left(site));
 
             string atendido = "select atendido from campanhainss where matricula = @arg1";
@@ -299,11 +294,11 @@ namespace galriVex.Tests
                 "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "50%", "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
             Assert.Equal("clientescad.aspx?op=express&uf=RS&cidade=" + cidade + "&idademinima=30&idademaxima=65&consignaveis=0&convenio=5&banco=" + banco + "&porcentagem=50&localidade=" + local + "&regiao=&telefones=1", Here(site));
 
-            string first = Span(site, "txtNome");
+            string first = site.Text("txtNome");
             Assert.Contains(first, new[] { a.Nome, b.Nome });
             Assert.Equal("9", Left(site));
             site.Post("ctl00$ContentPlaceHolder1$Button4", "Próximo cliente");
-            Assert.Equal(first == a.Nome ? b.Nome : a.Nome, Span(site, "txtNome"));
+            Assert.Equal(first == a.Nome ? b.Nome : a.Nome, site.Text("txtNome"));
             Assert.Equal("8", Left(site));
 
             string aparicoes = "select aparicoes from campanha where matricula = @arg1";
@@ -322,7 +317,7 @@ namespace galriVex.Tests
                 var site = account.SignIn();
                 site.Get(Href(site, "atendimentocliente.aspx"));
                 site.Get(Href(site, "atendimentocliente.aspx?op=getuf&convenio=" + m.Link));
-                Assert.Equal(cliente.Nome, Span(site, "txtNome"));
+                Assert.Equal(cliente.Nome, site.Text("txtNome"));
                 Assert.Equal("XX", Hidden(site, "hdfUF"));
                 Assert.Equal("XX", Hidden(site, "hdfCidade"));
                 Assert.Equal("9", Left(site));
@@ -346,7 +341,7 @@ namespace galriVex.Tests
             site.Get(Iframe(site));
             site.Get(Href(site, "mapp.aspx?uf=SP"));
             site.Get(TopLocation(site));
-            Assert.Equal(cliente.Nome, Span(site, "txtNome"));
+            Assert.Equal(cliente.Nome, site.Text("txtNome"));
             Assert.Equal(least, Served("appdb07", "select atendimentos from matriculas where matricula = @arg1", cliente));
             Assert.Equal(least - 2, Served("appdb07", "select atendimentos from matriculas where matricula = @arg1", outroEstado));
             Assert.Equal(1, Logged(UserId(account), cliente));
@@ -361,15 +356,15 @@ namespace galriVex.Tests
             Client outroBanco = Siape(local, NewId(), 1, 0);
             var site = Account.NewActive().SignIn();
             site.Get("clientescad.aspx?op=express&uf=AC&cidade=" + cidade + "&idademinima=30&idademaxima=65&consignaveis=1&convenio=1&banco=0&porcentagem=30&localidade=&regiao=&telefones=0");
-            Assert.Equal("", Span(site, "txtNome"));
-            Assert.Equal("", Span(site, "txtCPF"));
+            Assert.Equal("", site.Text("txtNome"));
+            Assert.Equal("", site.Text("txtCPF"));
             Assert.Equal("9", Left(site));
             Assert.Equal(0, Served("appdb05", "select atendido from campanhainss where matricula = @arg1", velho));
 
             site = Account.NewActive().SignIn();
             site.Get("clientescad.aspx?op=express&uf=RS&cidade=X&idademinima=0&idademaxima=0&consignaveis=0&convenio=5&banco=" + NewId() + "&porcentagem=30&localidade=" + local + "&regiao=&telefones=0");
-            Assert.Equal("", Span(site, "txtNome"));
-            Assert.Equal("0000000000", Span(site, "txtMatricula"));
+            Assert.Equal("", site.Text("txtNome"));
+            Assert.Equal("0000000000", site.Text("txtMatricula"));
             Assert.Equal("9", Left(site));
             Assert.Equal(0, Served("appdb15", "select aparicoes from campanha where matricula = @arg1", outroBanco));
         }

@@ -54,11 +54,6 @@ namespace galriVex.Tests
             return c;
         }
 
-        static string Span(string html, string id)
-        {
-            return Regex.Match(html, "id=\"ctl00_ContentPlaceHolder1_" + id + "\"[^>]*>([^<]*)<").Groups[1].Value;
-        }
-
         /// <summary>The master's search box, from the page the site is on.</summary>
         static void Search(Site site, string text)
         {
@@ -77,9 +72,9 @@ namespace galriVex.Tests
             Assert.Contains("<td>" + c.Formatted + "</td><td>" + c.Matricula + "</td><td>" + c.Nome + "</td><td>INSS</td>", site.Html);
             site.PostEvent("ctl00$ContentPlaceHolder1$dgvMais", "View$0");
             Assert.EndsWith("clientescad.aspx", site.Url.AbsolutePath);
-            Assert.Equal(c.Nome, Span(site.Html, "txtNome"));
-            Assert.Equal(c.Formatted, Span(site.Html, "txtCPF"));
-            Assert.Equal("15/08/1952", Span(site.Html, "txtNascimento"));
+            Assert.Equal(c.Nome, site.Text("txtNome"));
+            Assert.Equal(c.Formatted, site.Text("txtCPF"));
+            Assert.Equal("15/08/1952", site.Text("txtNascimento"));
         }
 
         [Fact]
@@ -88,7 +83,7 @@ namespace galriVex.Tests
             var c = NewInssClientWithPayslip();
             var site = Account.NewActive().SignIn();
             site.Get(c.Record);
-            Assert.Equal("317,00", Span(site.Html, "txtMargem"));
+            Assert.Equal("317,00", site.Text("txtMargem"));
             Assert.Matches("<td>-</td><td>250,00</td>", site.Html);
         }
 
@@ -111,7 +106,7 @@ namespace galriVex.Tests
             var site = Account.NewActive().SignIn();
             site.Get(c.Record);
             site.Post("ctl00$ContentPlaceHolder1$txtCoeficiente", "0,02", "ctl00$ContentPlaceHolder1$btnCoeficiente.x", "1", "ctl00$ContentPlaceHolder1$btnCoeficiente.y", "1");
-            Assert.Equal("15850,00", Span(site.Html, "txtNovo"));
+            Assert.Equal("15850,00", site.Text("txtNovo"));
         }
 
         [Fact]
@@ -126,7 +121,7 @@ namespace galriVex.Tests
             site.Post("ctl00$ContentPlaceHolder1$Button3", "INSS Max");
             Assert.Contains("convenio=-1", site.Url.Query);
             Assert.Contains(name, site.Html);
-            Assert.Equal("500,00", Span(site.Html, "txtMargem"));
+            Assert.Equal("500,00", site.Text("txtMargem"));
             Assert.Matches("<td>-</td><td>400,00</td>", site.Html);
         }
 
@@ -143,7 +138,7 @@ namespace galriVex.Tests
             string link = Regex.Match(site.Html, "clientescad\\.aspx\\?op=agendamento&(amp;)?matricula=" + c.Matricula + "&(amp;)?cpf=" + Regex.Escape(c.Formatted) + "&(amp;)?agid=(\\d+)").Value;
             Assert.NotEqual("", link);
             site.Get(link.Replace("&amp;", "&"));
-            Assert.Equal(c.Nome, Span(site.Html, "txtNome"));
+            Assert.Equal(c.Nome, site.Text("txtNome"));
             Assert.Equal(1, Convert.ToInt32(Site.Scalar("select min(atendido) from clientesagendamentos where cpf = @arg1", c.Cpf)));
             Assert.DoesNotContain("op=agendamento&amp;matricula=" + c.Matricula, site.Html);
         }

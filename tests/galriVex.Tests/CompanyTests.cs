@@ -27,11 +27,6 @@ namespace galriVex.Tests
             Assert.Contains("Only 'http' and 'https'", e.InnerException.Message);
         }
 
-        static object Latest(string column, int empresa)
-        {
-            return Site.Scalar("select " + column + " from empresas where id = @arg1 order by version desc limit 1", empresa);
-        }
-
         [Fact]
         public void NewCompanyIsSavedWithItsAdminAndTheOperatorIsMailed()
         {
@@ -40,7 +35,7 @@ namespace galriVex.Tests
             string dom = Site.Unique("filial");
             int id = NewCompany(site, a, dom);
             Assert.Contains("Filial de Teste Ltda", site.Html);
-            Assert.Equal(a.Empresa, Convert.ToInt32(Latest("master", id)));
+            Assert.Equal(a.Empresa, Convert.ToInt32(Site.Latest("master", id)));
             Assert.Equal(id, Convert.ToInt32(Site.Scalar("select empresa from usuarios where login = @arg1 and disabled = 0", "admin@" + dom)));
             Assert.Contains("O login admin@" + dom + " foi criado", Site.LastMailTo(a.Email));
         }
@@ -86,11 +81,11 @@ namespace galriVex.Tests
             Assert.Contains("op=edit&id=" + id, site.Url.Query);
             Assert.Contains("function submitform()", site.Html);
             Assert.Contains("javascript:submitform()", site.Html);
-            site.Post(F + "txtRazaoSocial", "Nome Alterado Ltda", F + "txtEmail", Convert.ToString(Latest("email", id)),
+            site.Post(F + "txtRazaoSocial", "Nome Alterado Ltda", F + "txtEmail", Convert.ToString(Site.Latest("email", id)),
                 F + "txtTelefone1", "1932105001", F + "ddlSublocadoDe", a.Empresa.ToString(), F + "chkAtivo", "on");
             Assert.Contains("op=view&id=" + id, site.Url.Query);
             Assert.Contains("Nome Alterado Ltda", site.Html);
-            Assert.Equal("Nome Alterado Ltda", Latest("razao", id));
+            Assert.Equal("Nome Alterado Ltda", Site.Latest("razao", id));
         }
 
         [Fact]
@@ -105,7 +100,7 @@ namespace galriVex.Tests
             site.Get("empresascad.aspx?object=empresas&id=" + id + "&Op=confirmaexclusao");
             Assert.EndsWith("empresaslist.aspx", site.Url.AbsolutePath);
             Assert.DoesNotContain("Apagar " + dom, site.Html);
-            Assert.Equal(3, Convert.ToInt32(Latest("disabled", id)));
+            Assert.Equal(3, Convert.ToInt32(Site.Latest("disabled", id)));
         }
 
         [Fact]
@@ -173,11 +168,11 @@ namespace galriVex.Tests
             var a = Account.NewActive();
             var site = a.SignIn();
             int id = NewCompany(site, a, Site.Unique("cred"));
-            Assert.Equal(DateTime.Today.AddDays(30), Convert.ToDateTime(Latest("proximovencimento", id)).Date);
+            Assert.Equal(DateTime.Today.AddDays(30), Convert.ToDateTime(Site.Latest("proximovencimento", id)).Date);
             site.Get("financeiro_credito.aspx?id=" + id);
             site.Post(F + "txtDocumento", "REC-1", F + "txtValor", "159,00", F + "txtDataBase", DateTime.Today.ToString("dd/MM/yyyy"), F + "btnConfirm", "Confirmar");
-            Assert.Equal(DateTime.Today.AddDays(31), Convert.ToDateTime(Latest("proximovencimento", id)).Date);
-            Assert.Equal(DateTime.Today, Convert.ToDateTime(Latest("ultimopagamento", id)).Date);
+            Assert.Equal(DateTime.Today.AddDays(31), Convert.ToDateTime(Site.Latest("proximovencimento", id)).Date);
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(Site.Latest("ultimopagamento", id)).Date);
             site.Get("extratofinanceiro.aspx?object=empresas&op=extratofinanceiro&id=" + id);
             Assert.Contains("Pagamento|REC-1", site.Html);
             Assert.Contains("Mensalidade plano", site.Html);
@@ -191,8 +186,8 @@ namespace galriVex.Tests
             int id = NewCompany(site, a, Site.Unique("conta"));
             site.Get("financeiro_criaconta.aspx?id=" + id);
             site.Post(F + "ddlPlano", "11", F + "txtDataBase", DateTime.Today.AddDays(-10).ToString("dd/MM/yyyy"), F + "Button1", "Confirmar");
-            Assert.Equal(11, Convert.ToInt32(Latest("plano", id)));
-            Assert.Equal(DateTime.Today.AddDays(-9), Convert.ToDateTime(Latest("proximovencimento", id)).Date);
+            Assert.Equal(11, Convert.ToInt32(Site.Latest("plano", id)));
+            Assert.Equal(DateTime.Today.AddDays(-9), Convert.ToDateTime(Site.Latest("proximovencimento", id)).Date);
             Assert.Equal(3, Convert.ToInt32(Site.Scalar("select limiteusuarios from usuarios where empresa = @arg1 and login like 'admin%' and disabled = 0", id)));
             site.Get("extratofinanceiro.aspx?object=empresas&op=extratofinanceiro&id=" + id);
             Assert.Contains("Mensalidade plano " + Site.Scalar("select nome from planos where id = 11"), site.Html);
@@ -221,7 +216,7 @@ namespace galriVex.Tests
             site.Post(F + "txtPagamento", "5", F + "txtSenha", "errada", F + "btnExecutar", "Executar");
             Assert.Contains("ops.aspx", site.Url.AbsolutePath);
             Assert.Contains("senha invalida", Uri.UnescapeDataString(site.Url.Query));
-            Assert.Equal(0, Convert.ToInt32(Latest("plus", id)));
+            Assert.Equal(0, Convert.ToInt32(Site.Latest("plus", id)));
         }
     }
 }

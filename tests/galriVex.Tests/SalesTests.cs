@@ -12,14 +12,10 @@ namespace galriVex.Tests
         const string F = "ctl00$ContentPlaceHolder1$";
         static readonly int[] SalesIds = { 2, 101, 134, 137 };
 
-        static DateTime DueDate(int empresa)
-        {
-            return Convert.ToDateTime(Site.Scalar("select proximovencimento from empresas where id = @arg1 order by version desc limit 1", empresa));
-        }
 
         static int Number(Site site, string id)
         {
-            return int.Parse(Regex.Match(site.Html, "id=\"ctl00_ContentPlaceHolder1_" + id + "\"[^>]*>(\\d+)<").Groups[1].Value);
+            return int.Parse(site.Text(id));
         }
 
         /// <summary>The values of one series of one chart that the chart stand-in renders as a table.</summary>
@@ -113,7 +109,7 @@ namespace galriVex.Tests
         public void VencimentosaddRefusesAWrongPasswordAndMovesNothing()
         {
             var c = Account.NewActive();
-            DateTime due = DueDate(c.Empresa);
+            DateTime due = Site.DueDate(c.Empresa);
             var site = Account.NewActive().SignIn();
             site.Get("vencimentosadd.aspx?id=" + c.Empresa);
             Assert.Contains("value=\"" + DateTime.Today.AddDays(30).ToString("dd/MM/yyyy") + "\"", site.Html);
@@ -121,7 +117,7 @@ namespace galriVex.Tests
                 F + "txtNumeroComprovante", "REC-9", F + "txtSenha", "errada", F + "btnExecutar", "Salvar");
             Assert.EndsWith("ops.aspx", site.Url.AbsolutePath);
             Assert.Contains("senha invalida", Uri.UnescapeDataString(site.Url.Query));
-            Assert.Equal(due, DueDate(c.Empresa));
+            Assert.Equal(due, Site.DueDate(c.Empresa));
         }
 
         [Fact]

@@ -6,10 +6,6 @@ namespace galriVex.Tests
 {
     public class SignUpTests
     {
-        static DateTime DueDate(int empresa)
-        {
-            return Convert.ToDateTime(Site.Scalar("select proximovencimento from empresas where id = @arg1 and version = (select max(version) from empresas where id = @arg1)", empresa));
-        }
 
         [Fact]
         public void FieldLeftEmptyShowsItsMessageAndCreatesNothing()
@@ -54,7 +50,7 @@ namespace galriVex.Tests
         {
             var a = Account.NewActive();
             Assert.Equal(0, Convert.ToInt32(Site.Scalar("select disabled from empresas where id = @arg1 and version = 1", a.Empresa)));
-            Assert.Equal(DateTime.Today.AddDays(7), DueDate(a.Empresa).Date);
+            Assert.Equal(DateTime.Today.AddDays(7), Site.DueDate(a.Empresa).Date);
             var site = a.SignIn();
             Assert.EndsWith("Default.aspx", site.Url.AbsolutePath);
             Assert.Contains("Desconectar", site.Html);
@@ -70,7 +66,7 @@ namespace galriVex.Tests
             Site.Execute("appdb06", "update empresas set proximovencimento = '2020-01-01' where id = @arg1", a.Empresa);
             site.Get("activating.aspx?ssid=" + key);
             Assert.DoesNotContain("ativado", site.Url.AbsolutePath);
-            Assert.Equal(2020, DueDate(a.Empresa).Year);
+            Assert.Equal(2020, Site.DueDate(a.Empresa).Year);
         }
 
         /// <summary>An activated company whose due date is past, with the checkout getpayment.aspx made for it.</summary>
@@ -113,7 +109,7 @@ namespace galriVex.Tests
             Site site;
             string code = PastDueCheckout(out a, out site);
             Notify(code, 1);
-            Assert.Equal(2020, DueDate(a.Empresa).Year);
+            Assert.Equal(2020, Site.DueDate(a.Empresa).Year);
             Assert.Equal(0, Convert.ToInt32(Site.Scalar("select pago from pagamentos where empresa = @arg1", a.Empresa)));
         }
 
@@ -124,7 +120,7 @@ namespace galriVex.Tests
             Site site;
             string code = PastDueCheckout(out a, out site);
             Notify(code, 3);
-            Assert.Equal(DateTime.Today.AddMonths(1), DueDate(a.Empresa).Date);
+            Assert.Equal(DateTime.Today.AddMonths(1), Site.DueDate(a.Empresa).Date);
             Assert.Equal(1, Convert.ToInt32(Site.Scalar("select pago from pagamentos where empresa = @arg1", a.Empresa)));
             site.Get("Default.aspx");
             Assert.Contains("Desconectar", site.Html);

@@ -52,6 +52,12 @@ namespace galriVex.Tests
             return Post(new[] { "__EVENTTARGET", target, "__EVENTARGUMENT", argument }.Concat(nameValues).ToArray());
         }
 
+        /// <summary>The text of the content control with this ID, decoded.</summary>
+        public string Text(string id)
+        {
+            return HttpUtility.HtmlDecode(Regex.Match(Html, "id=\"ctl00_ContentPlaceHolder1_" + id + "\"[^>]*>([^<]*)<").Groups[1].Value);
+        }
+
         string Read(HttpResponseMessage r)
         {
             Url = r.RequestMessage.RequestUri;
@@ -87,24 +93,34 @@ namespace galriVex.Tests
 
         public static object ScalarIn(string catalog, string sql, params object[] args)
         {
-            using (var c = Db(catalog))
-            using (var cmd = c.CreateCommand())
-            {
-                cmd.CommandText = sql;
-                for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@arg" + (i + 1), args[i]);
-                return cmd.ExecuteScalar();
-            }
+            return Run(catalog, sql, args, cmd => cmd.ExecuteScalar());
         }
 
         public static int Execute(string catalog, string sql, params object[] args)
+        {
+            return Run(catalog, sql, args, cmd => cmd.ExecuteNonQuery());
+        }
+
+        static T Run<T>(string catalog, string sql, object[] args, Func<MySqlCommand, T> run)
         {
             using (var c = Db(catalog))
             using (var cmd = c.CreateCommand())
             {
                 cmd.CommandText = sql;
                 for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@arg" + (i + 1), args[i]);
-                return cmd.ExecuteNonQuery();
+                return run(cmd);
             }
+        }
+
+        public static DateTime DueDate(int empresa)
+        {
+            return Convert.ToDateTime(Latest("proximovencimento", empresa));
+        }
+
+        /// <summary>A column of the company's newest version.</summary>
+        public static object Latest(string column, int empresa)
+        {
+            return Scalar("select " + column + " from empresas where id = @arg1 order by version desc limit 1", empresa);
         }
 
         /// <summary>The newest mail in the pickup folder sent to this address, decoded, or null.</summary>
