@@ -37,9 +37,11 @@ CREATE TABLE IF NOT EXISTS telefones (
   UNIQUE KEY (cpf, ddd, telefone)
 );
 
--- Rows read: confirmeus, confirmeps (service account), confirmeup ('1' turns the lookup on). None shipped.
+-- Rows read: confirmeus, confirmeps (service account), confirmeup ('1' turns the lookup on).
 CREATE TABLE IF NOT EXISTS configs (
   nome VARCHAR(50) NOT NULL,
   valor VARCHAR(255) NOT NULL DEFAULT '',
   PRIMARY KEY (nome)
 );
+
+INSERT IGNORE INTO configs (nome, valor) VALUES ('confirmeup', '1'), ('confirmeus', 'galrivex'), ('confirmeps', 'galrivex');

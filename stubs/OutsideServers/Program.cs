@@ -1,4 +1,4 @@
-// Stand-in for the outside servers: DataPrev CWS91.ASP screens, ConfirmeOnline look-up and the PagSeguro checkout page, from a data file (see people.tsv).
+// Stand-in for the outside servers: DataPrev CWS91.ASP screens, ConfirmeOnline look-up, the consultation server's benefit detail and the PagSeguro checkout page, from a data file (see people.tsv).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -54,6 +54,8 @@ class OutsideServers
             string html = screen == "BLR00.11" ? Payslip(number) : screen == "BLB00.17" ? Benefits(number) : screen == "BLB00.22" ? BenefitData(number) : null;
             Write(c, "text/html", html ?? NotFound);
         }
+        else if (path.EndsWith("/admin/consulta_dataprev.php", StringComparison.OrdinalIgnoreCase))
+            Write(c, "text/html", Detail(c.Request.QueryString["nb"] ?? "") ?? NotFound);
         else if (path.EndsWith("/Integracao/index.jsp", StringComparison.OrdinalIgnoreCase))
             Write(c, "text/xml", Confirme(c.Request.QueryString["CC"] ?? ""));
         else if (path.EndsWith("/pagseguro/checkout", StringComparison.OrdinalIgnoreCase))
@@ -124,18 +126,11 @@ class OutsideServers
         b.Append(Line("MR: " + F(p, 6) + " Valor Liquido"));
         b.Append(Line("Cpt " + now.ToString("MM/yyyy") + " Periodo: 01/" + now.ToString("MM/yyyy")));
         b.Append(Line("OP 1 Vld 31/12/" + now.Year));
-        b.Append(Line("Banco:00237 CEP: " + F(p, 13) + " MACICA"));
+        b.Append(Line("Banco:" + F(p, 17).PadRight(5) + " CEP: " + F(p, 13) + " MACICA"));
         b.Append(Line("|".PadRight(57) + "MACICA"));
-        decimal net = 0;
-        foreach (string rubric in F(p, 7).Split(';'))
-        {
-            string[] r = rubric.Split(':');
-            if (r.Length < 3) continue;
-            decimal value = decimal.Parse(r[1], ptBR);
-            net += r[2].Trim() == "+" ? value : -value;
-            string desc = r.Length > 3 ? r[3] : "RUBRICA " + r[0];
-            b.Append(Line(Fit(r[0].Trim(), 5).PadLeft(5) + Fit(desc, 20).PadRight(20) + Fit(r[1].Trim(), 11).PadLeft(11) + "  " + r[2].Trim()));
-        }
+        decimal net;
+        foreach (string[] r in Rubrics(p, out net))
+            b.Append(Line(Fit(r[0], 5).PadLeft(5) + Fit(r[3], 20).PadRight(20) + Fit(r[1], 11).PadLeft(11) + "  " + r[2]));
         b.Append(Line(" Val. Bruto"));
         b.Append("Liq. R$ " + net.ToString("#,##0.00", ptBR) + "   |\n</pre></body></html>");
         return b.ToString();
@@ -148,7 +143,7 @@ class OutsideServers
         if (rows.Count == 0) return null;
         StringBuilder b = new StringBuilder("Consulta: " + Digits(F(rows[0], 0)) + " Situacao: " + F(rows[0], 5) + ":");
         foreach (string[] p in rows)
-            b.Append(" Nome: " + F(p, 2) + " NIT.: " + Digits(F(p, 0)) + " Sexo: " + F(p, 16) + ": Nasc.: " + F(p, 3) + " DIB.: 01/01/2010 Esp: " + F(p, 4) + " OL .: 21001 Ag: 001 NB: *" + F(p, 1) + "*");
+            b.Append(" Nome: " + F(p, 2) + " NIT.: " + Digits(F(p, 0)) + " Sexo: " + F(p, 16) + ": Nasc.: " + F(p, 3) + " DIB.:  Esp: " + F(p, 4) + " OL .:  Ag: 001 NB: *" + F(p, 1) + "*");
         return b.Append(" fim: -: -").ToString();
     }
 
@@ -161,7 +156,45 @@ class OutsideServers
         string cpf = Digits(F(p, 0)).PadLeft(11, '0');
         cpf = cpf.Substring(0, 3) + "." + cpf.Substring(3, 3) + "." + cpf.Substring(6, 3) + "-" + cpf.Substring(9, 2);
         return "NB: " + F(p, 1) + " Situacao: " + F(p, 5) + ": Beneficiario: " + F(p, 2) + " Nome da Mae: -: -: Nasc:" + F(p, 3) + " Sexo: " + F(p, 16) + ":" + F(p, 4)
-            + " Esp: 21001: Ag: CPF.: " + cpf + " Nacionalidade: BRASILEIRA: Dependentes: 0";
+            + " Esp: : Ag: CPF.: " + cpf + " Nacionalidade: : Dependentes: 0";
+    }
+
+    // The benefit's rubrics (code, value, sign, description) and the net they leave.
+    static List<string[]> Rubrics(string[] p, out decimal net)
+    {
+        List<string[]> rubrics = new List<string[]>();
+        net = 0;
+        foreach (string rubric in F(p, 7).Split(';'))
+        {
+            string[] r = rubric.Split(':');
+            if (r.Length < 3) continue;
+            decimal value = decimal.Parse(r[1], ptBR);
+            net += r[2].Trim() == "+" ? value : -value;
+            rubrics.Add(new[] { r[0].Trim(), r[1].Trim(), r[2].Trim(), r.Length > 3 ? r[3] : "RUBRICA " + r[0] });
+        }
+        return rubrics;
+    }
+
+    // consulta_dataprev.php: the consultation server's detail of a benefit, shown in detalhamento.aspx's frame.
+    static string Detail(string nb)
+    {
+        List<string[]> rows = Rows(1, nb);
+        if (rows.Count == 0) return null;
+        string[] p = rows[0];
+        decimal net;
+        List<string[]> rubrics = Rubrics(p, out net);
+        StringBuilder b = new StringBuilder("<html><body><h3>Detalhamento do beneficio " + SecurityElement.Escape(F(p, 1)) + "</h3><table>\n");
+        b.Append(Cells("Beneficiario", F(p, 2))).Append(Cells("Competencia", DateTime.Now.ToString("MM/yyyy"))).Append(Cells("Banco", F(p, 17)));
+        b.Append(Cells("Valor bruto", F(p, 6)));
+        foreach (string[] r in rubrics)
+            b.Append(Cells(r[0] + " " + r[3], r[1] + " " + r[2]));
+        b.Append(Cells("Valor liquido", net.ToString("#,##0.00", ptBR)));
+        return b.Append("</table></body></html>").ToString();
+    }
+
+    static string Cells(string label, string value)
+    {
+        return "<tr><td>" + SecurityElement.Escape(label) + "</td><td>" + SecurityElement.Escape(value) + "</td></tr>\n";
     }
 
     // ConfirmeOnline: XML read element by element by VelozCad.ConsultaConfirmeOnline.

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -52,6 +53,13 @@ namespace galriVex.Tests
             Site.Execute("appdb12", "insert into drv (ano, mes, dia, matricula, html) values (@arg1, @arg2, @arg3, @arg4, @arg5)",
                 DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, c.Matricula, html);
             return c;
+        }
+
+        /// <summary>A person of the outside servers' data file (stubs/OutsideServers/people.tsv) with the client's CPF and benefit.</summary>
+        static void Person(Client c, string name, string gross, string rubrics, string phone, string bank)
+        {
+            File.AppendAllText("/tmp/galrivex/stubs/people.tsv", string.Join("\t", c.Cpf, c.Matricula, name, "15/08/1952", "41", "ATIVO", gross,
+                rubrics, phone, "RUA A", "1", "", "CENTRO", "01001000", "SAO PAULO", "SP", "F", bank) + "\n");
         }
 
         /// <summary>The master's search box, from the page the site is on.</summary>
@@ -114,8 +122,7 @@ namespace galriVex.Tests
         {
             var c = NewInssClient();
             string name = Site.Unique("BENEFICIARIA DATAPREV ");
-            File.AppendAllText("/tmp/galrivex/stubs/people.tsv", string.Join("\t", c.Cpf, c.Matricula, name, "15/08/1952", "41", "ATIVO", "3.000,00",
-                "101:3.000,00:+:VALOR TOTAL DO MR;216:400,00:-:CONSIGNACAO EMPREST", "1132105000", "RUA A", "1", "", "CENTRO", "01001000", "SAO PAULO", "SP", "F") + "\n");
+            Person(c, name, "3.000,00", "101:3.000,00:+:VALOR TOTAL DO MR;216:400,00:-:CONSIGNACAO EMPREST", "1132105000", "00237");
             var site = Account.NewActive().SignIn();
             site.Get(c.Record);
             site.Post("ctl00$ContentPlaceHolder1$Button3", "INSS Max");
@@ -123,6 +130,37 @@ namespace galriVex.Tests
             Assert.Contains(name, site.Html);
             Assert.Equal("500,00", site.Text("txtMargem"));
             Assert.Matches("<td>-</td><td>400,00</td>", site.Html);
+        }
+
+        [Fact]
+        public void DetalhamentoFrameShowsTheBenefitsFigures()
+        {
+            var c = NewInssClient();
+            Person(c, c.Nome, "2.500,00", "101:2.500,00:+:VALOR TOTAL DO MR;201:120,00:-:CONTRIB. PREVID.;216:300,00:-:CONSIGNACAO EMPREST", "1132105000", "00341");
+            var site = Account.NewActive().SignIn();
+            site.Get(c.Record);
+            site.Get(Regex.Match(site.Html, "detalhamento\\.aspx\\?matricula=" + c.Matricula + "&data=\\d{8}").Value);
+            string frame = new WebClient().DownloadString(Regex.Match(site.Html, "<iframe id=\"conteudo\" src=\"([^\"]+)\"").Groups[1].Value);
+            Assert.Contains("<td>Banco</td><td>00341</td>", frame);
+            Assert.Contains("<td>Valor bruto</td><td>2.500,00</td>", frame);
+            Assert.Contains("<td>216 CONSIGNACAO EMPREST</td><td>300,00 -</td>", frame);
+            Assert.Contains("<td>Valor liquido</td><td>2.080,00</td>", frame);
+        }
+
+        [Fact]
+        public void UnknownCpfsAreLookedUpInConfirmeOnlineOneAfterAnother()
+        {
+            var site = Account.NewActive().SignIn();
+            for (int i = 0; i < 3; i++)
+            {
+                var c = new Client();
+                string phone = random.Next(30000000, 39999999).ToString();
+                Person(c, c.Nome, "1.000,00", "101:1.000,00:+:VALOR TOTAL DO MR", "21" + phone, "00104");
+                Search(site, c.Cpf);
+                Assert.Contains("<td>" + c.Formatted + "</td><td>0000000000</td><td>" + c.Nome + "</td><td>Pessoal</td>", site.Html);
+                site.PostEvent("ctl00$ContentPlaceHolder1$dgvMais", "View$0");
+                Assert.Equal("(21) " + phone.Insert(4, "-"), site.Text("txtTelefone1"));
+            }
         }
 
         [Fact]

@@ -209,6 +209,7 @@ namespace galriVex.Veloz.Framework
                             string currentValue = "";
                             registro r = null;
 
+                            using (reader)
                             while (reader.Read())
                             {
                                 if (reader.NodeType == XmlNodeType.Element)
