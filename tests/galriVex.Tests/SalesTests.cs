@@ -106,18 +106,34 @@ namespace galriVex.Tests
         }
 
         [Fact]
-        public void VencimentosaddRefusesAWrongPasswordAndMovesNothing()
+        public void VencimentosaddRecordsThePaymentOnlyWithTheCodesPassword()
         {
             var c = Account.NewActive();
+            Site.Execute("appdb06", "update empresas set proximovencimento = '2020-01-01' where id = @arg1", c.Empresa);
+            var customer = c.SignIn();
+            Assert.EndsWith("getpayment.aspx", customer.Url.AbsolutePath);
             DateTime due = Site.DueDate(c.Empresa);
             var site = Account.NewActive().SignIn();
+            string[] form = { F + "txtPagamento", DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"), F + "txtVencimento", DateTime.Today.AddDays(40).ToString("dd/MM/yyyy"),
+                F + "txtNumeroComprovante", "REC-9", F + "txtSenha", "errada", F + "btnExecutar", "Salvar" };
             site.Get("vencimentosadd.aspx?id=" + c.Empresa);
             Assert.Contains("value=\"" + DateTime.Today.AddDays(30).ToString("dd/MM/yyyy") + "\"", site.Html);
-            site.Post(F + "txtPagamento", DateTime.Today.ToString("dd/MM/yyyy"), F + "txtVencimento", DateTime.Today.AddDays(30).ToString("dd/MM/yyyy"),
-                F + "txtNumeroComprovante", "REC-9", F + "txtSenha", "errada", F + "btnExecutar", "Salvar");
+            site.Post(form);
             Assert.EndsWith("ops.aspx", site.Url.AbsolutePath);
             Assert.Contains("senha invalida", Uri.UnescapeDataString(site.Url.Query));
             Assert.Equal(due, Site.DueDate(c.Empresa));
+
+            var other = new Site();
+            other.Get("login.aspx");
+            Assert.Contains("HttpRequestValidationException", other.Post(F + "txtLogin", "<PASSWORD>"));
+            site.Get("vencimentosadd.aspx?id=" + c.Empresa);
+            form[7] = "<PASSWORD>";
+            CompanyTests.PostToWindowClose(site, form);
+            Assert.Equal(DateTime.Today.AddDays(40), Site.DueDate(c.Empresa));
+            Assert.Equal(DateTime.Today.AddDays(-1), Convert.ToDateTime(Site.Latest("ultimopagamento", c.Empresa)));
+            Assert.Equal(1, Convert.ToInt32(Site.Scalar("select pago from pagamentos where empresa = @arg1", c.Empresa)));
+            customer.Get("Default.aspx");
+            Assert.Contains("Desconectar", customer.Html);
         }
 
         [Fact]
@@ -175,7 +191,7 @@ namespace galriVex.Tests
             object dominio = Site.Scalar("select e.dominio from empresas e, usuarios u where e.id in (2, 101, 134, 137) and e.disabled = 0 and e.proximovencimento > @arg1 " +
                 "and u.empresa = e.id and u.disabled = 0 and u.login = concat('admin@', e.dominio) and u.password = 'segredo123' limit 1", DateTime.Now.AddDays(5));
             if (dominio != null) return "admin@" + dominio;
-            while (Convert.ToInt32(Site.Scalar("select ID from sequentialregisterstable where TableName = 'Empresas'")) < SalesIds.Max())
+            while (Convert.ToInt32(Site.Scalar("select ID from SequentialRegistersTable where TableName = 'Empresas'")) < SalesIds.Max())
             {
                 var a = Account.NewActive();
                 if (SalesIds.Contains(a.Empresa)) return a.Login;

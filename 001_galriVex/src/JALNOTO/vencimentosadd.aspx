@@ -1,4 +1,4 @@
-<%@ Page Title="Informar pagamento" Language="C#" MasterPageFile="~/popup.master" AutoEventWireup="true" CodeBehind="vencimentosadd.aspx.cs" Inherits="galriVex.JALNOTO.vencimentosadd" %>
+<%@ Page Title="Informar pagamento" Language="C#" MasterPageFile="~/popup.master" AutoEventWireup="true" ValidateRequest="false" CodeBehind="vencimentosadd.aspx.cs" Inherits="galriVex.JALNOTO.vencimentosadd" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
 </asp:Content>
 <asp:Content ID="Content3" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
