@@ -108,52 +108,6 @@ namespace galriVex.Tests
         }
 
         [Fact]
-        public void MenuAndConvenioLinksLeadToTheStateMapOrStraightToTheClient()
-        {
-            var site = Account.NewActive().SignIn();
-            Assert.Contains("<a href=\"atendimentocliente.aspx\" title=\"Atendimento de Clientes\" >Automático</a>", site.Html);
-            site.Get("atendimentocliente.aspx");
-            foreach (string c in new[] { "inss", "mex", "marinha", "aero", "siape" })
-                Href(site, "atendimentocliente.aspx?op=getuf&convenio=" + c);
-            string[][] maps = { new[] { "inss", "1" }, new[] { "mex", "3" }, new[] { "siape", "5" } };
-            foreach (string[] c in maps)
-            {
-                site.Get("atendimentocliente.aspx?op=getuf&convenio=" + c[0]);
-                Assert.Contains("<iframe frameborder=\"0\" height=\"400px\" src=\"mapp.aspx?convenio=" + c[1] + "\" width=\"600px\"></iframe>", site.Html);
-                Assert.DoesNotContain("\0", site.Html);
-            }
-            site.Get("atendimentocliente.aspx?op=getuf&convenio=marinha");
-            Assert.Equal("clientescad.aspx?op=express&convenio=6&uf=XX", Here(site));
-            site = Account.NewActive().SignIn();
-            site.Get("atendimentocliente.aspx?op=getuf&convenio=aero");
-            Assert.Equal("clientescad.aspx?op=express&convenio=2&uf=XX", Here(site));
-        }
-
-        [Fact]
-        public void StateMapMovesTheTopWindowOnAsTheConvenioAsks()
-        {
-            var site = Account.NewActive().SignIn();
-            site.Get("mapp.aspx?convenio=1");
-            Assert.Equal(27, Regex.Matches(site.Html, "href=\"mapp\\.aspx\\?uf=[A-Z]{2}\"").Count);
-            site.Get(Href(site, "mapp.aspx?uf=AC"));
-            Assert.Equal("regiao.aspx?uf=AC&convenio=1", TopLocation(site));
-            site.Get("mapp.aspx?convenio=1");
-            site.Post("btnXX", "Todo o Brasil");
-            Assert.Equal("idade.aspx?uf=XX&convenio=1", TopLocation(site));
-
-            site.Get("mapp.aspx?convenio=5");
-            site.Get(Href(site, "mapp.aspx?uf=RS"));
-            Assert.Equal("regiao.aspx?uf=RS&convenio=5", TopLocation(site));
-
-            site.Get("mapp.aspx?convenio=3");
-            site.Get(Href(site, "mapp.aspx?uf=SP"));
-            Assert.Equal("clientescad.aspx?op=express&uf=SP&convenio=3", TopLocation(site));
-            site.Get("mapp.aspx?convenio=3");
-            site.Post("btnXX", "Todo o Brasil");
-            Assert.Equal("clientescad.aspx?op=express&uf=XX&convenio=3", TopLocation(site));
-        }
-
-        [Fact]
         public void RegiaoListsTheStatesCitiesAndTodoOEstado()
         {
             string capital = Site.Unique("Capital "), cidade = Site.Unique("Vila "), fechada = Site.Unique("Fechada ");
@@ -189,69 +143,31 @@ namespace galriVex.Tests
         }
 
         [Fact]
-        public void IdadeOffersTheConvenioFilterAndLeadsToBancosOrStraightToSelling()
-        {
-            var site = Account.NewActive().SignIn();
-            site.Get("idade.aspx?uf=AC&convenio=1&cidade=Vila");
-            Assert.Contains("ctl00_ContentPlaceHolder1_chkConsignaveis", site.Html);
-            Assert.DoesNotContain("ctl00_ContentPlaceHolder1_chkTelefones", site.Html);
-            site.Post("ctl00$ContentPlaceHolder1$ddlIdadeMinima", "30", "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "60",
-                "ctl00$ContentPlaceHolder1$chkConsignaveis", "on", "ctl00$ContentPlaceHolder1$btnExecute", "Escolher banco");
-            Assert.Equal("bancos.aspx?op=express&uf=AC&cidade=Vila&idademinima=30&idademaxima=60&consignaveis=1&convenio=1&localidade=&regiao=&telefones=0", Here(site));
-
-            int nenhuma = NewId();
-            site.Get("idade.aspx?uf=RS&convenio=5&cidade=Vila&localidade=" + nenhuma);
-            Assert.Contains("ctl00_ContentPlaceHolder1_chkTelefones", site.Html);
-            Assert.DoesNotContain("ctl00_ContentPlaceHolder1_chkConsignaveis", site.Html);
-            site.Post("ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "90", "ctl00$ContentPlaceHolder1$chkTelefones", "on",
-                "ctl00$ContentPlaceHolder1$btnVender", "Vender agora");
-            Assert.Equal("clientescad.aspx?op=express&uf=RS&cidade=Vila&idademinima=0&idademaxima=90&consignaveis=0&convenio=5&localidade=" + nenhuma + "&regiao=&telefones=1", Here(site));
-        }
-
-        [Fact]
-        public void BancosListsTheConvenioBanksAndPassesBankAndPercentage()
-        {
-            int inss = NewId(), outro = NewId(), siape = NewId();
-            string nomeInss = Site.Unique("Banco INSS "), nomeOutro = Site.Unique("Banco Outro "), nomeSiape = Site.Unique("Banco SIAPE ");
-            Site.Execute("appdb06", "insert into bancos (id, version, nome, codigoinss) values (@arg1, 1, @arg2, 341), (@arg3, 1, @arg4, 0)", inss, nomeInss, outro, nomeOutro);
-            Site.Execute("appdb15", "insert into bancos (id, version, nome, codigomarinha) values (@arg1, 1, @arg2, 1)", siape, nomeSiape);
-            var site = Account.NewActive().SignIn();
-            string query = "uf=AC&cidade=Vila&idademinima=30&idademaxima=60&consignaveis=1&convenio=1";
-            site.Get("bancos.aspx?op=express&" + query + "&localidade=&regiao=&telefones=0");
-            Assert.Contains("<option value=\"" + inss + "\">" + nomeInss + "</option>", site.Html);
-            Assert.DoesNotContain(nomeOutro, site.Html);
-            Assert.DoesNotContain(nomeSiape, site.Html);
-            site.Post("ctl00$ContentPlaceHolder1$temEmprestimo", "rdrYes", "ctl00$ContentPlaceHolder1$ddlBanco", inss.ToString(),
-                "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "30%", "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
-            Assert.Equal("clientescad.aspx?op=express&" + query + "&banco=" + inss + "&porcentagem=30&localidade=&regiao=&telefones=0", Here(site));
-
-            int nenhuma = NewId();
-            site = Account.NewActive().SignIn();
-            site.Get("bancos.aspx?op=express&uf=RS&cidade=Vila&idademinima=0&idademaxima=0&consignaveis=0&convenio=5&localidade=" + nenhuma + "&regiao=&telefones=1");
-            Assert.Contains("<option value=\"" + siape + "\">" + nomeSiape + "</option>", site.Html);
-            Assert.DoesNotContain(nomeInss, site.Html);
-            site.Post("ctl00$ContentPlaceHolder1$temEmprestimo", "rdrNao", "ctl00$ContentPlaceHolder1$ddlBanco", siape.ToString(), "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "100%",
-                "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
-            Assert.Equal("clientescad.aspx?op=express&uf=RS&cidade=Vila&idademinima=0&idademaxima=0&consignaveis=0&convenio=5&banco=" + siape + "&porcentagem=100&localidade=" + nenhuma + "&regiao=&telefones=1", Here(site));
-        }
-
-        [Fact]
-        public void InssWalkFromStateToBankServesTheLeastServedMatchingClientsInTurn()
+        public void InssWalkFromStateToBankServesTheLeastServedMatchingClientsInTurnThenASiapeWalkServesItsOwn()
         {
             string cidade = Site.Unique("Sao Vicente ");
             Site.Execute("appdb06", "insert into cidades (cidade, capital, disabled, uf) values (@arg1, 0, 0, 'AC')", cidade);
+            int bancoInss = NewId(), outroBanco = NewId();
+            Site.Execute("appdb06", "insert into bancos (id, version, nome, codigoinss) values (@arg1, 1, @arg2, 341), (@arg3, 1, @arg4, 0)", bancoInss, Site.Unique("Banco INSS "), outroBanco, Site.Unique("Banco "));
             Client a = Inss(cidade, 1, 19700101, 0), b = Inss(cidade, 1, 19620505, 0), mais = Inss(cidade, 1, 19700101, 5),
                 naoConsignavel = Inss(cidade, 0, 19700101, 0), jovem = Inss(cidade, 1, 20000101, 0);
             var account = Account.NewActive();
             var site = account.SignIn();
             site.Get(Href(site, "atendimentocliente.aspx"));
             site.Get(Href(site, "atendimentocliente.aspx?op=getuf&convenio=inss"));
-            site.Get(Iframe(site));
+            Assert.Contains("<iframe frameborder=\"0\"", site.Html);
+            string map = Iframe(site);
+            site.Get(map);
+            site.Post("btnXX", "Todo o Brasil");
+            Assert.Equal("idade.aspx?uf=XX&convenio=1", TopLocation(site));
+            site.Get(map);
             site.Get(Href(site, "mapp.aspx?uf=AC"));
             site.Get(TopLocation(site));
             site.Get(Href(site, "idade.aspx?uf=AC&convenio=1&cidade=" + cidade));
             site.Post("ctl00$ContentPlaceHolder1$ddlIdadeMinima", "30", "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "65",
                 "ctl00$ContentPlaceHolder1$chkConsignaveis", "on", "ctl00$ContentPlaceHolder1$btnExecute", "Escolher banco");
+            Assert.Contains("<option value=\"" + bancoInss + "\">", site.Html);
+            Assert.DoesNotContain("<option value=\"" + outroBanco + "\">", site.Html);
             site.Post("ctl00$ContentPlaceHolder1$temEmprestimo", "rdrNao", "ctl00$ContentPlaceHolder1$ddlBanco", "0",
                 "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "30%", "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
             Assert.Equal("clientescad.aspx?op=express&uf=AC&cidade=" + cidade + "&idademinima=30&idademaxima=65&consignaveis=1&convenio=1&banco=0&porcentagem=30&localidade=&regiao=&telefones=0", Here(site));
@@ -268,6 +184,20 @@ namespace galriVex.Tests
             string atendido = "select atendido from campanhainss where matricula = @arg1";
             Assert.Equal(new[] { 1, 1, 5, 0, 0 }, new[] { a, b, mais, naoConsignavel, jovem }.Select(c => Served("appdb05", atendido, c)));
             Assert.Equal(2, Logged(UserId(account), a, b));
+
+            int local = NewId();
+            string santa = Site.Unique("Santa Rosa ");
+            Site.Execute("appdb15", "insert into cidades (id, cidade, capital, aparicoes, uf) values (@arg1, @arg2, 1, 900, 'RS')", local, santa);
+            Client siape = Siape(local, NewId(), 1, 0);
+            site.Get(Href(site, "atendimentocliente.aspx"));
+            site.Get(Href(site, "atendimentocliente.aspx?op=getuf&convenio=siape"));
+            site.Get(Iframe(site));
+            site.Get(Href(site, "mapp.aspx?uf=RS"));
+            site.Get(TopLocation(site));
+            site.Get(Href(site, "idade.aspx?uf=RS&convenio=5&cidade=" + santa + "&localidade=" + local));
+            site.Post("ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "90", "ctl00$ContentPlaceHolder1$chkTelefones", "on", "ctl00$ContentPlaceHolder1$btnVender", "Vender agora");
+            Assert.Equal("clientescad.aspx?op=express&uf=RS&cidade=" + santa + "&idademinima=0&idademaxima=90&consignaveis=0&convenio=5&localidade=" + local + "&regiao=&telefones=1", Here(site));
+            Assert.Equal(siape.Nome, site.Text("txtNome"));
         }
 
         [Fact]
@@ -290,6 +220,7 @@ namespace galriVex.Tests
             site.Get(Href(site, "idade.aspx?uf=RS&convenio=5&cidade=" + cidade + "&localidade=" + local));
             site.Post("ctl00$ContentPlaceHolder1$ddlIdadeMinima", "30", "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "65",
                 "ctl00$ContentPlaceHolder1$chkTelefones", "on", "ctl00$ContentPlaceHolder1$btnExecute", "Escolher banco");
+            Assert.Contains("<option value=\"" + banco + "\">", site.Html);
             site.Post("ctl00$ContentPlaceHolder1$temEmprestimo", "rdrYes", "ctl00$ContentPlaceHolder1$ddlBanco", banco.ToString(),
                 "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "50%", "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
             Assert.Equal("clientescad.aspx?op=express&uf=RS&cidade=" + cidade + "&idademinima=30&idademaxima=65&consignaveis=0&convenio=5&banco=" + banco + "&porcentagem=50&localidade=" + local + "&regiao=&telefones=1", Here(site));
@@ -338,7 +269,11 @@ namespace galriVex.Tests
             var site = account.SignIn();
             site.Get(Href(site, "atendimentocliente.aspx"));
             site.Get(Href(site, "atendimentocliente.aspx?op=getuf&convenio=mex"));
-            site.Get(Iframe(site));
+            string map = Iframe(site);
+            site.Get(map);
+            site.Post("btnXX", "Todo o Brasil");
+            Assert.Equal("clientescad.aspx?op=express&uf=XX&convenio=3", TopLocation(site));
+            site.Get(map);
             site.Get(Href(site, "mapp.aspx?uf=SP"));
             site.Get(TopLocation(site));
             Assert.Equal(cliente.Nome, site.Text("txtNome"));

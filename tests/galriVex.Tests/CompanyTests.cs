@@ -21,7 +21,7 @@ namespace galriVex.Tests
         }
 
         /// <summary>Posts a popup that answers with a redirect to "javascript: window.close();", which no browser follows.</summary>
-        static void PostToWindowClose(Site site, params string[] nameValues)
+        internal static void PostToWindowClose(Site site, params string[] nameValues)
         {
             var e = Assert.Throws<AggregateException>(() => site.Post(nameValues));
             Assert.Contains("Only 'http' and 'https'", e.InnerException.Message);
@@ -144,9 +144,10 @@ namespace galriVex.Tests
             string email = dom + "@filial.example";
             Assert.Contains("sendmail.aspx?email=" + email, site.Html);
             site.Get("sendmail.aspx?email=" + email);
-            site.Post(F + "txtTitulo", "Informativo", F + "txtMSG", "Nova tabela de juros " + dom, F + "btnSend", "Enviar");
+            site.Post(F + "txtTitulo", "Informativo " + dom, F + "txtMSG", "Nova tabela de juros " + dom, F + "btnSend", "Enviar");
             Assert.Contains("Email enviado com sucesso para " + email, site.Html);
             Assert.Contains("Nova tabela de juros " + dom, Site.LastMailTo(email));
+            Assert.Contains("Subject: Informativo " + dom + "\r\n", Site.LastMailTo(email));
         }
 
         [Fact]

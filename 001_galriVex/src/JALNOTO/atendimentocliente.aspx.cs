@@ -40,6 +40,7 @@ namespace galriVex.JALNOTO
             Global.GetFromCookie(SLDSession, Response, Request);
             if (!IsPostBack)
             {
+                Session["hdfultimamatricula"] = null;
                 if (Request["op"] == "getuf")
                 {
                     string convenio = Request["convenio"];

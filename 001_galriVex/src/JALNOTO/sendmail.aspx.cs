@@ -29,9 +29,9 @@ namespace galriVex.JALNOTO
         }
         protected void Page_Load(object sender, EventArgs e)
         {
-            txtTitulo.Text = "[LanvoTor] Informativo " + SLDSession.LoggedUser.Login;
             if (!Page.IsPostBack)
             {
+                txtTitulo.Text = "[LanvoTor] Informativo " + SLDSession.LoggedUser.Login;
                 txtTitulo.Text = Request["title"];
                 txtMSG.Text = Request["msg"];
             }
