@@ -8,19 +8,10 @@ for h in mysql.db.example mysql.records.example; do
   grep -qE "^127\.0\.0\.1[[:space:]]+(.*[[:space:]])?$h([[:space:]]|\$)" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts
 done
 
-CNF=/etc/mysql/mariadb.conf.d/99-galrivex.cnf
-WANT="[mysqld]
-bind-address = 127.0.0.1
-port = 3306
-skip-networking = 0
-lower_case_table_names = 1"
-[ "$(cat $CNF 2>/dev/null)" = "$WANT" ] || echo "$WANT" > $CNF
-
 [ -d /var/lib/mysql/mysql ] || mariadb-install-db --user=mysql --datadir=/var/lib/mysql > /dev/null
 install -d -o mysql -g mysql /run/mysqld
 
 up() { mysqladmin --protocol=socket -uroot ping > /dev/null 2>&1; }
-settings() { mysql --protocol=socket -uroot -N -e "select concat(@@port, ' ', @@skip_networking + 0, ' ', @@bind_address, ' ', @@lower_case_table_names)"; }
 start() {
   service mariadb start > /dev/null 2>&1 || true
   if ! up; then
@@ -31,12 +22,6 @@ start() {
 }
 
 up || start
-if [ "$(settings)" != "3306 0 127.0.0.1 1" ]; then
-  mysqladmin --protocol=socket -uroot shutdown
-  for i in $(seq 1 30); do up || break; sleep 1; done
-  start
-  [ "$(settings)" = "3306 0 127.0.0.1 1" ] || { echo "MariaDB settings: $(settings)" >&2; exit 1; }
-fi
 
 if [ "$1" = "--reset" ]; then
   for f in "$ROOT"/001_galriVex/sql/*.sql; do

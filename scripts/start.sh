@@ -5,16 +5,17 @@ set -e
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 WEB=$ROOT/001_galriVex/src/JALNOTO
 RUN=/tmp/galrivex
-pkill -f OutsideServers.exe || true
-pkill -f fastcgi-mono-server4 && sleep 1 || true
-[ -f $RUN/nginx/nginx.pid ] && kill "$(cat $RUN/nginx/nginx.pid)" 2>/dev/null && sleep 1 || true
+# Stops only the processes these scripts started, by the ids they recorded.
+stop() { [ -f $RUN/$1.pid ] && kill "$(cat $RUN/$1.pid)" 2>/dev/null && sleep 1; rm -f $RUN/$1.pid; }
+stop stubs; stop fastcgi; stop nginx/nginx
 bash "$ROOT/scripts/db.sh" "$@"
 mkdir -p $RUN/mail $RUN/stubs $RUN/pagseguro $RUN/nginx
-for h in www010.dataprev.gov.br consulta2.confirmeonline.com.br; do
+for h in www010.dataprev.gov.br consulta2.confirmeonline.com.br consulta.example; do
   grep -q " $h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts
 done
 [ -f $RUN/stubs/people.tsv ] || cp "$ROOT/stubs/OutsideServers/people.tsv" $RUN/stubs/people.tsv
 nohup mono "$ROOT/stubs/OutsideServers/bin/OutsideServers.exe" http://127.0.0.1:8091/ $RUN/stubs/people.tsv > $RUN/stubs.log 2>&1 &
+echo $! > $RUN/stubs.pid
 cat > $RUN/nginx/nginx.conf <<CONF
 worker_processes 1;
 pid $RUN/nginx/nginx.pid;
@@ -41,7 +42,7 @@ http {
   }
   server {
     listen 127.0.0.1:80;
-    server_name www010.dataprev.gov.br consulta2.confirmeonline.com.br;
+    server_name www010.dataprev.gov.br consulta2.confirmeonline.com.br consulta.example;
     location / { proxy_pass http://127.0.0.1:8091; proxy_set_header Host \$host; }
   }
 }
