@@ -100,6 +100,8 @@ namespace galriVex.Tests
             Assert.Contains("pagseguro/checkout?code=" + code, site.Html);
             Assert.Equal(1L, Convert.ToInt64(Site.Scalar("select count(*) from pagamentos where empresa = @arg1", a.Empresa)));
             Assert.Contains(code, Site.LastMailTo(a.Email));
+            site.Get("Default.aspx");
+            Assert.EndsWith("login.aspx", site.Url.AbsolutePath);
         }
 
         [Fact]

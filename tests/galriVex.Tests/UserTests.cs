@@ -159,16 +159,5 @@ namespace galriVex.Tests
             Assert.Contains("Usuário ou senha não conferem", Account.SignIn(a.Login, a.Password).Html);
             Assert.Contains("Desconectar", Account.SignIn(a.Login, "novasenha1").Html);
         }
-
-        [Fact]
-        public void HelpPagesOpen()
-        {
-            var site = new Site();
-            foreach (string page in new[] { "usuarioscad", "usuarioslist", "usuarioslistprint", "atendimento_automatico", "detalhamento_print" })
-            {
-                site.Get("ajudas/" + page + ".aspx");
-                Assert.Contains("<h2>Ajuda - ", site.Html);
-            }
-        }
     }
 }

@@ -12,7 +12,6 @@
     <script type="text/javascript">
         function submitform() { document.forms[0].submit(); }
         function ShowChangeKey() { document.getElementById('changekey').style.display = 'block'; }
-        function HideChangeKey() { document.getElementById('changekey').style.display = 'none'; }
     </script>
 </head>
 <body>
@@ -44,7 +43,7 @@
             <p>Nova senha<br /><asp:TextBox ID="txtNovaSenha" runat="server" TextMode="Password" /></p>
             <p>Confirmar senha<br /><asp:TextBox ID="txtConfirmarSenha" runat="server" TextMode="Password" /></p>
             <asp:Button ID="btnOk" runat="server" Text="Alterar" OnClick="lblAlteraSenha_Click" />
-            <asp:Button ID="btnCancel" runat="server" Text="Cancelar" OnClientClick="HideChangeKey(); return false;" />
+            <asp:Button ID="btnCancel" runat="server" Text="Cancelar" />
             <asp:Literal ID="ltrAlterarSenha" runat="server" />
         </div>
         <div id="loginbox" style="display: none">

@@ -4,6 +4,4 @@
 <asp:Content ID="Content3" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Timer ID="Timer1" runat="server" Interval="5000" OnTick="Timer1_Tick" />
-    <h2>Consulta de clientes</h2>
-    <p>Pesquise clientes pelo CPF ou pela matrícula.</p>
 </asp:Content>

@@ -4,6 +4,4 @@
 <asp:Content ID="Content3" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Timer ID="Timer1" runat="server" Interval="5000" OnTick="Timer1_Tick" />
-    <h2>Atendimento automático</h2>
-    <p>Escolha o estado, a região, a idade e o banco, e receba o próximo cliente a atender.</p>
 </asp:Content>

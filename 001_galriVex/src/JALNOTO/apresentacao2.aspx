@@ -4,6 +4,4 @@
 <asp:Content ID="Content3" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Timer ID="Timer1" runat="server" Interval="5000" OnTick="Timer1_Tick" />
-    <h2>Empresas e usuários</h2>
-    <p>Cadastre sua empresa e os usuários da sua equipe.</p>
 </asp:Content>

@@ -2,6 +2,4 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
 </asp:Content>
 <asp:Content ID="Content3" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
-    <h2>Contato</h2>
-    <p>Para contratar um upgrade do seu plano ou tirar dúvidas, escreva para <a href="mailto:suporte@correio.example">suporte@correio.example</a>.</p>
 </asp:Content>
