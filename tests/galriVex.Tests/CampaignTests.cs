@@ -35,6 +35,25 @@ namespace galriVex.Tests
             return Regex.Match(site.Html, "<iframe [^>]*src=\"([^\"]*)\"").Groups[1].Value;
         }
 
+        /// <summary>From the menu to the state's page: Automático, the convênio, its map and the state. Where wholeCountry is given,
+        /// the map's "Todo o Brasil" button is tried first and must move the top window there.</summary>
+        static void FromMenuToState(Site site, string convenio, string uf, string wholeCountry = null)
+        {
+            site.Get(Href(site, "atendimentocliente.aspx"));
+            site.Get(Href(site, "atendimentocliente.aspx?op=getuf&convenio=" + convenio));
+            Assert.Contains("<iframe frameborder=\"0\"", site.Html);
+            string map = Iframe(site);
+            if (wholeCountry != null)
+            {
+                site.Get(map);
+                site.Post("btnXX", "Todo o Brasil");
+                Assert.Equal(wholeCountry, TopLocation(site));
+            }
+            site.Get(map);
+            site.Get(Href(site, "mapp.aspx?uf=" + uf));
+            site.Get(TopLocation(site));
+        }
+
         static string Here(Site site)
         {
             return Uri.UnescapeDataString(site.Url.PathAndQuery.TrimStart('/'));
@@ -153,16 +172,7 @@ namespace galriVex.Tests
                 naoConsignavel = Inss(cidade, 0, 19700101, 0), jovem = Inss(cidade, 1, 20000101, 0);
             var account = Account.NewActive();
             var site = account.SignIn();
-            site.Get(Href(site, "atendimentocliente.aspx"));
-            site.Get(Href(site, "atendimentocliente.aspx?op=getuf&convenio=inss"));
-            Assert.Contains("<iframe frameborder=\"0\"", site.Html);
-            string map = Iframe(site);
-            site.Get(map);
-            site.Post("btnXX", "Todo o Brasil");
-            Assert.Equal("idade.aspx?uf=XX&convenio=1", TopLocation(site));
-            site.Get(map);
-            site.Get(Href(site, "mapp.aspx?uf=AC"));
-            site.Get(TopLocation(site));
+            FromMenuToState(site, "inss", "AC", "idade.aspx?uf=XX&convenio=1");
             site.Get(Href(site, "idade.aspx?uf=AC&convenio=1&cidade=" + cidade));
             site.Post("ctl00$ContentPlaceHolder1$ddlIdadeMinima", "30", "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "65",
                 "ctl00$ContentPlaceHolder1$chkConsignaveis", "on", "ctl00$ContentPlaceHolder1$btnExecute", "Escolher banco");
@@ -189,11 +199,7 @@ namespace galriVex.Tests
             string santa = Site.Unique("Santa Rosa ");
             Site.Execute("appdb15", "insert into cidades (id, cidade, capital, aparicoes, uf) values (@arg1, @arg2, 1, 900, 'RS')", local, santa);
             Client siape = Siape(local, NewId(), 1, 0);
-            site.Get(Href(site, "atendimentocliente.aspx"));
-            site.Get(Href(site, "atendimentocliente.aspx?op=getuf&convenio=siape"));
-            site.Get(Iframe(site));
-            site.Get(Href(site, "mapp.aspx?uf=RS"));
-            site.Get(TopLocation(site));
+            FromMenuToState(site, "siape", "RS");
             site.Get(Href(site, "idade.aspx?uf=RS&convenio=5&cidade=" + santa + "&localidade=" + local));
             site.Post("ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "90", "ctl00$ContentPlaceHolder1$chkTelefones", "on", "ctl00$ContentPlaceHolder1$btnVender", "Vender agora");
             Assert.Equal("clientescad.aspx?op=express&uf=RS&cidade=" + santa + "&idademinima=0&idademaxima=90&consignaveis=0&convenio=5&localidade=" + local + "&regiao=&telefones=1", Here(site));
@@ -211,11 +217,7 @@ namespace galriVex.Tests
                 semTelefone = Siape(local, banco, 0, 0), outro = Siape(local, outroBanco, 1, 0);
             var account = Account.NewActive();
             var site = account.SignIn();
-            site.Get(Href(site, "atendimentocliente.aspx"));
-            site.Get(Href(site, "atendimentocliente.aspx?op=getuf&convenio=siape"));
-            site.Get(Iframe(site));
-            site.Get(Href(site, "mapp.aspx?uf=RS"));
-            site.Get(TopLocation(site));
+            FromMenuToState(site, "siape", "RS");
             Assert.Contains(cidade + " ( 900 dívidas )", site.Html);
             site.Get(Href(site, "idade.aspx?uf=RS&convenio=5&cidade=" + cidade + "&localidade=" + local));
             site.Post("ctl00$ContentPlaceHolder1$ddlIdadeMinima", "30", "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "65",
@@ -267,15 +269,7 @@ namespace galriVex.Tests
                 cliente.Cpf, cliente.Matricula, least - 1, outroEstado.Cpf, outroEstado.Matricula, least - 2);
             var account = Account.NewActive();
             var site = account.SignIn();
-            site.Get(Href(site, "atendimentocliente.aspx"));
-            site.Get(Href(site, "atendimentocliente.aspx?op=getuf&convenio=mex"));
-            string map = Iframe(site);
-            site.Get(map);
-            site.Post("btnXX", "Todo o Brasil");
-            Assert.Equal("clientescad.aspx?op=express&uf=XX&convenio=3", TopLocation(site));
-            site.Get(map);
-            site.Get(Href(site, "mapp.aspx?uf=SP"));
-            site.Get(TopLocation(site));
+            FromMenuToState(site, "mex", "SP", "clientescad.aspx?op=express&uf=XX&convenio=3");
             Assert.Equal(cliente.Nome, site.Text("txtNome"));
             Assert.Equal(least, Served("appdb07", "select atendimentos from matriculas where matricula = @arg1", cliente));
             Assert.Equal(least - 2, Served("appdb07", "select atendimentos from matriculas where matricula = @arg1", outroEstado));
