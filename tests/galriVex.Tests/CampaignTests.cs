@@ -69,6 +69,17 @@ namespace galriVex.Tests
             return Regex.Match(site.Html, "Consultas restantes</h4></div><div><h1>(-?\\d+)</h1>").Groups[1].Value;
         }
 
+        /// <summary>The record serves one of the two clients first and "Próximo cliente" the other, each taking one consultation.</summary>
+        static void ServesInTurn(Site site, Client a, Client b)
+        {
+            string first = site.Text("txtNome");
+            Assert.Contains(first, new[] { a.Nome, b.Nome });
+            Assert.Equal("9", Left(site));
+            site.Post("ctl00$ContentPlaceHolder1$Button4", "Próximo cliente");
+            Assert.Equal(first == a.Nome ? b.Nome : a.Nome, site.Text("txtNome"));
+            Assert.Equal("8", Left(site));
+        }
+
         static int UserId(Account a)
         {
             return Convert.ToInt32(Site.Scalar("select id from usuarios where login = @arg1 and disabled = 0", a.Login));
@@ -182,14 +193,9 @@ namespace galriVex.Tests
                 "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "30%", "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
             Assert.Equal("clientescad.aspx?op=express&uf=AC&cidade=" + cidade + "&idademinima=30&idademaxima=65&consignaveis=1&convenio=1&banco=0&porcentagem=30&localidade=&regiao=&telefones=0", Here(site));
 
-            string first = site.Text("txtNome");
-            Assert.Contains(first, new[] { a.Nome, b.Nome });
             Assert.Equal(cidade, Hidden(site, "hdfCidade"));
-            Assert.Equal("9", Left(site));
             Assert.Contains("<a href=\"javascript:document.getElementById('ctl00_ContentPlaceHolder1_Button4').click();\"><li><img src=\"images/play_green.png\">Próximo cliente", site.Html);
-            site.Post("ctl00$ContentPlaceHolder1$Button4", "Próximo cliente");
-            Assert.Equal(first == a.Nome ? b.Nome : a.Nome, site.Text("txtNome"));
-            Assert.Equal("8", Left(site));
+            ServesInTurn(site, a, b);
 
             string atendido = "select atendido from campanhainss where matricula = @arg1";
             Assert.Equal(new[] { 1, 1, 5, 0, 0 }, new[] { a, b, mais, naoConsignavel, jovem }.Select(c => Served("appdb05", atendido, c)));
@@ -227,12 +233,7 @@ namespace galriVex.Tests
                 "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "50%", "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
             Assert.Equal("clientescad.aspx?op=express&uf=RS&cidade=" + cidade + "&idademinima=30&idademaxima=65&consignaveis=0&convenio=5&banco=" + banco + "&porcentagem=50&localidade=" + local + "&regiao=&telefones=1", Here(site));
 
-            string first = site.Text("txtNome");
-            Assert.Contains(first, new[] { a.Nome, b.Nome });
-            Assert.Equal("9", Left(site));
-            site.Post("ctl00$ContentPlaceHolder1$Button4", "Próximo cliente");
-            Assert.Equal(first == a.Nome ? b.Nome : a.Nome, site.Text("txtNome"));
-            Assert.Equal("8", Left(site));
+            ServesInTurn(site, a, b);
 
             string aparicoes = "select aparicoes from campanha where matricula = @arg1";
             Assert.Equal(new[] { 1, 1, 4, 0, 0 }, new[] { a, b, mais, semTelefone, outro }.Select(c => Served("appdb15", aparicoes, c)));
