@@ -45,8 +45,7 @@ namespace galriVex
                 retorno += character.ToString();
             }
 
-            retorno += valuetofill;
-            retorno = retorno.Replace(" ", "");
+            retorno += valuetofill.Replace(" ", "");
             return retorno.Substring(retorno.Length - lenght, lenght);
         }
         public string FillLeft(string character, int lenght, int valuetofill)

@@ -238,6 +238,11 @@ namespace galriVex.Tests
             string aparicoes = "select aparicoes from campanha where matricula = @arg1";
             Assert.Equal(new[] { 1, 1, 4, 0, 0 }, new[] { a, b, mais, semTelefone, outro }.Select(c => Served("appdb15", aparicoes, c)));
             Assert.Equal(2, Logged(UserId(account), a, b));
+
+            site.Get("idade.aspx?uf=XX&convenio=siape"); // the convênio's text form, which shows the phones box too: it counts there as well
+            site.Post("ctl00$ContentPlaceHolder1$chkTelefones", "on", "ctl00$ContentPlaceHolder1$btnExecute", "Escolher banco");
+            Assert.StartsWith("bancos.aspx?op=express&uf=XX&", Here(site));
+            Assert.EndsWith("&convenio=siape&localidade=&regiao=&telefones=1", Here(site));
         }
 
         [Fact]
@@ -291,12 +296,19 @@ namespace galriVex.Tests
             Assert.Equal("9", Left(site));
             Assert.Equal(0, Served("appdb05", "select atendido from campanhainss where matricula = @arg1", velho));
 
-            site = Account.NewActive().SignIn();
+            var account = Account.NewActive();
+            site = account.SignIn();
             site.Get("clientescad.aspx?op=express&uf=RS&cidade=X&idademinima=0&idademaxima=0&consignaveis=0&convenio=5&banco=" + NewId() + "&porcentagem=30&localidade=" + local + "&regiao=&telefones=0");
             Assert.Equal("", site.Text("txtNome"));
-            Assert.Equal("0000000000", site.Text("txtMatricula"));
+            Assert.Equal("", site.Text("txtMatricula"));
             Assert.Equal("9", Left(site));
             Assert.Equal(0, Served("appdb15", "select aparicoes from campanha where matricula = @arg1", outroBanco));
+            Assert.Equal(0L, Convert.ToInt64(Site.Scalar("select count(*) from logcampanha where usuario = @arg1", UserId(account))));
+
+            site = Account.NewActive().SignIn(); // a state with no SIAPE registration
+            site.Get("clientescad.aspx?op=express&uf=ZZ&convenio=5");
+            Assert.EndsWith("clientescad.aspx", site.Url.AbsolutePath);
+            Assert.Equal("", site.Text("txtNome"));
         }
     }
 }

@@ -36,19 +36,20 @@ namespace galriVex.Tests
         {
             var c = new Client();
             Site.Execute("appdb13", "insert into nomes (cpf, matricula, nome, convenio) values (@arg1, @arg2, @arg3, 1)", c.Cpf, c.Matricula, c.Nome);
-            Site.Execute("appdb04", "insert into matriculas (cpf, matricula, nome, especie, nascimento) values (@arg1, @arg2, @arg3, '41', 520815)", c.Cpf, c.Matricula, c.Nome);
+            Site.Execute("appdb04", "insert into matriculas (cpf, matricula, nome, especie, nascimento) values (@arg1, @arg2, @arg3, '41', 520831)", c.Cpf, c.Matricula, c.Nome);
             return c;
         }
 
-        /// <summary>Its payslip in the DataPrev cache: income 2.000,00, contribution 110,00 and a 250,00 loan, margin 317,00.</summary>
-        static Client NewInssClientWithPayslip()
+        /// <summary>Its payslip in the DataPrev cache: income 2.000,00 (as rubric 101 too, unless told otherwise), contribution
+        /// 110,00 and a 250,00 loan, margin 317,00.</summary>
+        static Client NewInssClientWithPayslip(bool incomeRubric = true)
         {
             var c = NewInssClient();
             string Row(string s) { return s.PadRight(80) + "\n"; }
             string html = "<html><body><pre>\n" + Row("NB <input name=\"NB\" value=\"" + c.Matricula + "\">" + c.Nome + " Situacao: ATIVO Ult.Atualiz: 05/06/2013")
                 + Row("MR: 2.000,00 Valor Liquido") + Row("Cpt 05/2013 Periodo: 01/05/2013") + Row("OP 1 Vld 31/12/2013")
                 + Row("Banco:00237 CEP: 01001-000 MACICA") + Row("|".PadRight(57) + "MACICA")
-                + Row("  101VALOR TOTAL DO MR      2.000,00  +") + Row("  201CONTRIB. PREVID.         110,00  -")
+                + (incomeRubric ? Row("  101VALOR TOTAL DO MR      2.000,00  +") : "") + Row("  201CONTRIB. PREVID.         110,00  -")
                 + Row("  216CONSIGNACAO EMPREST      250,00  -") + Row(" Val. Bruto") + "Liq. R$ 1.640,00   |\n</pre></body></html>";
             Site.Execute("appdb12", "insert into drv (ano, mes, dia, matricula, html) values (@arg1, @arg2, @arg3, @arg4, @arg5)",
                 DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, c.Matricula, html);
@@ -82,7 +83,7 @@ namespace galriVex.Tests
             Assert.EndsWith("clientescad.aspx", site.Url.AbsolutePath);
             Assert.Equal(c.Nome, site.Text("txtNome"));
             Assert.Equal(c.Formatted, site.Text("txtCPF"));
-            Assert.Equal("15/08/1952", site.Text("txtNascimento"));
+            Assert.Equal("31/08/1952", site.Text("txtNascimento"));
         }
 
         [Fact]
@@ -93,6 +94,8 @@ namespace galriVex.Tests
             site.Get(c.Record);
             Assert.Equal("317,00", site.Text("txtMargem"));
             Assert.Matches("<td>-</td><td>250,00</td>", site.Html);
+            site.Get(NewInssClientWithPayslip(false).Record); // the margin is then worked out from the gross
+            Assert.Equal("317,00", site.Text("txtMargem"));
         }
 
         [Fact]

@@ -20,11 +20,11 @@ namespace galriVex.Tests
             return int.Parse(m.Groups[1].Value);
         }
 
-        /// <summary>Posts a popup that answers with a redirect to "javascript: window.close();", which no browser follows.</summary>
+        /// <summary>Posts a popup that saves and answers with the script that closes its window.</summary>
         internal static void PostToWindowClose(Site site, params string[] nameValues)
         {
-            var e = Assert.Throws<AggregateException>(() => site.Post(nameValues));
-            Assert.Contains("Only 'http' and 'https'", e.InnerException.Message);
+            site.Post(nameValues);
+            Assert.Contains("<script>window.close();</script>", site.Html);
         }
 
         [Fact]
@@ -37,7 +37,46 @@ namespace galriVex.Tests
             Assert.Contains("Filial de Teste Ltda", site.Html);
             Assert.Equal(a.Empresa, Convert.ToInt32(Site.Latest("master", id)));
             Assert.Equal(id, Convert.ToInt32(Site.Scalar("select empresa from usuarios where login = @arg1 and disabled = 0", "admin@" + dom)));
-            Assert.Contains("O login admin@" + dom + " foi criado", Site.LastMailTo(a.Email));
+            string mail = Site.LastMailTo(a.Email);
+            Assert.Contains("O login admin@" + dom + " foi criado", mail);
+            string password = Regex.Match(mail, "A senha de acesso é (\\S+)</p>").Groups[1].Value;
+            Assert.NotEqual("123456", password);
+            Assert.Contains("Desconectar", Account.SignIn("admin@" + dom, password).Html);
+        }
+
+        [Fact]
+        public void EditKeepsTheMasterOfACompanyBelowAnother()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            int filial = NewCompany(site, a, Site.Unique("filial"));
+            string dom = Site.Unique("loja");
+            site.Get("empresascad.aspx?object=empresas&op=novo");
+            site.Post(F + "txtRazaoSocial", "Loja da Filial Ltda", F + "txtNomeFantasia", dom, F + "txtCNPJ", Site.Unique("2"),
+                F + "txtEmail", dom + "@filial.example", F + "txtTelefone1", "1932105000", F + "ddlSublocadoDe", filial.ToString(), F + "chkAtivo", "on");
+            int loja = Convert.ToInt32(Regex.Match(site.Url.Query, "id=(\\d+)").Groups[1].Value);
+            site.Get("empresascad.aspx?object=empresas&op=edit&id=" + loja);
+            string master = Regex.Match(site.Html, "<option selected=\"selected\" value=\"(\\d+)\"").Groups[1].Value;
+            Assert.Equal(filial.ToString(), master);
+            site.Post(F + "txtRazaoSocial", "Loja Renomeada Ltda", F + "txtEmail", dom + "@filial.example",
+                F + "txtTelefone1", "1932105000", F + "ddlSublocadoDe", master, F + "chkAtivo", "on");
+            Assert.Equal("Loja Renomeada Ltda", Site.Latest("razao", loja));
+            Assert.Equal(filial, Convert.ToInt32(Site.Latest("master", loja)));
+        }
+
+        [Fact]
+        public void EditThatTheDatabaseRefusesLeavesTheCompanyAsItWas()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            string dom = Site.Unique("longa");
+            int id = NewCompany(site, a, dom, "Antiga " + dom);
+            site.Get("empresascad.aspx?object=empresas&op=edit&id=" + id);
+            site.Post(F + "txtRazaoSocial", "Comercio de Produtos Alimenticios do Nordeste e do Norte Ltda", // longer than the column
+                F + "txtEmail", dom + "@filial.example", F + "txtTelefone1", "1932105000", F + "ddlSublocadoDe", a.Empresa.ToString(), F + "chkAtivo", "on");
+            Assert.Equal(0, Convert.ToInt32(Site.Scalar("select disabled from empresas where id = @arg1 order by version desc limit 1", id)));
+            site.Get("empresaslist.aspx");
+            Assert.Contains("Antiga " + dom, site.Html);
         }
 
         [Fact]
@@ -109,13 +148,13 @@ namespace galriVex.Tests
             var a = Account.NewActive();
             var site = a.SignIn();
             int id = NewCompany(site, a, Site.Unique("contato"));
-            string note = "Ligamos e falamos com o gerente " + Site.Unique("n");
+            string note = "Ligamos & falamos com o gerente " + Site.Unique("n");
             site.Get("empresasacc.aspx?id=" + id);
             PostToWindowClose(site, F + "txtResumo", note);
             site.Get("empresasacc.aspx?id=" + id);
-            Assert.Contains(note, site.Html);
+            Assert.Contains(System.Net.WebUtility.HtmlEncode(note), site.Html);
             site.Get("empresasaccprint.aspx?id=" + id);
-            Assert.Contains(note, site.Html);
+            Assert.Contains(System.Net.WebUtility.HtmlEncode(note), site.Html);
             Assert.Contains(a.Login, site.Html);
         }
 
@@ -127,8 +166,8 @@ namespace galriVex.Tests
             string dom = Site.Unique("impr");
             int id = NewCompany(site, a, dom, "Impressa " + dom);
             site.Get("empresaslistprint.aspx");
-            Assert.Contains("Empresa de Teste Ltda", site.Html);
-            Assert.Contains("Impressa " + dom, site.Html);
+            Assert.Contains("<h1>Empresa de Teste Ltda</h1>", site.Html);
+            Assert.Contains("<h3>Impressa " + dom + "</h3>", site.Html);
             site.Get("empresasprint.aspx?id=" + id);
             Assert.Contains("Impressa " + dom, site.Html);
             Assert.Contains(dom + "@filial.example", site.Html);
@@ -157,9 +196,9 @@ namespace galriVex.Tests
             var site = a.SignIn();
             int id = NewCompany(site, a, Site.Unique("deb"));
             site.Get("financeiro_debito.aspx?id=" + id);
-            site.Post(F + "txtTitulo", "Taxa de adesao", F + "txtValor", "150,00", F + "txtDataBase", DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"), F + "btnConfirm", "Confirmar");
+            site.Post(F + "txtTitulo", "Taxa de adesao & multa", F + "txtValor", "150,00", F + "txtDataBase", DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"), F + "btnConfirm", "Confirmar");
             site.Get("extratofinanceiro.aspx?object=empresas&op=extratofinanceiro&id=" + id);
-            Assert.Contains("Taxa de adesao", site.Html);
+            Assert.Contains("Taxa de adesao &amp; multa|", site.Html);
             Assert.Contains("Debito Presente: -150", site.Html);
         }
 
@@ -191,7 +230,7 @@ namespace galriVex.Tests
             Assert.Equal(DateTime.Today.AddDays(-9), Convert.ToDateTime(Site.Latest("proximovencimento", id)).Date);
             Assert.Equal(3, Convert.ToInt32(Site.Scalar("select limiteusuarios from usuarios where empresa = @arg1 and login like 'admin%' and disabled = 0", id)));
             site.Get("extratofinanceiro.aspx?object=empresas&op=extratofinanceiro&id=" + id);
-            Assert.Contains("Mensalidade plano " + Site.Scalar("select nome from planos where id = 11"), site.Html);
+            Assert.Contains("Mensalidade plano " + Site.Scalar("select nome from planos where id = 11"), System.Net.WebUtility.HtmlDecode(site.Html));
         }
 
         [Fact]
@@ -208,7 +247,7 @@ namespace galriVex.Tests
         }
 
         [Fact]
-        public void PlusWithAWrongPasswordIsRefusedAndAddsNothing()
+        public void PlusIsAddedOnlyWithTheCodesPassword()
         {
             var a = Account.NewActive();
             var site = a.SignIn();
@@ -218,6 +257,11 @@ namespace galriVex.Tests
             Assert.Contains("ops.aspx", site.Url.AbsolutePath);
             Assert.Contains("senha invalida", Uri.UnescapeDataString(site.Url.Query));
             Assert.Equal(0, Convert.ToInt32(Site.Latest("plus", id)));
+
+            site.Get("plusadd.aspx?id=" + id);
+            PostToWindowClose(site, F + "txtPagamento", "5", F + "txtSenha", "SENHA_PLACEHOLDER", F + "btnExecutar", "Executar");
+            Assert.StartsWith("Operação salva", site.Html);
+            Assert.Equal(5, Convert.ToInt32(Site.Latest("plus", id)));
         }
     }
 }

@@ -46,6 +46,9 @@ namespace galriVex.Tests
         {
             var site = Account.NewActive().SignIn();
             string title = Site.Unique("cli"), email = title + "@cliente.example";
+            PostProduza(site, title, "contato," + email, "segredo123"); // a comma typed for a dot: no mail can be sent to it
+            Assert.Contains("Falha ao enviar email", site.Html);
+            Assert.Equal(0L, Convert.ToInt64(Site.Scalar("select count(*) from usuarios where login = @arg1", "admin@" + title)));
             PostProduza(site, title, email, "segredo123");
             Assert.EndsWith("default.aspx", site.Url.AbsolutePath.ToLower());
             int id = Convert.ToInt32(Site.Scalar("select id from empresas where dominio = @arg1 and email = @arg2 and vendedor = 'juliana' and disabled = 0", title, email));
@@ -74,6 +77,12 @@ namespace galriVex.Tests
             int shown = Number(site, "lblEmpresasCadastradas");
             Assert.InRange(shown, before, Convert.ToInt64(Site.Scalar(count)));
             Assert.Equal(8, Regex.Matches(site.Html, "\\[new Date\\(").Count); // the week's sign-ups, a point a day
+
+            DateTime sunday = DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek);
+            Site.Execute("appdb06", "insert into acessos (data, usuario) values (@arg1, 0)", sunday.AddSeconds(1));
+            site.Get("dash.aspx");
+            Assert.Equal(Convert.ToInt64(Site.Scalar("select count(*) from acessos where data >= @arg1 and data < @arg2", sunday, sunday.AddDays(7))),
+                Number(site, "lblConsultasSemana"));
 
             Account.SignUp(new Site());
             site.PostEvent(F + "Timer1", "");

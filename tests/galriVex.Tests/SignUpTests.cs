@@ -33,6 +33,22 @@ namespace galriVex.Tests
         }
 
         [Fact]
+        public void SignUpWhoseMailCannotBeSentLeavesNothingSoTheCorrectedOneGoesThrough()
+        {
+            var site = new Site();
+            var a = new Account { Title = Site.Unique("emp") };
+            a.Email = "contato," + a.Title + "@cliente.example"; // a comma typed for a dot: no mail can be sent to it
+            a.Send(site);
+            Assert.Contains("Falha ao enviar email", site.Html);
+            Assert.Equal(0L, Convert.ToInt64(Site.Scalar("select count(*) from empresas where dominio = @arg1", a.Title)));
+            Assert.Equal(0L, Convert.ToInt64(Site.Scalar("select count(*) from usuarios where login = @arg1", a.Login)));
+            a.Email = "contato." + a.Title + "@cliente.example";
+            a.Send(site);
+            Assert.EndsWith("activating.aspx", site.Url.AbsolutePath);
+            Assert.NotEqual("", a.MailedKey());
+        }
+
+        [Fact]
         public void ReenvioSendsTheLinkAgainWhileTheCompanyIsInactive()
         {
             var site = new Site();

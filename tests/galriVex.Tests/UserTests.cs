@@ -89,6 +89,52 @@ namespace galriVex.Tests
         }
 
         [Fact]
+        public void NewUserWithATakenLoginIsRefused()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            string login = Site.Unique("vend");
+            NewUser(site, a, login);
+            site.Get("usuarioscad.aspx?object=usuarios&op=novo");
+            site.Post(F + "txtUser", "Outro Vendedor", F + "txtEmail", "outro." + login + "@vendas.example", F + "txtLogin", login,
+                F + "txtSenha", "senha123", F + "ddlEmpresas", a.Empresa.ToString(), F + "ddlGrupo", "5",
+                F + "txtLimiteUsuariosFilhos", "0", F + "chkAtivo", "on");
+            Assert.Contains("Já existe este título de empresa em nossas bases", site.Html);
+            Assert.Equal(1L, Convert.ToInt64(Site.Scalar("select count(distinct id) from usuarios where login = @arg1", login + "@" + a.Title)));
+        }
+
+        [Fact]
+        public void UncheckedActiveBoxDisablesTheUserWhomTheSearchOfDisabledOnesFinds()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            string login = Site.Unique("vend");
+            int id = NewUser(site, a, login, "Vendedor Desligado");
+            site.Get("usuarioscad.aspx?object=usuarios&op=edit&id=" + id);
+            site.Post(F + "txtUser", "Vendedor Desligado", F + "txtEmail", login + "@vendas.example", F + "txtLogin", login,
+                F + "ddlEmpresas", a.Empresa.ToString(), F + "ddlGrupo", "5"); // the unchecked box is not sent
+            Assert.Equal(1, Convert.ToInt32(Site.Scalar("select disabled from usuarios where id = @arg1 order by version desc limit 1", id)));
+            Assert.Contains("Usuário ou senha não conferem", Account.SignIn(login + "@" + a.Title, "senha123").Html);
+
+            site.Get("usuarioslist.aspx");
+            string search = Regex.Match(site.Html, "<input type=\"image\" name=\"(ctl00\\$ContentPlaceHolder1\\$[^\"]+)\"").Groups[1].Value;
+            site.Post(F + "txtPesquisa", login, F + "chkDisableds", "on", search + ".x", "1", search + ".y", "1");
+            Assert.Contains("showall=true", site.Url.Query);
+            Assert.Contains("Vendedor Desligado", site.Html);
+        }
+
+        [Fact]
+        public void MasterShowsTheUsersNameAsText()
+        {
+            var a = Account.NewActive();
+            var site = a.SignIn();
+            string login = Site.Unique("vend");
+            NewUser(site, a, login, "Vendas \"Norte\" & Sul");
+            var user = Account.SignIn(login + "@" + a.Title, "senha123");
+            Assert.Contains("title=\"Vendas &quot;Norte&quot; &amp; Sul\">" + login + "@" + a.Title + "</a>", user.Html);
+        }
+
+        [Fact]
         public void DeleteConfirmedTakesTheUserOutOfTheList()
         {
             var a = Account.NewActive();

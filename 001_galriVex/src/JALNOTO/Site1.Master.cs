@@ -206,7 +206,7 @@ namespace galriVex.JALNOTO
 
                 string lst = "";
                 lst = "<li id=\"menu-item-usuario\" " + attr + ">";
-                lst += "<a href=\"mypage.aspx\" title=\"" + SLDSession.LoggedUser.Nome + "\">" + SLDSession.LoggedUser.Login + "</a>";
+                lst += "<a href=\"mypage.aspx\" title=\"" + HttpUtility.HtmlEncode(SLDSession.LoggedUser.Nome) + "\">" + HttpUtility.HtmlEncode(SLDSession.LoggedUser.Login) + "</a>";
                 lst += "   <ul style=\"display: none;\" class=\"sub-menu\">";
 
                 attr = "class=\"first_child\"";

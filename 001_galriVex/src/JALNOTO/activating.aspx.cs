@@ -96,6 +96,10 @@ namespace galriVex.JALNOTO
                     if (empresas.Email.Send("[Ativação de conta LanvoTor]", msg))
                     {
                     }
+                    else
+                    {
+                        Response.Redirect("ops.aspx?msg=ocorreu uma falha ao enviar o email com dados da ativação");
+                    }
                 }
                 else
                 {

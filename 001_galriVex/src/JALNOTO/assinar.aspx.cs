@@ -236,6 +236,8 @@ namespace galriVex.JALNOTO
                     }
                     else
                     {
+                        SLDSession.ExecuteNonQuery("delete from usuarios where id = @arg1", userid);
+                        SLDSession.ExecuteNonQuery("delete from empresas where id = @arg1", emp);
                         throw new Exception("Falha ao enviar email. Verifique as informações e tente novamente!");
                     }
                     }

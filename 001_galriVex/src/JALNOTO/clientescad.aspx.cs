@@ -380,8 +380,8 @@ namespace galriVex.JALNOTO
                             this.SLDSession.LoggedEmpresa);
                 }
 
-                string identificacao = "<a href=\"#\" onclick=\"window.open('clientes_agendamento.aspx?cpf=" + this.hdfCPF.Value +
-                    "&matricula=" + this.hdfMatricula.Value + "'  ,'_blank','height=500,location=0,menubar=0,scroolbars=0,status=0,toolbar=0,width=400')\" ><li><img src=\"images/clock.png\">Agendar atendimento</img></li></a>";
+                string identificacao = "<a href=\"#\" onclick=\"window.open('clientes_agendamento.aspx?cpf=" + Uri.EscapeDataString(this.hdfCPF.Value) +
+                    "&matricula=" + Uri.EscapeDataString(this.hdfMatricula.Value) + "'  ,'_blank','height=500,location=0,menubar=0,scroolbars=0,status=0,toolbar=0,width=400')\" ><li><img src=\"images/clock.png\">Agendar atendimento</img></li></a>";
 
                 if (convenio == Convenios.INSS || convenio == Convenios.INSS_PLUS)
                 {
@@ -612,6 +612,8 @@ namespace galriVex.JALNOTO
                 ret = SessionMarinha.GetObjects("select matriculas.cpf,matriculas.matricula from matriculas,dividas where matriculas.matricula = dividas.matricula and (datediff((CONCAT('20', substr(prazo,3,2),'/', substr(prazo,1,2),'/01')),now()) < 1100) order by atendimentos limit 1");
 
 
+                if (ret.Length == 0) return;
+
                 string cpf_ = ret[0][0].ToString();
                 string matricula_ = ret[0][1].ToString();
 
@@ -734,6 +736,8 @@ namespace galriVex.JALNOTO
                 ret = SessionAero.GetObjects("select matriculas.cpf, matriculas.matricula from matriculas,dividas where matriculas.matricula = dividas.matricula and (datediff((CONCAT('20', substr(prazo,3,2),'/', substr(prazo,1,2),'/01')),now()) < 1530) order by atendimentos limit 1");
 
 
+                if (ret.Length == 0) return;
+
                 string cpf_ = ret[0][0].ToString();
                 string matricula_ = ret[0][1].ToString();
 
@@ -778,6 +782,8 @@ namespace galriVex.JALNOTO
                     ret = SessionSIAPE.GetObjects("select cpf,matricula from matriculas where uf = @arg1 order by atendimentos limit 1", Request["uf"]);
                 }
 
+                if (ret.Length == 0) return;
+
                 string cpf_ = ret[0][0].ToString();
                 string matricula_ = ret[0][1].ToString();
 
@@ -821,6 +827,8 @@ namespace galriVex.JALNOTO
                 {
                     ret = SessionEx.GetObjects("select cpf,matricula from matriculas where uf = @arg1 order by atendimentos limit 1", Request["uf"]);
                 }
+
+                if (ret.Length == 0) return;
 
                 string cpf_ = ret[0][0].ToString();
                 string matricula_ = ret[0][1].ToString();
@@ -923,6 +931,10 @@ namespace galriVex.JALNOTO
                 if (ret.Length > 0)
                 {
                     matricula_ = ret[0][0].ToString();
+                }
+                else
+                {
+                    return;
                 }
 
                 this.SLDSession.Connections.IndexadorSIAPE.ExecuteNonQuery("update campanha set aparicoes = aparicoes + 1 where matricula = @arg1", matricula_);

@@ -155,7 +155,7 @@ namespace galriVex.JALNOTO {
             lblConsultasMes.Text = SLDSession.ExecuteScalar("select count(*) from acessos where data >= @arg1 and data < @arg2", new object[] { new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1), new DateTime(DateTime.Now.AddMonths(1).Year, DateTime.Now.AddMonths(1).Month, 1) }).ToString();
 
             int wday = (int)DateTime.Now.DayOfWeek;
-            DateTime firstDayOfWeek = DateTime.Now.AddDays(wday * -1);
+            DateTime firstDayOfWeek = DateTime.Today.AddDays(wday * -1);
             DateTime lastDayOfWeek = firstDayOfWeek.AddDays(7);
 
             lblConsultasSemana.Text = SLDSession.ExecuteScalar("select count(*) from acessos  where data >= @arg1 and data < @arg2", new object[] { firstDayOfWeek, lastDayOfWeek }).ToString();

@@ -97,7 +97,7 @@ namespace galriVex.JALNOTO
                             SLDSession.ExecuteNonQuery("insert into acionamentosempresa (idempresa,empresa,resumo,data,usuario) values (@arg1,@arg2,@arg3,now(),@arg4)", Request["id"],empid,content,SLDSession.LoggedUser.ID);
                             ltrHistorico.Text += "<div style=\"color:0000EE\"><div><b>" + System.DateTime.Now + " por " + HttpUtility.HtmlEncode(SLDSession.LoggedUser.Login) + " </b></div><div>" + HttpUtility.HtmlEncode(content) + "</div><br/></div>";
                             txtResumo.Text = "";
-                            Response.Redirect("javascript: window.close();");
+                            Response.Write("<script>window.close();</script>");
                         }
                     }
                 }

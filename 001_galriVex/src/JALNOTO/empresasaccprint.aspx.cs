@@ -72,10 +72,10 @@ namespace galriVex.JALNOTO
                 object[][] dt = SLDSession.GetObjects("select * from acionamentosempresa where idempresa = @arg1 and (" + emps + ")", emp);
                 if (dt != null && dt.Length > 0)
                 {
-                    ltrHistorico.Text += "<h2>Histórico de acionamentos " + SLDSession.GetFirstString("select dominio from empresas where id = @arg1", emp) + "</h2>";
+                    ltrHistorico.Text += "<h2>Histórico de acionamentos " + HttpUtility.HtmlEncode(SLDSession.GetFirstString("select dominio from empresas where id = @arg1", emp)) + "</h2>";
                     foreach (object[] dr in dt)
                     {
-                        ltrHistorico.Text += "<div><b>" + dr[3] + " por " + SLDSession.GetFirstString("select login from usuarios where id=@arg1", dr[4]) + " </b></div><div>" + dr[2] + "</div><br/>";
+                        ltrHistorico.Text += "<div><b>" + HttpUtility.HtmlEncode(Convert.ToString(dr[3])) + " por " + HttpUtility.HtmlEncode(SLDSession.GetFirstString("select login from usuarios where id=@arg1", dr[4])) + " </b></div><div>" + HttpUtility.HtmlEncode(Convert.ToString(dr[2])) + "</div><br/>";
                     }
                 }
             }

@@ -86,6 +86,9 @@ namespace galriVex.JALNOTO
         }
 
         private bool CadastraUsuarioAdmin = false;
+
+        // The master of the company that Open shows, selected in ddlSublocadoDe once it is filled; -1 for a new one.
+        private int MasterAberto = -1;
         
         protected void Page_Load(object sender, System.EventArgs e) 
         {
@@ -210,7 +213,7 @@ namespace galriVex.JALNOTO
 
                 for (int i = 0; i < emps.Count; i++)
                 {
-                    if (ccCrMaster.ID == emps[i].ID)
+                    if ((MasterAberto >= 0 ? MasterAberto : ccCrMaster.ID) == emps[i].ID)
                     {
                         ddlSublocadoDe.SelectedIndex = i;
                     }
@@ -397,7 +400,7 @@ namespace galriVex.JALNOTO
                     usr.Login = "admin@" + emp.Dominio.Trim().Replace(" ", "");
                     usr.Master = SLDSession.LoggedUser.ID;
                     usr.Nome = "Administrador de sistemas " + emp.NomeFantasia;
-                    usr.Password = "123456";
+                    usr.Password = Guid.NewGuid().ToString("N").Substring(0, 8);
                     int r = usr.Insert();
                     if (r > 0)
                     {
@@ -408,7 +411,7 @@ namespace galriVex.JALNOTO
                         emailuser += "<p></p>";
 
                         emailuser += "<p>O login " + usr.Login + " foi criado com sucesso no sistema LanvoTor, no dia/hora " + DateTime.Now + "</p> \r\n";
-                        emailuser += "<p>A senha de acesso é 123456</p> \r\n";
+                        emailuser += "<p>A senha de acesso é " + usr.Password + "</p> \r\n";
                         emailuser += "<p></p> \r\n";
                         emailuser += "<p>Não foi enviado os dados de acesso para o email cadastrado para este usuário. Fica por sua responsabilidade informar ao mesmo!</p>\r\n";
                         emailuser += "<p></p>\r\n";
@@ -487,6 +490,7 @@ namespace galriVex.JALNOTO
             {
                 chkAtivo.Checked = true;
             }
+            MasterAberto = emp.Master;
             for (int x=0; x < ddlSublocadoDe.Items.Count; x++)
             { 
                 if (ddlSublocadoDe.Items[x].Value == emp.Master.ToString())

@@ -98,6 +98,10 @@ namespace galriVex.JALNOTO
                 {
                     registros = ent.ActiveSubalternas(Int32.Parse(Request["id"])).ToArray();
                 }
+                else if (empresa != "-1")
+                {
+                    registros = ent.ActiveSubalternas(Int32.Parse(empresa)).ToArray();
+                }
                 else
                 {
                     registros = ent.ActiveItens().ToArray();
@@ -226,7 +230,7 @@ namespace galriVex.JALNOTO
         {
             if (Request["op"] == "list")
             {
-                Response.Redirect("empresaslist.aspx?object=empresas&op=empresas&id=" + ddlBrowse.SelectedItem.Value.ToString());
+                Response.Redirect("empresaslist.aspx?object=empresas&op=list&id=" + ddlBrowse.SelectedItem.Value.ToString());
             }
             else
             {
@@ -269,7 +273,7 @@ namespace galriVex.JALNOTO
             {
                 if (Request["op"] == "empresas")
                 {
-                    Response.Redirect("usuarioslist.aspx?object=empresas&op=empresas&id=" + ddlBrowse.SelectedItem.Value.ToString() + "&filter=" + txtPesquisa.Text.Trim() + ShowAll);
+                    Response.Redirect("empresaslist.aspx?object=empresas&op=empresas&id=" + ddlBrowse.SelectedItem.Value.ToString() + "&filter=" + txtPesquisa.Text.Trim() + ShowAll);
                 }
                 else
                 {

@@ -51,7 +51,7 @@ namespace galriVex.JALNOTO
 
             ent.Open(usr.Empresa);
 
-            v += "<h1>" + Encode(ent.RazaoSocial) + "<h1><h3>";
+            v += "<h1>" + Encode(ent.RazaoSocial) + "</h1><h3>";
             v += "<div>" + Encode(ent.NomeFantasia) + "</div>";
             v += "<div>" + Encode(ent.CNPJ) + "</div>";
             v += "<div>" + Encode(ent.Telefone1) + "</div>";
@@ -64,7 +64,7 @@ namespace galriVex.JALNOTO
 
             foreach (Empresas SubEnt in ent.Subalternas(ent.ID))
             {
-                v += "<h3>" + Encode(SubEnt.RazaoSocial) + "<h1><h5>";
+                v += "<h3>" + Encode(SubEnt.RazaoSocial) + "</h3><h5>";
                 v += "<div>" + Encode(SubEnt.NomeFantasia) + "</div>";
                 v += "<div>" + Encode(SubEnt.CNPJ) + "</div>";
                 v += "<div>" + Encode(SubEnt.Telefone1) + "</div>";

@@ -68,7 +68,7 @@ namespace galriVex.JALNOTO
                     if (item.TipoDeRegistro == galriVex.JALNOTO.Framework.ExtratoFinanceiro.TipoRegistro.Credito)
                     {
                         s = s + "  <tr style=\"color:Green;\">";
-                        s = s + "       <td style=\"width:20px\">C</td><td>" +  item.DataBase.ToShortDateString() + "</td><td>" + item.Titulo + "|" + item.Documento + "</td><td style=\"width:100px\">" + new galriVex.Veloz.Framework.real(item.Valor).ToString() + "</td><td style=\"width:100px\"></td>";
+                        s = s + "       <td style=\"width:20px\">C</td><td>" +  item.DataBase.ToShortDateString() + "</td><td>" + HttpUtility.HtmlEncode(item.Titulo + "|" + item.Documento) + "</td><td style=\"width:100px\">" + new galriVex.Veloz.Framework.real(item.Valor).ToString() + "</td><td style=\"width:100px\"></td>";
                         if (item.DataBase <= DateTime.Now)
                         {
                             atual = (real)(double)(atual.value + new galriVex.Veloz.Framework.real(item.Valor).value);
@@ -78,7 +78,7 @@ namespace galriVex.JALNOTO
                     else
                     {
                         s = s + "  <tr style=\"color:Red;\">";
-                        s = s + "       <td style=\"width:20px\">D</td><td>" + item.DataBase.ToShortDateString() + "</td><td>" + item.Titulo + "|" + item.Documento + "</td><td style=\"width:100px\"></td><td style=\"width:100px\">" + new galriVex.Veloz.Framework.real(item.Valor).ToString() + "</td>";
+                        s = s + "       <td style=\"width:20px\">D</td><td>" + item.DataBase.ToShortDateString() + "</td><td>" + HttpUtility.HtmlEncode(item.Titulo + "|" + item.Documento) + "</td><td style=\"width:100px\"></td><td style=\"width:100px\">" + new galriVex.Veloz.Framework.real(item.Valor).ToString() + "</td>";
                         if (item.DataBase <= DateTime.Now)
                         {
                             atual = (real)(double)(atual.value - new galriVex.Veloz.Framework.real(item.Valor).value);

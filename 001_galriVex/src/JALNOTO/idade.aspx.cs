@@ -75,7 +75,7 @@ namespace galriVex.JALNOTO
             //VERIFICA SE USARA TELEFONES
             if (chkTelefones.Checked)
             {
-                if (Request["convenio"] == "5")
+                if (Request["convenio"] == "5" || Request["convenio"] == "siape")
                     _telefones = "1";
             }
 
@@ -107,7 +107,7 @@ namespace galriVex.JALNOTO
             //VERIFICA SE USARA TELEFONES
             if (chkTelefones.Checked)
             {
-                if (Request["convenio"] == "5")
+                if (Request["convenio"] == "5" || Request["convenio"] == "siape")
                     _telefones = "1";
             }
 

@@ -87,7 +87,7 @@ namespace galriVex.JALNOTO
 
                 Response.Write("Operação salva");
                 this.btnExecutar.Visible = false;
-                Response.Redirect("javascript: window.close();");
+                Response.Write("<script>window.close();</script>");
             }
             else
             {

@@ -213,6 +213,8 @@ namespace galriVex.JALNOTO
                         }
                         else
                         {
+                            SLDSession.ExecuteNonQuery("delete from usuarios where id = @arg1", new object[] { um });
+                            SLDSession.ExecuteNonQuery("delete from empresas where id = @arg1", new object[] { x });
                             throw new Exception("Falha ao enviar email. Verifique as informações e tente novamente!");
                         }
                     }

@@ -59,25 +59,25 @@ namespace galriVex.JALNOTO
                             if (em.Send(txtTitulo.Text, body))
                             {
                                 SLDSession.ExecuteNonQuery("insert into emails(email,usuario,body,title,data) values (@arg1,@arg2,@arg3,@arg4,now())", em.Value, SLDSession.LoggedUser.ID, (string)txtMSG.Text,txtTitulo.Text);
-                                ltr.Text += "<div style=\"color=00DD00;\">Email enviado com sucesso para " + em.Value + "!</div>";
+                                ltr.Text += "<div style=\"color=00DD00;\">Email enviado com sucesso para " + HttpUtility.HtmlEncode(em.Value) + "!</div>";
                                 txtTitulo.ReadOnly = true;
                                 txtMSG.ReadOnly = true;
                                 btnSend.Enabled = false;
                             }
                             else
                             {
-                                ltr.Text += "<div style=\"color=DD0000;\">Falha ao enviar email para " + em.Value + "!</div>";
+                                ltr.Text += "<div style=\"color=DD0000;\">Falha ao enviar email para " + HttpUtility.HtmlEncode(em.Value) + "!</div>";
                             }
                         }
                         else
                         {
-                            ltr.Text += "<div style=\"color=DD0000;\">Endereço de Email " + item + " inválido!</div>";
+                            ltr.Text += "<div style=\"color=DD0000;\">Endereço de Email " + HttpUtility.HtmlEncode(item) + " inválido!</div>";
                         }
                         System.Threading.Thread.Sleep(1000);
                     }
                     catch
                     {
-                        ltr.Text += "<div style=\"color=DD0000;\">Falha de sistema ao enviar email para " + item + "!</div>";
+                        ltr.Text += "<div style=\"color=DD0000;\">Falha de sistema ao enviar email para " + HttpUtility.HtmlEncode(item) + "!</div>";
                     }
                 }
             }

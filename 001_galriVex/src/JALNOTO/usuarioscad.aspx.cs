@@ -249,6 +249,11 @@ namespace galriVex.JALNOTO
                 if (Request["id"] != null && int.Parse("0" + Request["id"]) > 0)
                 {
                     usuario.Open(int.Parse(Request["id"]));
+                    if (!PodeAlterar(usuario))
+                    {
+                        ltrContent.Text = "Usuário sem permissão para esta alteração. Usuário não salvo!";
+                        return;
+                    }
                 }
                 else
                 {
@@ -320,6 +325,11 @@ namespace galriVex.JALNOTO
                 {
                     usuario.GPOID = int.Parse(nvc["ctl00$ContentPlaceHolder1$ddlGrupo"]);
                 }
+                if (!PodeAlterar(usuario))
+                {
+                    ltrContent.Text = "Usuário sem permissão para esta alteração. Usuário não salvo!";
+                    return;
+                }
                 if (!string.IsNullOrEmpty(nvc["ctl00$ContentPlaceHolder1$txtLimiteUsuariosFilhos"]))
                 {
                     usuario.LimiteUsuarios = int.Parse(nvc["ctl00$ContentPlaceHolder1$txtLimiteUsuariosFilhos"]);
@@ -335,6 +345,11 @@ namespace galriVex.JALNOTO
                     {
                         usuario.Disabled = PublishStatus.Inativo;
                     }
+                }
+                else
+                {
+                    // An unchecked box is not posted: the user is made inactive.
+                    usuario.Disabled = PublishStatus.Inativo;
                 }
 
                 ltrContent.Text = "";
@@ -395,7 +410,7 @@ namespace galriVex.JALNOTO
                     ltrContent.Text = "Já existe este email em nossas bases. Recupere senha caso não consiga acessar!";
                     return;
                 }
-                scalar = SLDSession.ExecuteScalar("select count(*) from usuarios where login = @arg1", "admin@" + usuario.Login);
+                scalar = SLDSession.ExecuteScalar("select count(*) from usuarios where login = @arg1 and id != @arg2", usuario.Login, usuario.ID);
                 if (scalar < 0 || scalar > 0)
                 {
                     ltrContent.Text = "Já existe este título de empresa em nossas bases. Utilize um título diferente!";
@@ -411,9 +426,25 @@ namespace galriVex.JALNOTO
         {
             galriVex.Framework.Business.Usuarios usuario = new galriVex.Framework.Business.Usuarios(SLDSession);
             usuario.Open(id);
+            if (!PodeAlterar(usuario))
+            {
+                Response.Redirect("ops.aspx?msg=Usuário sem permissão para excluir este usuário!");
+                return;
+            }
             usuario.Disabled = PublishStatus.Excluido;
             usuario.Save();
         }
+        /// <summary>
+        /// Whether the logged user may save or delete this user: it is of the logged user's company or of one below
+        /// it, and of a group that ddlGrupo offers the logged user.
+        /// </summary>
+        private bool PodeAlterar(galriVex.Framework.Business.Usuarios usuario)
+        {
+            int gpoid = SLDSession.LoggedUser.GPOID;
+            return new galriVex.Framework.Business.Empresas(SLDSession).ActiveItens().Exists(e => e.ID == usuario.Empresa)
+                && (gpoid == 0 ? usuario.GPOID == 0 : usuario.GPOID >= gpoid);
+        }
+
         private void Open(int id)
         {
             galriVex.Framework.Business.Usuarios usuario = new galriVex.Framework.Business.Usuarios(SLDSession);

@@ -51,7 +51,7 @@ namespace galriVex.JALNOTO
 
             ent.Open(usr.Empresa);
 
-            v += "<h1>" + Encode(ent.RazaoSocial) + "<h1><h3>";
+            v += "<h1>" + Encode(ent.RazaoSocial) + "</h1><h3>";
             v += "<div>" + Encode(ent.NomeFantasia) + "</div>";
             v += "<div>" + Encode(ent.CNPJ) + "</div>";
             v += "<div>" + Encode(ent.Telefone1) + "</div>";
@@ -70,7 +70,7 @@ namespace galriVex.JALNOTO
 
              foreach (Empresas ent2 in ent.ActiveSubalternas(usr.Empresa))
             {
-                v += "<h1>" + Encode(ent2.RazaoSocial) + "<h1><h3>";
+                v += "<h1>" + Encode(ent2.RazaoSocial) + "</h1><h3>";
                 v += "<div>" + Encode(ent2.NomeFantasia) + "</div>";
                 v += "<div>" + Encode(ent2.CNPJ) + "</div>";
                 v += "<div>" + Encode(ent2.Telefone1) + "</div>";

@@ -246,7 +246,7 @@ namespace galriVex.JALNOTO
 
         protected void btnFiltrar_Click(object sender, EventArgs e)
         {
-            Response.Redirect("vencimentos.aspx?consulta=" + this.txtConsulta.Text.Trim().Replace("  "," "));
+            Response.Redirect("vencimentos.aspx?consulta=" + HttpUtility.UrlEncode(this.txtConsulta.Text.Trim().Replace("  "," ")));
         }
     }
 }

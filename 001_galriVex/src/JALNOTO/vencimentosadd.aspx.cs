@@ -72,7 +72,7 @@ public partial class vencimentosadd : System.Web.UI.Page {
 
             Response.Write("Operação salva");
             btnExecutar.Visible = false;
-            Response.Redirect("javascript: window.close();");
+            Response.Write("<script>window.close();</script>");
         } else {
             Response.Redirect("ops.aspx?msg=senha invalida");
         }

@@ -104,7 +104,15 @@ namespace galriVex.Framework.Business
         /// <returns></returns> 
         internal List<Usuarios> Itens(int empresa, string filtro)
         {
-            if (empresa < 0) return ActiveItens(filtro);
+            if (empresa < 0)
+            {
+                List<Usuarios> result = new List<Usuarios>();
+                Usuarios u = new Usuarios(Session);
+                u.Open(Session.LoggedUser.ID);
+                result.Add(u);
+                result.AddRange(Subalternos(u.ID, filtro));
+                return result;
+            }
             return ItensFiltrados("[empresa] = " + empresa.ToString() + " and ([login] like @arg1 or email like @arg1)", filtro);
         }
 

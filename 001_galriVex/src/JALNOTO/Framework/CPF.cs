@@ -244,7 +244,7 @@ namespace galriVex.JALNOTO.Framework
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Value.GetHashCode();
         }
         #endregion
         #region IDbNumeralType Members

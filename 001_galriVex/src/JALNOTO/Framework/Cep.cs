@@ -12,9 +12,9 @@ namespace galriVex.JALNOTO.Framework
 		{
 		}
 
-		public void SetValue(double value) { Value = (int)value; }
+		public void SetValue(double value) { Value = (int)value; Valid = IsValid(this); }
 
-		public void SetValue(string value) { Value = (int)Parse(value); }
+		public void SetValue(string value) { Value = (int)Parse(value); Valid = IsValid(this); }
 
 		/// <summary>
 		/// The CEP value
@@ -246,13 +246,13 @@ namespace galriVex.JALNOTO.Framework
 		{
 			if (uf == "AC") return new Cep(69999999);
 			if (uf == "AL") return new Cep(57999999);
-			if (uf == "AM") return new Cep(69299999);
+			if (uf == "AM") return new Cep(69899999);
 			if (uf == "AP") return new Cep(68999999);
 			if (uf == "BA") return new Cep(48999999);
 			if (uf == "CE") return new Cep(63999999);
-			if (uf == "DF") return new Cep(72799999);
+			if (uf == "DF") return new Cep(73699999);
 			if (uf == "ES") return new Cep(29999999);
-			if (uf == "GO") return new Cep(72999999);
+			if (uf == "GO") return new Cep(76999999);
 			if (uf == "MA") return new Cep(65999999);
 			if (uf == "MG") return new Cep(39999999);
 			if (uf == "MS") return new Cep(79999999);

@@ -27,16 +27,19 @@ namespace galriVex.JALNOTO.Framework
             {
                 // Padding to six zeros and keeping the last six characters gives YYMMDD with the
                 // leading zero restored. For example, 50312 becomes "050312", which is read as
-                // 1905-03-12. Here the two-digit year is always put in the 1900s.
+                // 1905-03-12. As in the constructors, years 00-04 are put in the 2000s.
                 string valor = "000000" + value.ToString();
                 valor = valor.Substring(valor.Length - 6, 6);
-                int dia = 1900 + int.Parse(valor.Substring(0, 2));
+                int dia = int.Parse(valor.Substring(0, 2));
+                if (dia < 5) dia += 2000;
+                else dia += 1900;
                 int mes = int.Parse(valor.Substring(2, 2));
                 int ano = int.Parse(valor.Substring(4, 2));
                 // The DateTime arguments are year, month and day in that order, whatever the local
                 // names say. Any parse or date failure goes to the empty catch and leaves Data
                 // unchanged.
                 this.Data = new DateTime(dia, mes, ano);
+                this.Valid = Data.Year > 1900;
             }
             catch { }
         }
@@ -53,13 +56,16 @@ namespace galriVex.JALNOTO.Framework
                 double V = (int)Parse(value);
                 string valor = "000000" + V.ToString();
                 valor = valor.Substring(valor.Length - 6, 6);
-                int dia = 1900 + int.Parse(valor.Substring(0, 2));
+                int dia = int.Parse(valor.Substring(0, 2));
+                if (dia < 5) dia += 2000;
+                else dia += 1900;
                 int mes = int.Parse(valor.Substring(2, 2));
                 int ano = int.Parse(valor.Substring(4, 2));
                 // A zero month becomes January, so "050012" gives 1905-01-12. A zero day still
                 // throws and is swallowed.
                 if (mes == 0) { mes = 1; }
                 this.Data = new DateTime(dia, mes, ano);
+                this.Valid = Data.Year > 1900;
             }
             catch { }
         }
@@ -168,9 +174,9 @@ namespace galriVex.JALNOTO.Framework
                             int MQualTeste = int.Parse(valor.Substring(2, 2));
                             int AQualTeste = int.Parse(valor.Substring(0, 2));
 
-                            // In six-digit form any day above 30 throws, and the throw is
+                            // In six-digit form any day above 31 throws, and the throw is
                             // swallowed.
-                            if (DQualTeste > 30) throw new Exception("Para valores de 6 caracteres, o unico formato compatível com nascimento é AAMMDD");
+                            if (DQualTeste > 31) throw new Exception("Para valores de 6 caracteres, o unico formato compatível com nascimento é AAMMDD");
                             if (MQualTeste > 12) throw new Exception("Para valores de 6 caracteres, o unico formato compatível com nascimento é AAMMDD");
                             // Two-digit years 00-04 map to 2000-2004 and 05-99 to 1905-1999.
                             // "030215" gives 2003-02-15 and "850704" gives 1985-07-04.
@@ -239,7 +245,7 @@ namespace galriVex.JALNOTO.Framework
                         MQualTeste = int.Parse(valor.Substring(2, 2));
                         AQualTeste = int.Parse(valor.Substring(0, 2));
 
-                        if (DQualTeste > 30) throw new Exception("Para valores de 6 caracteres, o unico formato compatível com nascimento é AAMMDD");
+                        if (DQualTeste > 31) throw new Exception("Para valores de 6 caracteres, o unico formato compatível com nascimento é AAMMDD");
                         if (MQualTeste > 12) throw new Exception("Para valores de 6 caracteres, o unico formato compatível com nascimento é AAMMDD");
                         if (AQualTeste < 5) AQualTeste += 2000;
                         else AQualTeste += 1900;
@@ -313,7 +319,7 @@ namespace galriVex.JALNOTO.Framework
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Value.GetHashCode();
         }
 
         public static int GetIdade(Nascimento nascimento)
@@ -339,8 +345,8 @@ namespace galriVex.JALNOTO.Framework
         #region IComparable Members
 
         /// <summary>
-        /// Ordering follows the YYMMDD Value, so 2003 dates (30704) sort before 1985 dates
-        /// (850704). Null sorts before any instance.
+        /// Ordering follows the date, so 1985 dates sort before 2003 dates. Null sorts before any
+        /// instance.
         /// </summary>
         public int CompareTo(object obj)
         {
@@ -353,7 +359,7 @@ namespace galriVex.JALNOTO.Framework
                 Nascimento  myData = obj as Nascimento;
                 if (myData != null)
                 {
-                    return this.Value.CompareTo(myData.Value);
+                    return this.Data.CompareTo(myData.Data);
                 }
                 else
                 {

@@ -204,7 +204,7 @@ namespace galriVex.JALNOTO.Framework
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Value.GetHashCode();
         }
 
         /// <summary>

@@ -163,8 +163,6 @@ namespace galriVex.Veloz.Framework
 
                 DataLayerClass dataObj = new DataLayerClass(Previous_Object);
 
-                Session.ExecuteNonQuery(this, "update  " + dataObj.GetTableName() + " set [disabled] = 1 where [id] = " + Future_Object.ID + " and [version] < " + Future_Object.Version);
-
                 try
                 {
                     if (this.Insert(Future_Object) > 0)
@@ -184,7 +182,13 @@ namespace galriVex.Veloz.Framework
                     LogError.AddError(this.Session, e2, this, "Save(){Insert(future)}");
                 }
 
-                OnSaved(this, new BaseClassEventArgs(this));
+                // The versions before it are disabled, and Saved fires, only once the new one is saved.
+                if (ret > 0)
+                {
+                    Session.ExecuteNonQuery(this, "update  " + dataObj.GetTableName() + " set [disabled] = 1 where [id] = " + Future_Object.ID + " and [version] < " + Future_Object.Version);
+
+                    OnSaved(this, new BaseClassEventArgs(this));
+                }
 
                 return ret;
             }
@@ -459,7 +463,8 @@ namespace galriVex.Veloz.Framework
                             {
                                 dbbox.Open();
 
-                                if (dbbox.DataReader.Read())
+                                bool lido = dbbox.DataReader.Read();
+                                if (lido)
                                 {
                                     foreach (System.Reflection.PropertyInfo propertyInfo in DataBaseClass.GetType().GetProperties())
                                     {
@@ -498,7 +503,7 @@ namespace galriVex.Veloz.Framework
                                 dbbox.Dispose();
                                 dbbox = null;
 
-                                return true;
+                                return lido;
                             }
                         }
                     }

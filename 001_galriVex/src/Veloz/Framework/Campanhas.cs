@@ -143,6 +143,7 @@ namespace galriVex.Veloz.Framework
 			{
 				if (usuarios != null)
 				{
+					this.Session.ExecuteNonQuery("delete from campanhasxusers where campanha = @arg1", new object[] { this.ID });
 					foreach (Usuarios usuario in usuarios)
 					{
 						CampanhasXUsuarios cxu = new CampanhasXUsuarios(Session);
@@ -195,6 +196,7 @@ namespace galriVex.Veloz.Framework
 			{
 				if (usuarios != null)
 				{
+					this.Session.ExecuteNonQuery("delete from campanhasxusers where campanha = @arg1", new object[] { this.ID });
 					foreach (Usuarios usuario in usuarios)
 					{
 						CampanhasXUsuarios cxu = new CampanhasXUsuarios(Session);

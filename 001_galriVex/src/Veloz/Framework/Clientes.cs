@@ -241,12 +241,14 @@ namespace galriVex.Veloz.Framework
                     if (str != "")
                         if (str == "(Não Acionados)")
                         {
-                            strSQL += "acionamentos.id > 0";
+                            strSQL += (fist ? "" : " or ") + "acionamentos.id > 0";
+                            fist = false;
                             strTerm = " <= 0 ";
                         }
                         else if (str == "(Acionados)")
                         {
-                            strSQL += "acionamentos.id > 0";
+                            strSQL += (fist ? "" : " or ") + "acionamentos.id > 0";
+                            fist = false;
                             strTerm = " > 0 ";
                         }
                         else

@@ -100,7 +100,7 @@ namespace galriVex.Veloz.Framework
 
                     }
 
-                    b = b + "CONSTRAINT PK_" + tableName + " PRIMARY KEY CLUSTERED ";
+                    b = b + "CONSTRAINT PK_" + tableName + " PRIMARY KEY ";
 
                     b = b + "(";
 

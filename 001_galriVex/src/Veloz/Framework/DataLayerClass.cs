@@ -197,6 +197,7 @@ namespace galriVex.Veloz.Framework
         public static string ConvertColunsName(System.Type DataBaseClass, string Conditional)
         {
             string retorno = Conditional;
+            if (Conditional == null) return retorno;
             foreach (DBColumnProperty col in GetColumns(DataBaseClass))
             {
                 

@@ -331,7 +331,7 @@ namespace galriVex.Veloz.Framework
             try
             {
                 double vl = Session.GetDouble(valor);
-                ValorDescontos = ValorBruto = vl;
+                ValorDescontos = ValorBruto - vl;
             }
             catch (Exception e)
             {
@@ -501,6 +501,7 @@ namespace galriVex.Veloz.Framework
 
         public string GetBeneficio(string beneficio, string cpf)
         {
+            cpf = new Util().RemoveCharacters(cpf);
             string html = "";
             Holerites holerite = new Holerites(Session);
             Holerites lastholerite = holerite.LastHolerite(beneficio, 1);
@@ -919,7 +920,7 @@ namespace galriVex.Veloz.Framework
         {
 
             Type thistype = GetType();
-            string criteria = "clienteCPF = @arg1 and valor = @arg2 and ano = @arg3 and mes = @arg4 ";
+            string criteria = "clienteCPF = @arg1 and matricula = @arg2 and ano = @arg3 and mes = @arg4 ";
             object[] values = new object[] { CPF, Matricula, ano, mes };
             return Itens(thistype, criteria, values);
         }

@@ -118,7 +118,7 @@ namespace galriVex.Veloz.Framework
                 if (this.holerites == null || this.holerites.Count <= 0)
                 {
                     Holerites holeriteFind = new Holerites(this.Session);
-                    holerites.AddRange(holeriteFind.Itens(ClienteCPF, Valor));
+                    this.holerites = new List<Holerites>(holeriteFind.Itens(ClienteCPF, Valor));
                 }
                 return holerites;
             }

@@ -301,7 +301,7 @@ namespace galriVex.Veloz.Framework
          catch (Exception ex)
          {
             LogError.AddError(this, ex, this, "Executenonquery");
-
+            l_ex = ex;
          }
          if (l_conn != null)
          {
@@ -393,7 +393,7 @@ namespace galriVex.Veloz.Framework
                   {
                      l_pars.DbType = DbType.Int32;
                      if (Provider == ConnectorProvider.MySQL)
-                        ((MySql.Data.MySqlClient.MySqlParameter)l_pars).MySqlDbType = MySql.Data.MySqlClient.MySqlDbType.Int16;
+                        ((MySql.Data.MySqlClient.MySqlParameter)l_pars).MySqlDbType = MySql.Data.MySqlClient.MySqlDbType.Int32;
                      else
                         ((SqlParameter)l_pars).SqlDbType = SqlDbType.Int;
                      l_pars.Value = value;
@@ -420,11 +420,11 @@ namespace galriVex.Veloz.Framework
 
                   if (value is double)
                   {
-                     l_pars.DbType = DbType.Int64;
+                     l_pars.DbType = DbType.Double;
                      if (Provider == ConnectorProvider.MySQL)
-                        ((MySql.Data.MySqlClient.MySqlParameter)l_pars).MySqlDbType = MySql.Data.MySqlClient.MySqlDbType.Int64;
+                        ((MySql.Data.MySqlClient.MySqlParameter)l_pars).MySqlDbType = MySql.Data.MySqlClient.MySqlDbType.Double;
                      else
-                        ((SqlParameter)l_pars).SqlDbType = SqlDbType.BigInt;
+                        ((SqlParameter)l_pars).SqlDbType = SqlDbType.Float;
                      l_pars.Value = value;
                   }
                   if (value is real)
@@ -507,16 +507,16 @@ namespace galriVex.Veloz.Framework
             return 0;
          }
 
-         valor.Replace(".", "").Trim();
-         valor.Replace(",", ".").Trim();
+         valor = valor.Replace(".", "").Trim();
+         valor = valor.Replace(",", ".").Trim();
 
          if (valor.Contains("-"))
          {
-            return double.Parse(valor.Trim());
+            return double.Parse(valor.Trim(), System.Globalization.CultureInfo.InvariantCulture);
          }
          else
          {
-            return double.Parse("0" + valor.Trim());
+            return double.Parse("0" + valor.Trim(), System.Globalization.CultureInfo.InvariantCulture);
          }
       }
 

@@ -15,15 +15,15 @@ namespace galriVex.Veloz.Framework
     public class real
     {
         /// <summary>
-        /// Any object whose text parses through the string constructor compares by value. A null or
-        /// unparseable argument makes the constructor throw, and the exception falls through to
-        /// reference equality, so null gives false.
+        /// Another real compares by value. Any other object whose text parses through the string
+        /// constructor compares by that value. A null or unparseable argument makes the constructor
+        /// throw, and the exception falls through to reference equality, so null gives false.
         /// </summary>
         public override bool Equals(object obj)
         {
             try
             {
-                real val = new real(obj.ToString());
+                real val = obj is real ? (real)obj : new real(obj.ToString());
                 return val.value == value;
             }
             catch { }
@@ -32,7 +32,7 @@ namespace galriVex.Veloz.Framework
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return value.GetHashCode();
         }
 
         public real()

@@ -51,14 +51,14 @@ namespace galriVex.Veloz.Framework
             set;
         }
 
-        public List<Campanhas> ListCampanhas(int ClienteCPF)
+        public List<Campanhas> ListCampanhas(double ClienteCPF)
         {
             List<Campanhas> lcampanhas = new List<Campanhas>();
 
-            var itens = new CampanhasXUsuarios(Session).Itens("clientecpf  = @arg1 ", ClienteCPF);
+            var itens = new campanhasxclientes(Session).Itens("clientecpf  = @arg1 ", ClienteCPF);
             if (itens != null)
             {
-                foreach (CampanhasXUsuarios cu in itens)
+                foreach (campanhasxclientes cu in itens)
                 {
                     Campanhas campanhas = new Campanhas(Session);
                     campanhas.Open(cu.Campanha);

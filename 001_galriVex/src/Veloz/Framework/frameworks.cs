@@ -120,6 +120,7 @@ namespace galriVex.Veloz.Framework
             public bool InsertEndereco(double CPf, string Endereco, string Bairro, string cep, string Cidade, string UF, int Sistema)
             {
                 double CEP = 0;
+                if (cep == null) { cep = ""; }
                 cep = cep.Replace("-", "");
                 cep = cep.Replace(".", "");
                 cep = cep.Replace("(", "");
@@ -150,6 +151,7 @@ namespace galriVex.Veloz.Framework
                 ddd = ddd.Trim();
                 DDD = int.Parse("0" + ddd);
                 int telefonei = 0;
+                if (telefone == null) { telefone = ""; }
                 telefone = telefone.Replace("-", "");
                 telefone = telefone.Replace(".", "");
                 telefone = telefone.Replace("(", "");

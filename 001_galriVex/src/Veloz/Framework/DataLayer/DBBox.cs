@@ -114,10 +114,11 @@ namespace galriVex.Veloz.Framework.DataLayer
         {
             if (!this.disposed)
             {
-                // Close runs on both paths, including when called from the finalizer.
-                this.Close();
+                // Close runs only from Dispose: from the finalizer the reader and connection may
+                // already be finalized.
                 if (disposing)
                 {
+                    this.Close();
                     if (this.Connection != null)
                     {
                         this.Connection.Dispose();

@@ -31,6 +31,10 @@ namespace galriVex.Veloz.Framework.DataLayer {
 
             object parsedValue = value;
 
+            if (value == DBNull.Value) {
+                return;
+            }
+
             if (property.PropertyType.IsEnum) {
                 parsedValue = new Object();
                 parsedValue = Enum.Parse(property.PropertyType, value.ToString());
@@ -47,7 +51,7 @@ namespace galriVex.Veloz.Framework.DataLayer {
                 parsedValue = Type.GetType(value.ToString());
             } else if (property.PropertyType.Name == typeof(Boolean).Name) {
                 parsedValue = false;
-                if ((int)value == 1) {
+                if (Convert.ToInt32(value) == 1) {
                     parsedValue = true;
                 }
             } else if (property.PropertyType.Name == typeof(DateTime).Name) {
