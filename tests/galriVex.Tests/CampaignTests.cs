@@ -307,8 +307,8 @@ namespace galriVex.Tests
 
             site = Account.NewActive().SignIn(); // a state with no SIAPE registration
             site.Get("clientescad.aspx?op=express&uf=ZZ&convenio=5");
-            Assert.EndsWith("clientescad.aspx", site.Url.AbsolutePath);
             Assert.Equal("", site.Text("txtNome"));
+            Assert.Equal("9", Left(site));
         }
     }
 }
