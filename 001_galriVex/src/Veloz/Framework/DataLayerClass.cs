@@ -180,6 +180,7 @@ namespace galriVex.Veloz.Framework
         public static string ConvertColunsName(Object DataBaseClass, string Conditional)
         {
             string retorno = Conditional;
+            if (Conditional == null) return retorno;
             foreach (DBColumnProperty col in GetColumns(DataBaseClass))
             {
                 
