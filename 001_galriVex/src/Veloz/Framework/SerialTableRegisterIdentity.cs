@@ -26,7 +26,8 @@ namespace galriVex.Veloz.Framework
             }
         }
 
-        [DBColumnProperty("ID", DBFieldTypes.dbInt, 0, false, true), DBPrimaryKey]
+        // The table is keyed on TableName alone: the upsert below counts on a second row for the same name colliding.
+        [DBColumnProperty("ID", DBFieldTypes.dbInt, 0, false, false)]
         public int ID { get; set; }
 
         [DBColumnProperty("TableName", DBFieldTypes.dbVarChar, 50, false, true), DBPrimaryKey]
