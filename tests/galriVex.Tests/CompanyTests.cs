@@ -8,13 +8,13 @@ namespace galriVex.Tests
     {
         const string F = "ctl00$ContentPlaceHolder1$";
 
-        /// <summary>Saves a company under the admin's own through empresascad.aspx?op=novo; returns its id.</summary>
-        static int NewCompany(Site site, Account a, string fantasia, string razao = "Filial de Teste Ltda")
+        /// <summary>Saves a company through empresascad.aspx?op=novo, under the admin's own or the given master; returns its id.</summary>
+        static int NewCompany(Site site, Account a, string fantasia, string razao = "Filial de Teste Ltda", int master = 0)
         {
             site.Get("empresascad.aspx?object=empresas&op=novo");
             site.Post(F + "txtRazaoSocial", razao, F + "txtNomeFantasia", fantasia, F + "txtCNPJ", Site.Unique("2"),
                 F + "txtCidade", "Campinas", F + "ddlUF", "SP", F + "txtEmail", fantasia + "@filial.example",
-                F + "txtTelefone1", "1932105000", F + "ddlSublocadoDe", a.Empresa.ToString(), F + "chkAtivo", "on");
+                F + "txtTelefone1", "1932105000", F + "ddlSublocadoDe", (master > 0 ? master : a.Empresa).ToString(), F + "chkAtivo", "on");
             Match m = Regex.Match(site.Url.Query, "op=view&id=(\\d+)");
             Assert.True(m.Success, site.Url.ToString());
             return int.Parse(m.Groups[1].Value);
@@ -51,10 +51,7 @@ namespace galriVex.Tests
             var site = a.SignIn();
             int filial = NewCompany(site, a, Site.Unique("filial"));
             string dom = Site.Unique("loja");
-            site.Get("empresascad.aspx?object=empresas&op=novo");
-            site.Post(F + "txtRazaoSocial", "Loja da Filial Ltda", F + "txtNomeFantasia", dom, F + "txtCNPJ", Site.Unique("2"),
-                F + "txtEmail", dom + "@filial.example", F + "txtTelefone1", "1932105000", F + "ddlSublocadoDe", filial.ToString(), F + "chkAtivo", "on");
-            int loja = Convert.ToInt32(Regex.Match(site.Url.Query, "id=(\\d+)").Groups[1].Value);
+            int loja = NewCompany(site, a, dom, "Loja da Filial Ltda", filial);
             site.Get("empresascad.aspx?object=empresas&op=edit&id=" + loja);
             string master = Regex.Match(site.Html, "<option selected=\"selected\" value=\"(\\d+)\"").Groups[1].Value;
             Assert.Equal(filial.ToString(), master);

@@ -9,10 +9,10 @@ namespace galriVex.Tests
         const string F = "ctl00$ContentPlaceHolder1$";
 
         /// <summary>Posts usuarioscad.aspx?op=novo for a user of the admin's own company; the site is left on the answer.</summary>
-        static void PostNewUser(Site site, Account a, string login, string name = "Vendedor de Teste", string children = "0")
+        static void PostNewUser(Site site, Account a, string login, string name = "Vendedor de Teste", string children = "0", string email = null)
         {
             site.Get("usuarioscad.aspx?object=usuarios&op=novo");
-            site.Post(F + "txtUser", name, F + "txtEmail", login + "@vendas.example", F + "txtLogin", login,
+            site.Post(F + "txtUser", name, F + "txtEmail", email ?? login + "@vendas.example", F + "txtLogin", login,
                 F + "txtSenha", "senha123", F + "ddlEmpresas", a.Empresa.ToString(), F + "ddlGrupo", "5",
                 F + "txtLimiteUsuariosFilhos", children, F + "chkAtivo", "on");
         }
@@ -95,10 +95,7 @@ namespace galriVex.Tests
             var site = a.SignIn();
             string login = Site.Unique("vend");
             NewUser(site, a, login);
-            site.Get("usuarioscad.aspx?object=usuarios&op=novo");
-            site.Post(F + "txtUser", "Outro Vendedor", F + "txtEmail", "outro." + login + "@vendas.example", F + "txtLogin", login,
-                F + "txtSenha", "senha123", F + "ddlEmpresas", a.Empresa.ToString(), F + "ddlGrupo", "5",
-                F + "txtLimiteUsuariosFilhos", "0", F + "chkAtivo", "on");
+            PostNewUser(site, a, login, "Outro Vendedor", email: "outro." + login + "@vendas.example");
             Assert.Contains("Já existe este título de empresa em nossas bases", site.Html);
             Assert.Equal(1L, Convert.ToInt64(Site.Scalar("select count(distinct id) from usuarios where login = @arg1", login + "@" + a.Title)));
         }
