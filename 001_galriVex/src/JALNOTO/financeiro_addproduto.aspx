@@ -1,4 +1,4 @@
-<%@ Page Title="Adicionar produto" Language="C#" MasterPageFile="~/popup.master" AutoEventWireup="true" CodeBehind="financeiro_producta.aspx.cs" Inherits="galriVex.JALNOTO.financeiro_addproduto" %>
+<%@ Page Title="Adicionar produto" Language="C#" MasterPageFile="~/popup.master" AutoEventWireup="true" CodeBehind="financeiro_addproduto.aspx.cs" Inherits="galriVex.JALNOTO.financeiro_addproduto" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
 </asp:Content>
 <asp:Content ID="Content3" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="oper__oproibida.aspx.cs" Inherits="galriVex.JALNOTO.ops" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ops.aspx.cs" Inherits="galriVex.JALNOTO.ops" %>
 <!DOCTYPE html>
 <html>
 <head runat="server" id="Head1">
