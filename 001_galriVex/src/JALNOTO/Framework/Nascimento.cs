@@ -30,15 +30,13 @@ namespace galriVex.JALNOTO.Framework
                 // 1905-03-12. As in the constructors, years 00-04 are put in the 2000s.
                 string valor = "000000" + value.ToString();
                 valor = valor.Substring(valor.Length - 6, 6);
-                int dia = int.Parse(valor.Substring(0, 2));
-                if (dia < 5) dia += 2000;
-                else dia += 1900;
+                int ano = int.Parse(valor.Substring(0, 2));
+                if (ano < 5) ano += 2000;
+                else ano += 1900;
                 int mes = int.Parse(valor.Substring(2, 2));
-                int ano = int.Parse(valor.Substring(4, 2));
-                // The DateTime arguments are year, month and day in that order, whatever the local
-                // names say. Any parse or date failure goes to the empty catch and leaves Data
-                // unchanged.
-                this.Data = new DateTime(dia, mes, ano);
+                int dia = int.Parse(valor.Substring(4, 2));
+                // Any parse or date failure goes to the empty catch and leaves Data unchanged.
+                this.Data = new DateTime(ano, mes, dia);
                 this.Valid = Data.Year > 1900;
             }
             catch { }
@@ -56,15 +54,15 @@ namespace galriVex.JALNOTO.Framework
                 double V = (int)Parse(value);
                 string valor = "000000" + V.ToString();
                 valor = valor.Substring(valor.Length - 6, 6);
-                int dia = int.Parse(valor.Substring(0, 2));
-                if (dia < 5) dia += 2000;
-                else dia += 1900;
+                int ano = int.Parse(valor.Substring(0, 2));
+                if (ano < 5) ano += 2000;
+                else ano += 1900;
                 int mes = int.Parse(valor.Substring(2, 2));
-                int ano = int.Parse(valor.Substring(4, 2));
+                int dia = int.Parse(valor.Substring(4, 2));
                 // A zero month becomes January, so "050012" gives 1905-01-12. A zero day still
                 // throws and is swallowed.
                 if (mes == 0) { mes = 1; }
-                this.Data = new DateTime(dia, mes, ano);
+                this.Data = new DateTime(ano, mes, dia);
                 this.Valid = Data.Year > 1900;
             }
             catch { }
