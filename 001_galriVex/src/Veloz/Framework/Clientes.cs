@@ -274,22 +274,22 @@ namespace galriVex.Veloz.Framework
             return strSQL;
         }
 
-        private static string GetBancosFiltro(Filtro Acionamento)
+        private static string GetBancosFiltro(Filtro Bancos)
         {
             var strSQL = "";
             var strSQLEnd = "";
             var strTerm = "";
 
-            if (Acionamento.Ativo)
+            if (Bancos.Ativo)
             {
                 strSQL = " and (select count(*) from rubricas where clientes.cpf = rubricas.clienteCPF and (";
             }
 
-            if (Acionamento.Ativo)
+            if (Bancos.Ativo)
             {
                 strSQL += " (";
                 var fist = true;
-                foreach (var x in Acionamento.Exato)
+                foreach (var x in Bancos.Exato)
                 {
                     var str = MySqlHelper.EscapeString(x.ToString().Trim());
                     if (str != "")
@@ -315,17 +315,17 @@ namespace galriVex.Veloz.Framework
             return strSQL;
         }
 
-        private static string GetCampanhaFiltro(Filtro Acionamento)
+        private static string GetCampanhaFiltro(Filtro Campanha)
         {
             var strSQL = "";
             var strSQLEnd = "";
 
-            if (Acionamento.Ativo)
+            if (Campanha.Ativo)
             {
                 bool fist;
                 fist = true;
 
-                foreach (var x in Acionamento.Exato)
+                foreach (var x in Campanha.Exato)
                 {
                     var str = x.ToString().Trim();
                     if (str != "")
@@ -341,26 +341,26 @@ namespace galriVex.Veloz.Framework
             return strSQL;
         }
 
-        private static string GetIdadeFiltro(Filtro Acionamento)
+        private static string GetIdadeFiltro(Filtro Idade)
         {
             var strSQL = "";
             var strSQLEnd = "";
 
-            if (Acionamento.Ativo)
+            if (Idade.Ativo)
             {
                 strSQL = " and ";
             }
 
-            if (Acionamento.Ativo)
+            if (Idade.Ativo)
             {
-                if (Acionamento.Maior != null && Acionamento.Menor != null)
-                    return " and YEAR(clientes.nascimento) <  (YEAR(CURDATE()) - " + Acionamento.Maior +
-                           ")  and YEAR(clientes.nascimento) >=  (YEAR(CURDATE()) -" + Acionamento.Menor + ")";
-                if (Acionamento.Menor != null)
+                if (Idade.Maior != null && Idade.Menor != null)
+                    return " and YEAR(clientes.nascimento) <  (YEAR(CURDATE()) - " + Idade.Maior +
+                           ")  and YEAR(clientes.nascimento) >=  (YEAR(CURDATE()) -" + Idade.Menor + ")";
+                if (Idade.Menor != null)
                     return
-                        " and YEAR(clientes.nascimento) >=  (YEAR(CURDATE()) -" + Acionamento.Menor + ")";
-                if (Acionamento.Maior != null)
-                    return " and YEAR(clientes.nascimento) <  (YEAR(CURDATE()) - " + Acionamento.Maior + ") ";
+                        " and YEAR(clientes.nascimento) >=  (YEAR(CURDATE()) -" + Idade.Menor + ")";
+                if (Idade.Maior != null)
+                    return " and YEAR(clientes.nascimento) <  (YEAR(CURDATE()) - " + Idade.Maior + ") ";
                 return "";
             }
 
@@ -368,30 +368,30 @@ namespace galriVex.Veloz.Framework
             return strSQL;
         }
 
-        private static string GetMRFiltro(Filtro Acionamento)
+        private static string GetMRFiltro(Filtro MR)
         {
             var strSQL = "";
             var strSQLEnd = "";
 
-            if (Acionamento.Ativo)
+            if (MR.Ativo)
             {
                 strSQL = " and ";
             }
 
-            if (Acionamento.Ativo)
+            if (MR.Ativo)
             {
-                if (Acionamento.Maior != null && Acionamento.Menor != null)
+                if (MR.Maior != null && MR.Menor != null)
                     return
                         " and (select count(rubricas.clienteCPF) from rubricas where rubricas.matricula = matriculas.valor and rubricas.valor > " +
-                        Acionamento.Maior + " and rubricas.valor <=  " + Acionamento.Menor + " ) > 0 ";
-                if (Acionamento.Menor != null)
+                        MR.Maior + " and rubricas.valor <=  " + MR.Menor + " ) > 0 ";
+                if (MR.Menor != null)
                     return
                         " and (select count(rubricas.clienteCPF) from rubricas where rubricas.matricula = matriculas.valor and  rubricas.valor <=  " +
-                        Acionamento.Menor + " ) > 0 ";
-                if (Acionamento.Maior != null)
+                        MR.Menor + " ) > 0 ";
+                if (MR.Maior != null)
                     return
                         " and (select count(rubricas.clienteCPF) from rubricas where rubricas.matricula  = matriculas.valor and rubricas.valor > " +
-                        Acionamento.Maior + " ) > 0 ";
+                        MR.Maior + " ) > 0 ";
                 return "";
             }
 
@@ -399,30 +399,30 @@ namespace galriVex.Veloz.Framework
             return strSQL;
         }
 
-        private static string GetMargemFiltro(Filtro Acionamento)
+        private static string GetMargemFiltro(Filtro Margem)
         {
             var strSQL = "";
             var strSQLEnd = "";
 
-            if (Acionamento.Ativo)
+            if (Margem.Ativo)
             {
                 strSQL = " and ";
             }
 
-            if (Acionamento.Ativo)
+            if (Margem.Ativo)
             {
-                if (Acionamento.Maior != null && Acionamento.Menor != null)
+                if (Margem.Maior != null && Margem.Menor != null)
                     return
                         " and (select count(*) from holerites where  holerites.matricula  = matriculas.valor and holerites.margem > " +
-                        Acionamento.Maior + " and holerites.margem <=  " + Acionamento.Menor + " ) > 0 ";
-                if (Acionamento.Menor != null)
+                        Margem.Maior + " and holerites.margem <=  " + Margem.Menor + " ) > 0 ";
+                if (Margem.Menor != null)
                     return
                         " and (select count(*) from holerites where holerites.matricula  = matriculas.valor and  holerites.margem <=  " +
-                        Acionamento.Menor + " ) > 0 ";
-                if (Acionamento.Maior != null)
+                        Margem.Menor + " ) > 0 ";
+                if (Margem.Maior != null)
                     return
                         " and (select count(*) from holerites where holerites.matricula = matriculas.valor and  holerites.margem  >  " +
-                        Acionamento.Maior + " ) > 0 ";
+                        Margem.Maior + " ) > 0 ";
                 return "";
             }
 
@@ -548,20 +548,20 @@ namespace galriVex.Veloz.Framework
             return strSQL;
         }
 
-        private static string GetcontemTelefoneFiltro(Filtro Endereco)
+        private static string GetcontemTelefoneFiltro(Filtro Telefone)
         {
             var strSQL = "";
             var strSQLEnd = "";
 
-            if (Endereco.Ativo)
+            if (Telefone.Ativo)
             {
-                if (Endereco.Exato[0].ToString().ToLower() == "contendo")
+                if (Telefone.Exato[0].ToString().ToLower() == "contendo")
                 {
                     strSQL =
                         " and (telefone1 != '' or telefone2 != '' or telefone3 != '' or telefone4 != '')";
                     strSQLEnd = " ";
                 }
-                else if (Endereco.Exato[0].ToString().ToLower() == "não contendo")
+                else if (Telefone.Exato[0].ToString().ToLower() == "não contendo")
                 {
                     strSQL =
                         " and (telefone1 = '' and telefone2 = '' and telefone3 = '' and telefone4 = '')";

@@ -111,10 +111,10 @@ namespace galriVex.Veloz.Framework
             {
                 Attribute atb = null;
                 DBColumnProperty col = new DBColumnProperty();
-                var teste = Attribute.GetCustomAttributes(p, typeof(DBColumnProperty));
-                if (teste.Length > 0)
+                var atributos = Attribute.GetCustomAttributes(p, typeof(DBColumnProperty));
+                if (atributos.Length > 0)
                 {
-                    atb = teste[0]; //pegando o atributo
+                    atb = atributos[0]; //pegando o atributo
                 }
 
                 if (atb != null) //Casting

@@ -144,17 +144,17 @@ namespace galriVex.Veloz.Framework
                 bool contemrmc = ContemRMC(this);
                 double consigemprestimo = GetConsigEmprestimos(this);
 
-                double filtro = 0;
+                double percentual = 0;
                 if (contemrmc)
                 {
-                    filtro = 0.20d;
+                    percentual = 0.20d;
                 }
                 else
                 {
-                    filtro = 0.30;
+                    percentual = 0.30;
                 }
 
-                m = (rubricas - compulsorios) * filtro - consigemprestimo;
+                m = (rubricas - compulsorios) * percentual - consigemprestimo;
                 Margem = m;
             }
             catch (Exception e)
@@ -447,17 +447,17 @@ namespace galriVex.Veloz.Framework
             bool contemrmc = ContemRMC(this);
             double consigemprestimo = GetConsigEmprestimos(this);
 
-            double filtro = 0;
+            double percentual = 0;
             if (contemrmc)
             {
-                filtro = 0.20d;
+                percentual = 0.20d;
             }
             else
             {
-                filtro = 0.30;
+                percentual = 0.30;
             }
 
-            m = (rubricas - compulsorios) * filtro - consigemprestimo;
+            m = (rubricas - compulsorios) * percentual - consigemprestimo;
             return m.ToString();
 
         }
@@ -466,10 +466,10 @@ namespace galriVex.Veloz.Framework
         {
             try
             {
-                DataClass[] laschattings = Itens(Beneficio, 1);
-                if (laschattings != null && laschattings.Length > 0)
+                DataClass[] ultimos = Itens(Beneficio, 1);
+                if (ultimos != null && ultimos.Length > 0)
                 {
-                    return (Holerites)laschattings[0];
+                    return (Holerites)ultimos[0];
                 }
             }
             catch (Exception e)
@@ -1017,7 +1017,7 @@ namespace galriVex.Veloz.Framework
 
                 }
 
-                Session matriculas = Session.Connections.INSSDBSession;
+                Session inss = Session.Connections.INSSDBSession;
                 Session MatriculasIndexer = Session.Connections.MatriculasIndexerSession;
 
                 #region processamento
@@ -1036,7 +1036,7 @@ namespace galriVex.Veloz.Framework
                         }
                         if (Matricula != "")
                         {
-                            matriculas.ExecuteNonQuery("insert ignore into matriculas (cpf,matricula,nome,especie,nascimento) values (@arg1,@arg2,@arg3,@arg4,@arg5)", new CPF(CPF).Value, Matricula, Nome, especie, new Nascimento(Nascimento).Value);
+                            inss.ExecuteNonQuery("insert ignore into matriculas (cpf,matricula,nome,especie,nascimento) values (@arg1,@arg2,@arg3,@arg4,@arg5)", new CPF(CPF).Value, Matricula, Nome, especie, new Nascimento(Nascimento).Value);
                             MatriculasIndexer.ExecuteNonQuery("insert ignore into nomes (cpf,matricula,nome,convenio) values (@arg1,@arg2,@arg3,@arg4)", new CPF(CPF).Value, Matricula, Nome, 1);
                         }
                     }
@@ -1054,7 +1054,7 @@ namespace galriVex.Veloz.Framework
                         }
                         if (matricula != "")
                         {
-                            matriculas.ExecuteNonQuery("insert ignore into matriculas (cpf,matricula,nome,especie,nascimento) values (@arg1,@arg2,@arg3,@arg4,@arg5)", new CPF(CPF).Value, matricula, nome, especie, new Nascimento(nascimento).Value);
+                            inss.ExecuteNonQuery("insert ignore into matriculas (cpf,matricula,nome,especie,nascimento) values (@arg1,@arg2,@arg3,@arg4,@arg5)", new CPF(CPF).Value, matricula, nome, especie, new Nascimento(nascimento).Value);
                             MatriculasIndexer.ExecuteNonQuery("insert ignore into nomes (cpf,matricula,nome,convenio) values (@arg1,@arg2,@arg3,@arg4)", new CPF(CPF).Value, matricula, nome, 1);
                         }
                     }
@@ -1072,7 +1072,7 @@ namespace galriVex.Veloz.Framework
                         }
                         if (matricula != "")
                         {
-                            matriculas.ExecuteNonQuery("insert ignore into matriculas (cpf,matricula,nome,especie,nascimento) values (@arg1,@arg2,@arg3,@arg4,@arg5)", new CPF(CPF).Value, matricula, nome, especie, new Nascimento(nascimento).Value);
+                            inss.ExecuteNonQuery("insert ignore into matriculas (cpf,matricula,nome,especie,nascimento) values (@arg1,@arg2,@arg3,@arg4,@arg5)", new CPF(CPF).Value, matricula, nome, especie, new Nascimento(nascimento).Value);
                             MatriculasIndexer.ExecuteNonQuery("insert ignore into nomes (cpf,matricula,nome,convenio) values (@arg1,@arg2,@arg3,@arg4)", new CPF(CPF).Value, matricula, nome, 1);
                         }
                     }

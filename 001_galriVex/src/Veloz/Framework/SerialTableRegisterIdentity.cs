@@ -17,12 +17,12 @@ namespace galriVex.Veloz.Framework
         {
             this.baseSession = Session;
             Entity = DataClass.GetType();
-            SerialTableRegisterIdentity userID = this.GetUniqueID(DataClass);
-            if (userID != null)
+            SerialTableRegisterIdentity identidade = this.GetUniqueID(DataClass);
+            if (identidade != null)
             {
-                ID = userID.ID;
-                Entity = userID.Entity;
-                RequisitedDate = userID.RequisitedDate;
+                ID = identidade.ID;
+                Entity = identidade.Entity;
+                RequisitedDate = identidade.RequisitedDate;
             }
         }
 

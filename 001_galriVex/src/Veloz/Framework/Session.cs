@@ -38,9 +38,9 @@ namespace galriVex.Veloz.Framework
          LastAccess = DateTime.Now;
          if (this.LoggedUser != null)
          {
-            object[] parametros = new Bloqueios(this).ActiveItens("[gpoid] = @arg1", this.LoggedUser.GPOID);
+            object[] bloqueios = new Bloqueios(this).ActiveItens("[gpoid] = @arg1", this.LoggedUser.GPOID);
             Bloqueios = new List<Bloqueios>();
-            foreach (Bloqueios item in parametros)
+            foreach (Bloqueios item in bloqueios)
             {
                Bloqueios.Add(item);
             }

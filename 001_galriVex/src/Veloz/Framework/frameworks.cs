@@ -183,11 +183,11 @@ namespace galriVex.Veloz.Framework
 
                 var jacomendereco = Session.Connections.VelozCadDBSession.ExecuteScalar("select count(*) from enderecos where cpf = @arg1 and sistema = 2", cpf.Value) > 0;
 
-                var jactiveicadastro = Session.Connections.VelozCadDBSession.ExecuteScalar("select count(*) from cadastros where cpf = @arg1", cpf.Value) > 0;
+                var jacomcadastro = Session.Connections.VelozCadDBSession.ExecuteScalar("select count(*) from cadastros where cpf = @arg1", cpf.Value) > 0;
 
                 if ((jacomendereco == false && jacomtelefone == false) )
                 {
-                    if (jactiveicadastro == true)
+                    if (jacomcadastro == true)
                     {
                         return;
                     }

@@ -12,19 +12,19 @@ namespace galriVex.Veloz.Framework.DataLayer
         {
             if ((this.Connection != null) && (this.Connection.State != ConnectionState.Open))
             {
-                bool sucess = true;
+                bool pendente = true;
                 // Up to five attempts, with i running from 1 to 5. The flag turns false only after
                 // Open succeeds, which ends the loop. The worst case waits 5 × 2 s = 10 s.
-                for (int i = 1; i < 6 && sucess != false; i++)
+                for (int i = 1; i < 6 && pendente != false; i++)
                 {
                     try
                     {
-                        if (sucess)
+                        if (pendente)
                         {
                             this.Connection.Open();
                         }
                         // Reached only when Open did not throw.
-                        sucess = false;
+                        pendente = false;
                     }
                     catch (Exception ex)
                     {
