@@ -88,7 +88,7 @@ namespace galriVex
                 int planoTrial = this.SLDSession.GetFirstInt("select plano from empresas where id = @arg1 and disabled = 0", id);
                 int campanhas = this.SLDSession.GetFirstInt("select campanhas from planos where id = @arg1", planoTrial);
                 this.SLDSession.LoggedPlanCampanha = campanhas;
-                if (id == 2 || id == 101 || id == 137 || id == 134)
+                if (id == (int)galriVex.Framework.Business.Usuarios.Empresas.PJ || id == (int)galriVex.Framework.Business.Usuarios.Empresas.PJP4 || id == (int)galriVex.Framework.Business.Usuarios.Empresas.VELOZ || id == (int)galriVex.Framework.Business.Usuarios.Empresas.LANVOTOR)
                 {
                     boEnablingForcasVenda =true;
                 }

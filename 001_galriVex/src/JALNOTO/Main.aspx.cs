@@ -89,10 +89,10 @@ namespace galriVex.JALNOTO
 
                 switch (empresa)
                 {
-                    case 2:
-                    case 101:
-                    case 137:
-                    case 134:
+                    case (int)galriVex.Framework.Business.Usuarios.Empresas.PJ:
+                    case (int)galriVex.Framework.Business.Usuarios.Empresas.PJP4:
+                    case (int)galriVex.Framework.Business.Usuarios.Empresas.VELOZ:
+                    case (int)galriVex.Framework.Business.Usuarios.Empresas.LANVOTOR:
                         {
                             opv = true;
                             break;
@@ -226,27 +226,27 @@ namespace galriVex.JALNOTO
             }
             searchbox.Visible = true;
 
-            string teste = "";
-            teste = "class=\"has_child\"";
-            string menus11 = "";
-            menus11 = "<li id=\"menu-item-usuario\" " + teste + ">";
-            menus11 += "<a href=\"mypage.aspx\" title=\"" + HttpUtility.HtmlEncode(SLDSession.LoggedUser.Nome) + "\">" + HttpUtility.HtmlEncode(SLDSession.LoggedUser.Login) + "</a>";
-            menus11 += "   <ul style=\"display: none;\" class=\"sub-menu\">";
-            teste = "class=\"first_child\"";
-            menus11 += "       <li id=\"menu-item-mypage\" " + teste + " >";
-            menus11 += "           <a href=\"mypage.aspx\" title=\"Minha página\" >Minha página</a>";
-            menus11 += "       </li>";
-            teste = "class=\"children\"";
-            menus11 += "       <li id=\"menu-item-trocarsenha\" " + teste + " >";
-            menus11 += "           <a href=\"javascript:ShowChangeKey()\" title=\"Alterar Senha\" >Alterar Senha</a>";
-            menus11 += "       </li>";
-            teste = "class=\"last_child\"";
-            menus11 += "       <li id=\"menu-item-desconectar\" " + teste + " >";
-            menus11 += "           <a href=\"Default.aspx?desconectar=-1\" title=\"Desconectar\" >Desconectar</a>";
-            menus11 += "       </li>";
-            menus11 += "   </ul>";
-            menus11 += "</li>";
-            ltrSecMenus.Text = menus11;
+            string attr = "";
+            attr = "class=\"has_child\"";
+            string lst = "";
+            lst = "<li id=\"menu-item-usuario\" " + attr + ">";
+            lst += "<a href=\"mypage.aspx\" title=\"" + HttpUtility.HtmlEncode(SLDSession.LoggedUser.Nome) + "\">" + HttpUtility.HtmlEncode(SLDSession.LoggedUser.Login) + "</a>";
+            lst += "   <ul style=\"display: none;\" class=\"sub-menu\">";
+            attr = "class=\"first_child\"";
+            lst += "       <li id=\"menu-item-mypage\" " + attr + " >";
+            lst += "           <a href=\"mypage.aspx\" title=\"Minha página\" >Minha página</a>";
+            lst += "       </li>";
+            attr = "class=\"children\"";
+            lst += "       <li id=\"menu-item-trocarsenha\" " + attr + " >";
+            lst += "           <a href=\"javascript:ShowChangeKey()\" title=\"Alterar Senha\" >Alterar Senha</a>";
+            lst += "       </li>";
+            attr = "class=\"last_child\"";
+            lst += "       <li id=\"menu-item-desconectar\" " + attr + " >";
+            lst += "           <a href=\"Default.aspx?desconectar=-1\" title=\"Desconectar\" >Desconectar</a>";
+            lst += "       </li>";
+            lst += "   </ul>";
+            lst += "</li>";
+            ltrSecMenus.Text = lst;
         }
 
         protected void lblAlteraSenha_Click(object sender, EventArgs e)
