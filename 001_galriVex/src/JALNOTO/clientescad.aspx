@@ -95,6 +95,6 @@
         </asp:Panel>
         </ContentTemplate>
     </asp:UpdatePanel>
-    <asp:Literal ID="ltralskdjflp" runat="server" />
+    <asp:Literal ID="ltrInssMax" runat="server" />
     <asp:Literal ID="ltrContent" runat="server" />
 </asp:Content>

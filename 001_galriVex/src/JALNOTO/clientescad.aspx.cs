@@ -115,7 +115,7 @@ namespace galriVex.JALNOTO
         protected Panel Panel1;
         protected TextBox txtCoeficiente;
         protected ImageButton btnCoeficiente;
-        protected Literal ltralskdjflp;
+        protected Literal ltrInssMax;
         protected Literal ltrContent;
 
         public galriVex.Veloz.Framework.Session SLDSession
@@ -557,25 +557,25 @@ namespace galriVex.JALNOTO
 
                 Agendamentos agclis = new Agendamentos(this.SLDSession);
 
-                object[] futureappts = agclis.ActiveItens("owner = @arg1 and atendido = 0 and agendamento <= now()", this.SLDSession.LoggedUser.ID);
+                object[] agendamentosPendentes = agclis.ActiveItens("owner = @arg1 and atendido = 0 and agendamento <= now()", this.SLDSession.LoggedUser.ID);
 
-                if (futureappts.Length > 0)
+                if (agendamentosPendentes.Length > 0)
                 {
                     string itensAgendamento = "";
-                    int array = 1;
+                    int alterna = 1;
 
-                    foreach (Agendamentos ap in futureappts)
+                    foreach (Agendamentos ap in agendamentosPendentes)
                     {
-                        if (array == 1)
+                        if (alterna == 1)
                         {
-                            array = 0;
+                            alterna = 0;
                         }
                         else
                         {
-                            array = 1;
+                            alterna = 1;
                         }
 
-                        itensAgendamento += "<a href=\"clientescad.aspx?op=agendamento&matricula=" + ap.Matricula + "&cpf=" + (string)ap.CPF + "&agid=" + ap.ID + "\"><div id=\"pnlClientesCadAgendamentosItem" + array + "\">" +
+                        itensAgendamento += "<a href=\"clientescad.aspx?op=agendamento&matricula=" + ap.Matricula + "&cpf=" + (string)ap.CPF + "&agid=" + ap.ID + "\"><div id=\"pnlClientesCadAgendamentosItem" + alterna + "\">" +
                                  "<div id=\"pnlClientesCadAgendamentosItemFieldCPF\">" + (string)ap.CPF + "</div>" +
                                  "<div id=\"pnlClientesCadAgendamentosItemFieldMatricula\">" + ap.Matricula + "</div>" +
                                  "<div id=\"pnlClientesCadAgendamentosItemFieldAgendamento\">" + ap.Agendamento + "</div>" +
@@ -893,8 +893,8 @@ namespace galriVex.JALNOTO
                     try
                     {
                         int idmax = int.Parse(this.hdfIdadeMaxima.Value);
-                        int ideade = DateTime.Now.Year - idmax;
-                        idade = " and ano >= " + ideade.ToString().Substring(2,2);
+                        int anoMinimo = DateTime.Now.Year - idmax;
+                        idade = " and ano >= " + anoMinimo.ToString().Substring(2,2);
                     }
                     catch
                     {
@@ -907,8 +907,8 @@ namespace galriVex.JALNOTO
                     try
                     {
                         int idmin = int.Parse(this.hdfIdadeMinima.Value);
-                        int idmax = DateTime.Now.Year - idmin;
-                        idade = idade + " and ano < " + idmax.ToString().Substring(2, 2);
+                        int anoMaximo = DateTime.Now.Year - idmin;
+                        idade = idade + " and ano < " + anoMaximo.ToString().Substring(2, 2);
                     }
                     catch
                     {
@@ -963,7 +963,7 @@ namespace galriVex.JALNOTO
 
         private void Open(CPF cpf, Matricula matricula, Convenios convenio, galriVex.Veloz.Framework.Session session)
         {
-            String sideMenus = "";
+            String inssMax = "";
 
             Clientes cliente = new Clientes(this.SLDSession);
             cliente.Open(cpf, matricula, convenio);
@@ -998,7 +998,7 @@ namespace galriVex.JALNOTO
                 {
                     hdfConsultadoInss.Value = "1";
                     cliente.Orgao = Convenios.INSS_PLUS;
-                    sideMenus += cliente.InssMax(cliente);
+                    inssMax += cliente.InssMax(cliente);
                     this.txtMargem.Text = (string)new real(cliente.Holerite.GetMargem());
                     cliente.Orgao = Convenios.INSS;
                 }
@@ -1309,7 +1309,7 @@ namespace galriVex.JALNOTO
                 this.txtIdade.Text = "-";
             }
 
-            this.ltralskdjflp.Text = sideMenus;
+            this.ltrInssMax.Text = inssMax;
         }
 
         private void CadastraCliente(Clientes cliente, CPF cpf, Matricula matricula, Convenios convenio, galriVex.Veloz.Framework.Session session)
