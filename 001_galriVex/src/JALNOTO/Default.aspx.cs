@@ -69,11 +69,11 @@ namespace galriVex.JALNOTO
 
             }
 
-            bool needToFaleConosco = false;
+            bool temEnquete = false;
 
             foreach (object[] enquete in SLDSession.GetObjects("select codigo from enquetes where disabled = 0 and codigo > @arg1 order by codigo", 0))
             {
-                if (!needToFaleConosco)
+                if (!temEnquete)
                 {
                     int codEnquete = (int)enquete[0];
 
@@ -86,11 +86,11 @@ namespace galriVex.JALNOTO
                         string titulo = pergunta[0][0].ToString();
                         string questao = pergunta[0][1].ToString();
 
-                        needToFaleConosco = true;
+                        temEnquete = true;
                     }
                 }
 
-                if (needToFaleConosco)
+                if (temEnquete)
                 {
                     Response.Redirect("enquetes.aspx");
                 }

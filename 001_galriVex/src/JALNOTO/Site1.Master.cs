@@ -73,12 +73,12 @@ namespace galriVex.JALNOTO
                 bool campfiltro = false;
                 bool campatendimento = false;
 
-                int plano = SLDSession.GetFirstInt("select empresa from usuarios where id = @arg1 and disabled = 0", SLDSession.LoggedUser.ID);
+                int empresa = SLDSession.GetFirstInt("select empresa from usuarios where id = @arg1 and disabled = 0", SLDSession.LoggedUser.ID);
 
-                if (plano == (int)galriVex.Framework.Business.Usuarios.Empresas.PJ ||
-                    plano == (int)galriVex.Framework.Business.Usuarios.Empresas.PJP4 ||
-                    plano == (int)galriVex.Framework.Business.Usuarios.Empresas.VELOZ ||
-                    plano == (int)galriVex.Framework.Business.Usuarios.Empresas.LANVOTOR)
+                if (empresa == (int)galriVex.Framework.Business.Usuarios.Empresas.PJ ||
+                    empresa == (int)galriVex.Framework.Business.Usuarios.Empresas.PJP4 ||
+                    empresa == (int)galriVex.Framework.Business.Usuarios.Empresas.VELOZ ||
+                    empresa == (int)galriVex.Framework.Business.Usuarios.Empresas.LANVOTOR)
                         vnd = true;
                 
                 if (SLDSession.ExecuteScalar("select count(*) from bloqueios where gpoid = @arg1 and (listar + visualizar + modificar) > 0 and (nome = 'SUPERUSUARIOS' or nome = 'USUARIOS' or nome = 'USUARIOSADMINISTRADORES' or nome = 'USUARIOSLIMITADO' or nome = 'USUARIOSREVENDA' or nome = 'USUARIOSREVENDA' )", SLDSession.LoggedUser.GPOID) > 0)

@@ -175,7 +175,7 @@ namespace galriVex.JALNOTO
                 }
 
                 ddlSublocadoDe.Items.Clear();
-                Empresas ccCrMaster = new Empresas(SLDSession);
+                Empresas empresaMaster = new Empresas(SLDSession);
                 Usuarios usr = new Usuarios(SLDSession);
                 usr.Open(SLDSession.LoggedUser.ID);
 
@@ -185,12 +185,12 @@ namespace galriVex.JALNOTO
                 if (usr.Empresa == 0)
                 {
                     emps.Add(new Empresas { ID = 0, RazaoSocial = "portal.example" });
-                    ccCrMaster.ID = 0;
-                    ccCrMaster.RazaoSocial = "portal.example";
+                    empresaMaster.ID = 0;
+                    empresaMaster.RazaoSocial = "portal.example";
                 }
                 else
                 {
-                    ccCrMaster.Open(usr.Empresa);
+                    empresaMaster.Open(usr.Empresa);
                     Email email = (Email)txtEmail.Text;
                     if (email.Valid)
                     {
@@ -201,7 +201,7 @@ namespace galriVex.JALNOTO
                     }
                 }
 
-                foreach (Empresas emp in ccCrMaster.ActiveItens())
+                foreach (Empresas emp in empresaMaster.ActiveItens())
                 {
                     emps.Add(emp);
                 }
@@ -213,7 +213,7 @@ namespace galriVex.JALNOTO
 
                 for (int i = 0; i < emps.Count; i++)
                 {
-                    if ((MasterAberto >= 0 ? MasterAberto : ccCrMaster.ID) == emps[i].ID)
+                    if ((MasterAberto >= 0 ? MasterAberto : empresaMaster.ID) == emps[i].ID)
                     {
                         ddlSublocadoDe.SelectedIndex = i;
                     }

@@ -34,7 +34,7 @@ namespace galriVex.JALNOTO
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-           string msg = "";
+           string redirect = "";
            try
            {
                int _planoSelected = int.Parse(ddlPlano.SelectedValue);
@@ -62,8 +62,8 @@ namespace galriVex.JALNOTO
                ltr.Text = ex.Message;
            }
 
-            if (msg != "")
-                Response.Redirect(msg);
+            if (redirect != "")
+                Response.Redirect(redirect);
         }
     }
 }

@@ -68,8 +68,8 @@ namespace galriVex.JALNOTO
             {
                 Master.FindControl("btnBuscaConsulta").Visible = false;
             }
-            bool oi = SLDSession.Sigin(this.txtLogin.Text, this.txtSenha.Text,Session.SessionID);
-            if (oi)
+            bool logado = SLDSession.Sigin(this.txtLogin.Text, this.txtSenha.Text,Session.SessionID);
+            if (logado)
             {
                 HttpCookie myCookie = new HttpCookie("loginssid2");
                 myCookie.Value = Convert.ToString(SLDSession.SSID);

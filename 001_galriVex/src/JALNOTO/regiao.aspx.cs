@@ -91,16 +91,16 @@ namespace galriVex.JALNOTO
                             String cidade = c[0].ToString();
                             int capital = int.Parse(c[1].ToString());
                             int aparicoes = int.Parse(c[2].ToString());
-                            int regiao = int.Parse(c[3].ToString());
+                            int localidade = int.Parse(c[3].ToString());
                             if (!cidade.Contains("?"))
                             {
                                 if (capital == 0)
                                 {
-                                    ltrRegiao.Text = ltrRegiao.Text + "<div><a href = \"idade.aspx?uf=" + uf + "&convenio=" + convenio + "&cidade=" + cidade + "&localidade=" + regiao + "\">" + cidade + " ( " + aparicoes + " dívidas )</a></div>";
+                                    ltrRegiao.Text = ltrRegiao.Text + "<div><a href = \"idade.aspx?uf=" + uf + "&convenio=" + convenio + "&cidade=" + cidade + "&localidade=" + localidade + "\">" + cidade + " ( " + aparicoes + " dívidas )</a></div>";
                                 }
                                 else
                                 {
-                                    ltrRegiao.Text = ltrRegiao.Text + "<div><h3><a href = \"idade.aspx?uf=" + uf + "&convenio=" + convenio + "&cidade=" + cidade + "&localidade=" + regiao + "\">" + cidade + " ( " + aparicoes + " dívidas )</a></h3></div>";
+                                    ltrRegiao.Text = ltrRegiao.Text + "<div><h3><a href = \"idade.aspx?uf=" + uf + "&convenio=" + convenio + "&cidade=" + cidade + "&localidade=" + localidade + "\">" + cidade + " ( " + aparicoes + " dívidas )</a></h3></div>";
                                 }
                             }
                         }

@@ -309,8 +309,8 @@ namespace galriVex.JALNOTO
 
                 usuario.Login = usuario.Login.Replace(dominio, "");
 
-                int logged = SLDSession.GetFirstInt("select empresa from usuarios where disabled = 0 and id = @arg1", SLDSession.LoggedUser.ID);
-                if (empresa.ID == logged)
+                int empresaLogada = SLDSession.GetFirstInt("select empresa from usuarios where disabled = 0 and id = @arg1", SLDSession.LoggedUser.ID);
+                if (empresa.ID == empresaLogada)
                 {
                     usuario.Master = SLDSession.LoggedUser.ID;
                 }

@@ -197,8 +197,8 @@ namespace galriVex.JALNOTO
 
                     String telefone = row[15].ToString();
                     Framework.Telefone t = (Framework.Telefone)row[10].ToString();
-                    String pagdata = row[6].ToString();
-                    String grdata = row[7].ToString();
+                    String cidade = row[6].ToString();
+                    String uf = row[7].ToString();
                     
                     
                     String link = "";
@@ -216,7 +216,7 @@ namespace galriVex.JALNOTO
                     string nomeHtml = HttpUtility.HtmlEncode(Convert.ToString(row[20]));
                     string emailArg = JsArg(row[9]);
                     string emailHtml = HttpUtility.HtmlEncode(Convert.ToString(row[9]));
-                    string detalhesHtml = "<h6>" + HttpUtility.HtmlEncode((string)t) + "</h6><h6>" + HttpUtility.HtmlEncode(telefone) + "</h6><h6>" + HttpUtility.HtmlEncode(pagdata) + "</h6><h6>" + HttpUtility.HtmlEncode(grdata) + "</h6>";
+                    string detalhesHtml = "<h6>" + HttpUtility.HtmlEncode((string)t) + "</h6><h6>" + HttpUtility.HtmlEncode(telefone) + "</h6><h6>" + HttpUtility.HtmlEncode(cidade) + "</h6><h6>" + HttpUtility.HtmlEncode(uf) + "</h6>";
                     link = link + "<br/><a href=\"javascript: window.open ('empresasacc.aspx?id=" + idArg + "','mywindow','menubar=1,resizable=1,width=450,height=350');\">Atender este cliente!<img src=\"images/user_comment.png\"/></a>";
                     link = link + "<br/><a href=\"javascript: window.open ('vencimentosadd.aspx?id=" + idArg + "','mywindow','menubar=1,resizable=1,width=450,height=350');\">Informar Pagamento!<img src=\"images/accept.png\"/></a>";
                     link = link + "<br/><a href=\"javascript: window.open ('plusadd.aspx?id=" + idArg + "','mywindow','menubar=1,resizable=1,width=450,height=350');\">Adicionar Plus!<img src=\"images/add.png\"/></a>";

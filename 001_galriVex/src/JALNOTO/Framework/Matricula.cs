@@ -125,9 +125,9 @@ namespace galriVex.JALNOTO.Framework
                 throw new ArgumentException("Object is not a Matricula");
         }
 
-        public string ValueWithoutCharacters(int p)
+        public string ValueWithoutCharacters(int tamanho)
         {
-            string retorno = FillLeft("0", p, this.Value.ToString());
+            string retorno = FillLeft("0", tamanho, this.Value.ToString());
             return retorno;
         }
     }
