@@ -190,7 +190,7 @@ namespace galriVex.Tests
             Assert.Contains("<option value=\"" + bancoInss + "\">", site.Html);
             Assert.DoesNotContain("<option value=\"" + outroBanco + "\">", site.Html);
             site.Post("ctl00$ContentPlaceHolder1$temEmprestimo", "rdrNao", "ctl00$ContentPlaceHolder1$ddlBanco", "0",
-                "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "30%", "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
+                "ctl00$ContentPlaceHolder1$ddlPorcentagem", "30%", "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
             Assert.Equal("clientescad.aspx?op=express&uf=AC&cidade=" + cidade + "&idademinima=30&idademaxima=65&consignaveis=1&convenio=1&banco=0&porcentagem=30&localidade=&regiao=&telefones=0", Here(site));
 
             Assert.Equal(cidade, Hidden(site, "hdfCidade"));
@@ -230,7 +230,7 @@ namespace galriVex.Tests
                 "ctl00$ContentPlaceHolder1$chkTelefones", "on", "ctl00$ContentPlaceHolder1$btnExecute", "Escolher banco");
             Assert.Contains("<option value=\"" + banco + "\">", site.Html);
             site.Post("ctl00$ContentPlaceHolder1$temEmprestimo", "rdrYes", "ctl00$ContentPlaceHolder1$ddlBanco", banco.ToString(),
-                "ctl00$ContentPlaceHolder1$ddlIdadeMaxima", "50%", "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
+                "ctl00$ContentPlaceHolder1$ddlPorcentagem", "50%", "ctl00$ContentPlaceHolder1$btnExecute", "Vender");
             Assert.Equal("clientescad.aspx?op=express&uf=RS&cidade=" + cidade + "&idademinima=30&idademaxima=65&consignaveis=0&convenio=5&banco=" + banco + "&porcentagem=50&localidade=" + local + "&regiao=&telefones=1", Here(site));
 
             ServesInTurn(site, a, b);

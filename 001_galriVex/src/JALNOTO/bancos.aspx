@@ -11,7 +11,7 @@
             <asp:ListItem Value="0">Todos</asp:ListItem>
         </asp:DropDownList></p>
     <p>Porcentagem paga<br />
-        <asp:DropDownList ID="ddlIdadeMaxima" runat="server">
+        <asp:DropDownList ID="ddlPorcentagem" runat="server">
             <asp:ListItem Value="10%">10%</asp:ListItem>
             <asp:ListItem Value="20%">20%</asp:ListItem>
             <asp:ListItem Value="30%">30%</asp:ListItem>

@@ -72,7 +72,7 @@ namespace galriVex.JALNOTO
                "&consignaveis=" + Request["consignaveis"] +
                "&convenio=" + Request["convenio"] +
                "&banco=" + this.ddlBanco.SelectedValue +
-               "&porcentagem=" + this.ddlIdadeMaxima.SelectedValue.Remove(this.ddlIdadeMaxima.SelectedValue.Length - 1) +
+               "&porcentagem=" + this.ddlPorcentagem.SelectedValue.Remove(this.ddlPorcentagem.SelectedValue.Length - 1) +
                "&localidade=" + Request["localidade"] +
                "&regiao=" + Request["regiao"] +
                "&telefones=" + Request["telefones"]);

@@ -5,7 +5,7 @@ namespace galriVex.JALNOTO
         protected System.Web.UI.WebControls.RadioButton rdrNao;
         protected System.Web.UI.WebControls.RadioButton rdrYes;
         protected System.Web.UI.WebControls.DropDownList ddlBanco;
-        protected System.Web.UI.WebControls.DropDownList ddlIdadeMaxima;
+        protected System.Web.UI.WebControls.DropDownList ddlPorcentagem;
         protected System.Web.UI.WebControls.Button btnExecute;
     }
 }

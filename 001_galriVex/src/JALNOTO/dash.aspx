@@ -14,8 +14,8 @@
     <asp:UpdatePanel ID="UpdatePanel1" runat="server">
         <ContentTemplate>
             <asp:Timer ID="Timer1" runat="server" Interval="60000" OnTick="Timer1_Tick" />
-            <asp:HiddenField ID="ninetiesmin" runat="server" />
-            <asp:HiddenField ID="ninetiesmax" runat="server" />
+            <asp:HiddenField ID="hdfInicio" runat="server" />
+            <asp:HiddenField ID="hdfFim" runat="server" />
             <asp:HiddenField ID="ninetyninemin" runat="server" />
             <asp:HiddenField ID="ninetyninemax" runat="server" />
             <div class="dashbox"><h4>Empresas</h4>
@@ -45,15 +45,15 @@
         </ContentTemplate>
     </asp:UpdatePanel>
     <h4>Cadastros no período</h4>
-    <p><a id="nineties" runat="server" href="dash.aspx?grp=semana">Semana</a> |
+    <p><a id="lnkSemana" runat="server" href="dash.aspx?grp=semana">Semana</a> |
         <a href="dash.aspx?grp=mes">Mês</a> |
-        <a id="ninetynine" runat="server" href="dash.aspx?grp=semestre">Semestre</a></p>
+        <a id="lnkSemestre" runat="server" href="dash.aspx?grp=semestre">Semestre</a></p>
     <canvas id="chart" width="600" height="200"></canvas>
     <script type="text/javascript">
         (function () {
             var dados = [<%= vardates %>];
-            var min = new Date(document.getElementById('<%= ninetiesmin.ClientID %>').value).getTime();
-            var max = new Date(document.getElementById('<%= ninetiesmax.ClientID %>').value).getTime();
+            var min = new Date(document.getElementById('<%= hdfInicio.ClientID %>').value).getTime();
+            var max = new Date(document.getElementById('<%= hdfFim.ClientID %>').value).getTime();
             var c = document.getElementById('chart'), g = c.getContext('2d');
             var top = 1;
             for (var i = 0; i < dados.length; i++) if (dados[i][1] > top) top = dados[i][1];

@@ -189,8 +189,8 @@ namespace galriVex.JALNOTO {
                 DateTime firstDate = DateTime.Now.AddMonths(-6);
                 DateTime lastDate = DateTime.Now.AddMonths(1);
 
-                ninetiesmin.Value = firstDate.Year + "/" + firstDate.Month + "/" + firstDate.Day;
-                ninetiesmax.Value = lastDate.Year + "/" + lastDate.Month + "/" + lastDate.Day;
+                hdfInicio.Value = firstDate.Year + "/" + firstDate.Month + "/" + firstDate.Day;
+                hdfFim.Value = lastDate.Year + "/" + lastDate.Month + "/" + lastDate.Day;
 
                 this.vardates = GetSemestre();
                 return;
@@ -200,8 +200,8 @@ namespace galriVex.JALNOTO {
                 DateTime firstDate = DateTime.Now.AddMonths(-1);
                 DateTime lastDate = DateTime.Now.AddMonths(1);
 
-                ninetiesmin.Value = firstDate.Year + "/" + firstDate.Month + "/" + firstDate.Day;
-                ninetiesmax.Value = lastDate.Year + "/" + lastDate.Month + "/" + lastDate.Day;
+                hdfInicio.Value = firstDate.Year + "/" + firstDate.Month + "/" + firstDate.Day;
+                hdfFim.Value = lastDate.Year + "/" + lastDate.Month + "/" + lastDate.Day;
 
                 this.vardates = GetMes();
                 return;
@@ -211,8 +211,8 @@ namespace galriVex.JALNOTO {
                 DateTime firstDate = DateTime.Now.AddDays(-6);
                 DateTime lastDate = DateTime.Now.AddDays(2);
 
-                ninetiesmin.Value = firstDate.Year + "/" + firstDate.Month + "/" + firstDate.Day;
-                ninetiesmax.Value = lastDate.Year + "/" + lastDate.Month + "/" + lastDate.Day;
+                hdfInicio.Value = firstDate.Year + "/" + firstDate.Month + "/" + firstDate.Day;
+                hdfFim.Value = lastDate.Year + "/" + lastDate.Month + "/" + lastDate.Day;
 
                 this.vardates = GetSemana();
                 return;
@@ -223,8 +223,8 @@ namespace galriVex.JALNOTO {
                 DateTime firstDate = DateTime.Now.AddDays(-6);
                 DateTime lastDate = DateTime.Now.AddDays(2);
 
-                ninetiesmin.Value = firstDate.Year + "/" + firstDate.Month + "/" + firstDate.Day;
-                ninetiesmax.Value = lastDate.Year + "/" + lastDate.Month + "/" + lastDate.Day;
+                hdfInicio.Value = firstDate.Year + "/" + firstDate.Month + "/" + firstDate.Day;
+                hdfFim.Value = lastDate.Year + "/" + lastDate.Month + "/" + lastDate.Day;
 
                 this.vardates = GetSemana();
                 return;

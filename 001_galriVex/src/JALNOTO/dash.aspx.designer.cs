@@ -40,22 +40,22 @@ namespace galriVex.JALNOTO {
         protected global::System.Web.UI.UpdatePanel UpdatePanel1;
         
         /// <summary>
-        /// ninetiesmin control.
+        /// hdfInicio control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::System.Web.UI.WebControls.HiddenField ninetiesmin;
+        protected global::System.Web.UI.WebControls.HiddenField hdfInicio;
         
         /// <summary>
-        /// ninetiesmax control.
+        /// hdfFim control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::System.Web.UI.WebControls.HiddenField ninetiesmax;
+        protected global::System.Web.UI.WebControls.HiddenField hdfFim;
         
         /// <summary>
         /// ninetyninemin control.
@@ -229,21 +229,21 @@ namespace galriVex.JALNOTO {
         protected global::System.Web.UI.WebControls.LinkButton lblConsultasDia;
         
         /// <summary>
-        /// nineties control.
+        /// lnkSemana control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::System.Web.UI.HtmlControls.HtmlAnchor nineties;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor lnkSemana;
         
         /// <summary>
-        /// ninetynine control.
+        /// lnkSemestre control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::System.Web.UI.HtmlControls.HtmlAnchor ninetynine;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor lnkSemestre;
     }
 }
