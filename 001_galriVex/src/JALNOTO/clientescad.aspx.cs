@@ -972,7 +972,7 @@ namespace galriVex.JALNOTO
 
             if (this.UltimoCPF != cpf.Value.ToString())
             {
-                this.SLDSession.ExecuteNonQuery("insert into acessos (data,usuario,cliente) values (@arg1,@arg2,@arg3)", DateTime.Now, (int)this.SLDSession.LoggedUser.ID, cpf.Value);
+                this.SLDSession.ExecuteNonQuery("insert into acessos (data,usuario,cliente) values (@arg1,@arg2,@arg3)", DateTime.Now, this.SLDSession.LoggedUser.ID, cpf.Value);
             }
 
             this.UltimoCPF = cpf.Value.ToString();
@@ -1121,10 +1121,10 @@ namespace galriVex.JALNOTO
 
 
 
-            this.ddlIndicativo.Text = (string)cliente.Especie;
+            this.ddlIndicativo.Text = cliente.Especie;
 
 
-            this.txtEmail.Text = (string)cliente.Email;
+            this.txtEmail.Text = cliente.Email;
 
             if(this.txtMargem.Text == "" || this.txtMargem.Text == "0" || this.txtMargem.Text == "0,00")
             {
@@ -1133,9 +1133,9 @@ namespace galriVex.JALNOTO
 
             this.txtLogradouro.Text = cliente.Logradouro;
             this.txtBairro.Text = cliente.Bairro;
-            this.txtCEP.Text = (string)cliente.CEP;
-            this.txtCidade.Text = (string)cliente.Cidade;
-            this.ddlUF.Text = (string)cliente.UF;
+            this.txtCEP.Text = cliente.CEP;
+            this.txtCidade.Text = cliente.Cidade;
+            this.ddlUF.Text = cliente.UF;
             this.txtCPF.Text = (string)cliente.CPF;
 
             //Icones de origem do telefone
@@ -1363,7 +1363,7 @@ namespace galriVex.JALNOTO
         {
             if ((long)u.CPF > 0)
             {
-                int EMPRESA = (int)this.SLDSession.GetFirstInt("select empresa from usuarios where id = @arg1 and disabled = 0", this.SLDSession.LoggedUser.ID);
+                int EMPRESA = this.SLDSession.GetFirstInt("select empresa from usuarios where id = @arg1 and disabled = 0", this.SLDSession.LoggedUser.ID);
                 PostIt pit = new PostIt(this.SLDSession);
                 pit.Open(this.SLDSession.GetFirstInt("select id from postit where cliente = @arg1 and empresa = @arg2", this.hdfCPF.Value, EMPRESA));
                 this.txtPostit.Text = pit.Resumo;
@@ -1453,7 +1453,7 @@ namespace galriVex.JALNOTO
 
         protected void btnSalvaPostit_Click(object sender, EventArgs e)
         {
-            int EMPRESA = (int)this.SLDSession.GetFirstInt("select empresa from usuarios where id = @arg1 and disabled = 0", this.SLDSession.LoggedUser.ID);
+            int EMPRESA = this.SLDSession.GetFirstInt("select empresa from usuarios where id = @arg1 and disabled = 0", this.SLDSession.LoggedUser.ID);
 
             PostIt post = new PostIt(this.SLDSession);
             int ID = this.SLDSession.GetFirstInt("select id from postit where cliente = @arg1 and empresa = @arg2", this.hdfCPF.Value, EMPRESA);

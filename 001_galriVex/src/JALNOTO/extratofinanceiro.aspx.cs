@@ -71,9 +71,9 @@ namespace galriVex.JALNOTO
                         s = s + "       <td style=\"width:20px\">C</td><td>" +  item.DataBase.ToShortDateString() + "</td><td>" + HttpUtility.HtmlEncode(item.Titulo + "|" + item.Documento) + "</td><td style=\"width:100px\">" + new galriVex.Veloz.Framework.real(item.Valor).ToString() + "</td><td style=\"width:100px\"></td>";
                         if (item.DataBase <= DateTime.Now)
                         {
-                            atual = (real)(double)(atual.value + new galriVex.Veloz.Framework.real(item.Valor).value);
+                            atual = (real)(atual.value + new galriVex.Veloz.Framework.real(item.Valor).value);
                         }
-                        futuro = (real)(double)(futuro.value + new galriVex.Veloz.Framework.real(item.Valor).value);
+                        futuro = (real)(futuro.value + new galriVex.Veloz.Framework.real(item.Valor).value);
                     }
                     else
                     {
@@ -81,9 +81,9 @@ namespace galriVex.JALNOTO
                         s = s + "       <td style=\"width:20px\">D</td><td>" + item.DataBase.ToShortDateString() + "</td><td>" + HttpUtility.HtmlEncode(item.Titulo + "|" + item.Documento) + "</td><td style=\"width:100px\"></td><td style=\"width:100px\">" + new galriVex.Veloz.Framework.real(item.Valor).ToString() + "</td>";
                         if (item.DataBase <= DateTime.Now)
                         {
-                            atual = (real)(double)(atual.value - new galriVex.Veloz.Framework.real(item.Valor).value);
+                            atual = (real)(atual.value - new galriVex.Veloz.Framework.real(item.Valor).value);
                         }
-                        futuro = (real)(double)(futuro.value - new galriVex.Veloz.Framework.real(item.Valor).value);
+                        futuro = (real)(futuro.value - new galriVex.Veloz.Framework.real(item.Valor).value);
                     }
                     s = s + "   </tr>";
                 }

@@ -58,7 +58,7 @@ namespace galriVex.JALNOTO
 
                             if (em.Send(txtTitulo.Text, body))
                             {
-                                SLDSession.ExecuteNonQuery("insert into emails(email,usuario,body,title,data) values (@arg1,@arg2,@arg3,@arg4,now())", em.Value, SLDSession.LoggedUser.ID, (string)txtMSG.Text,txtTitulo.Text);
+                                SLDSession.ExecuteNonQuery("insert into emails(email,usuario,body,title,data) values (@arg1,@arg2,@arg3,@arg4,now())", em.Value, SLDSession.LoggedUser.ID, txtMSG.Text,txtTitulo.Text);
                                 ltr.Text += "<div style=\"color=00DD00;\">Email enviado com sucesso para " + HttpUtility.HtmlEncode(em.Value) + "!</div>";
                                 txtTitulo.ReadOnly = true;
                                 txtMSG.ReadOnly = true;

@@ -98,7 +98,7 @@ namespace galriVex.Framework.Business
                         {
                             Registro clienteRegistro = new Registro();
                             clienteRegistro.Matricula = (Matricula)row[0].ToString();
-                            clienteRegistro.Orgao = (Convenios)(int)Convenios.Empresa;
+                            clienteRegistro.Orgao = Convenios.Empresa;
                             clienteRegistro.Nome = row[1].ToString();
                             this.Empresas.Add(clienteRegistro);
                         }
@@ -116,7 +116,7 @@ namespace galriVex.Framework.Business
                         {
                             Registro clienteRegistro = new Registro();
                             clienteRegistro.Matricula = (Matricula)row[0].ToString();
-                            clienteRegistro.Orgao = (Convenios)(int)Convenios.Empresa;
+                            clienteRegistro.Orgao = Convenios.Empresa;
                             clienteRegistro.Nome = row[1].ToString();
                             this.Usuarios.Add(clienteRegistro);
                         }

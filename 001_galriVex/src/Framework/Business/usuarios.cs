@@ -127,7 +127,7 @@ namespace galriVex.Framework.Business
             List<Usuarios> lresult = new List<Usuarios>();
             foreach (galriVex.Veloz.Framework.BaseClass b in base.Itens(sql))
             {
-                Usuarios u = (Usuarios)((Usuarios)b);
+                Usuarios u = (Usuarios)b;
                 lresult.Add(u);
             }
             return lresult;

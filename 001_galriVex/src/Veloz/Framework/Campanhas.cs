@@ -220,12 +220,11 @@ namespace galriVex.Veloz.Framework
 						this.Session.ExecuteNonQuery("delete from campanhasxclientes where campanha = @arg1", new object[] { this.ID });
 						foreach (double cliente in clientes)
 						{
-							Double ascliente = (Double)cliente;
 							if (usuarios.Count > 0)
 							{
 								campanhasxclientes cpxc = new campanhasxclientes(Session);
 								cpxc.Campanha = this.ID;
-								cpxc.ClienteCPF = ascliente;
+								cpxc.ClienteCPF = cliente;
 								cpxc.UsuarioID = usuarios[i].ID;
 								cpxc.Save();
 								i++;
@@ -313,12 +312,11 @@ namespace galriVex.Veloz.Framework
 					this.Session.ExecuteNonQuery("delete from campanhasxclientes where campanha = @arg1", new object[] { this.ID });
 					foreach (double cliente in CPFs)
 					{
-						double ascliente = (double)cliente;
 						if (usuarios.Count > 0)
 						{
 							campanhasxclientes cpxc = new campanhasxclientes(Session);
 							cpxc.Campanha = this.ID;
-							cpxc.ClienteCPF = ascliente;
+							cpxc.ClienteCPF = cliente;
 							cpxc.UsuarioID = usuarios[i].ID;
 							cpxc.Save();
 							i++;

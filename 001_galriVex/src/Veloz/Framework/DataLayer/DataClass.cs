@@ -87,7 +87,7 @@ namespace galriVex.Veloz.Framework.DataLayer {
                     if (columns != "") {
                         dbox = SelectWhere(table, Max, columns,
                             DataLayerClass.ConvertColunsName(DataBaseClassType,
-                            Conditional), (object[])ConditionalParams);
+                            Conditional), ConditionalParams);
                         if (dbox != null) {
                             dbox.Open();
                             if (dbox.DataReader != null) {
