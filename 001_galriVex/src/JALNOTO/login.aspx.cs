@@ -73,9 +73,7 @@ namespace galriVex.JALNOTO
             {
                 HttpCookie myCookie = new HttpCookie("loginssid2");
                 myCookie.Value = Convert.ToString(SLDSession.SSID);
-                DateTime now = DateTime.Now;
-                TimeSpan t = new TimeSpan(24, 0, 0);
-                myCookie.Expires = now + t;
+                myCookie.Expires = DateTime.Now + new TimeSpan(24, 0, 0);
                 Response.Cookies.Add(myCookie);
                 Session.Timeout = 1440;
                 Usuarios user = new Usuarios(SLDSession);

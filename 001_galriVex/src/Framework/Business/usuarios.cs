@@ -127,8 +127,7 @@ namespace galriVex.Framework.Business
             List<Usuarios> lresult = new List<Usuarios>();
             foreach (galriVex.Veloz.Framework.BaseClass b in base.Itens(sql))
             {
-                Usuarios u = (Usuarios)b;
-                lresult.Add(u);
+                lresult.Add((Usuarios)b);
             }
             return lresult;
 
@@ -139,8 +138,7 @@ namespace galriVex.Framework.Business
             List<Usuarios> lresult = new List<Usuarios>();
             foreach (galriVex.Veloz.Framework.BaseClass b in base.Itens(sql, "%" + filtro + "%"))
             {
-                Usuarios u = (Usuarios)b;
-                lresult.Add(u);
+                lresult.Add((Usuarios)b);
             }
             return lresult;
         }

@@ -136,8 +136,7 @@ namespace galriVex.JALNOTO.Framework
         /// <param name="dv"></param>
         public CPF(double valorunico, int dv)
         {
-            double v = double.Parse(valorunico.ToString() + FillLeft("0", 2, dv));
-            this.Value = v;
+            this.Value = double.Parse(valorunico.ToString() + FillLeft("0", 2, dv));
         }
         /// <summary>
         /// Cria a classe a partir de um valor string
@@ -295,8 +294,7 @@ namespace galriVex.JALNOTO.Framework
         public string ValueWithoutCharacters()
         {
             // These are the same 11 zero-padded digits as ToString, without the dots and dash.
-            string value = FillLeft("0", 11, this.Value.ToString());
-            return value;
+            return FillLeft("0", 11, this.Value.ToString());
         }
     }
 }

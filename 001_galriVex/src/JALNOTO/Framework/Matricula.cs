@@ -58,8 +58,7 @@ namespace galriVex.JALNOTO.Framework
 
         public override string ToString()
         {
-            string retorno = FillLeft("0", 10, this.Value.ToString());
-            return retorno;
+            return FillLeft("0", 10, this.Value.ToString());
         }
 
 
@@ -127,8 +126,7 @@ namespace galriVex.JALNOTO.Framework
 
         public string ValueWithoutCharacters(int tamanho)
         {
-            string retorno = FillLeft("0", tamanho, this.Value.ToString());
-            return retorno;
+            return FillLeft("0", tamanho, this.Value.ToString());
         }
     }
 }

@@ -17,8 +17,7 @@ namespace galriVex.JALNOTO.Framework
                     {
                         double result = (double)valor / (double)coeficiente;
                         if (result < 0) result = 0;
-                        real rresutl = new real(result);
-                        Result = rresutl.ToString();
+                        Result = new real(result).ToString();
                     }
                     else
                         Result = "S.Coef";

@@ -83,10 +83,7 @@ namespace galriVex.JALNOTO.Framework
                 try
                 {
                     real value = new real(this.Valor);
-                    int a = this.Prazo.GetPendentes();
-                    double b = a * (double)value;
-                    double c = b * .75;
-                    real saldo = new real(c);
+                    real saldo = new real(this.Prazo.GetPendentes() * (double)value * .75);
 
                     if ((double)saldo < 0)
                         this._saldo = "-";
@@ -116,8 +113,7 @@ namespace galriVex.JALNOTO.Framework
                             double result = (double)value / (double)coeficiente;
                             result -= (double)saldo;
                             if (result < 0) result = 0;
-                            real rresutl = new real(result);
-                            this._compra = (string)rresutl;
+                            this._compra = (string)new real(result);
                         }
                         else
                             this._compra = "S.Coef";

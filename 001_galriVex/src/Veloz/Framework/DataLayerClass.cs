@@ -119,9 +119,8 @@ namespace galriVex.Veloz.Framework
 
                 if (atb != null) //Casting
                 {
-                    var a = (DBColumnProperty)atb;
                     col = (DBColumnProperty)atb;
-                    a.PropertyName = p.Name;//codigo criado para não perder informações
+                    col.PropertyName = p.Name;//codigo criado para não perder informações
 
                     if (col.Name == "")
                     {

@@ -251,8 +251,7 @@ namespace galriVex.Veloz.Framework
             __result.DataAdapter = null;
             if (l_conn.State == ConnectionState.Closed)
                l_conn.Open();
-            IDataReader l_dr = l_cmd.ExecuteReader();
-            __result.DataReader = l_dr;
+            __result.DataReader = l_cmd.ExecuteReader();
             l_cmd.Dispose(); l_cmd = null;
             return __result;
 
@@ -494,8 +493,7 @@ namespace galriVex.Veloz.Framework
       {
          if (value.Length > lenght)
          {
-            string __result = value.Substring(0, lenght);
-            return __result;
+            return value.Substring(0, lenght);
          }
          return value;
       }
