@@ -977,7 +977,7 @@ namespace galriVex.JALNOTO
 
             this.UltimoCPF = cpf.Value.ToString();
 
-            if ((int)convenio == 0)
+            if (convenio == Convenios.Nenhum)
             {
                 convenio = cliente.Orgao;
             }
@@ -1314,7 +1314,7 @@ namespace galriVex.JALNOTO
 
         private void CadastraCliente(Clientes cliente, CPF cpf, Matricula matricula, Convenios convenio, galriVex.Veloz.Framework.Session session)
         {
-            if ((int)convenio != 0)
+            if (convenio != Convenios.Nenhum)
             {
 
             }
@@ -1437,7 +1437,7 @@ namespace galriVex.JALNOTO
             Response.Redirect(
                 "clientescad.aspx?id=" + Request["id"] + "&op=" + Request["op"] + "&object=" + Request["object"] +
                 "&campanha=" + Request["campanha"] + "&origem=" + Request["origem"] + "&uf=" + Request["uf"] + "&cpf=" +
-                Request["cpf"] + "&matricula=" + Request["matricula"] + "&convenio=" + -1 + "&cidade=" + Request["cidade"] + "&idademaxima=" +
+                Request["cpf"] + "&matricula=" + Request["matricula"] + "&convenio=" + (int)Convenios.INSS_PLUS + "&cidade=" + Request["cidade"] + "&idademaxima=" +
                 Request["idademaxima"] + "&idademinima=" + Request["idademinima"] + "&consignaveis=" + Request["consignaveis"]);
         }
 

@@ -133,7 +133,7 @@ namespace galriVex.JALNOTO
             {
                 BaseClass Reg = (BaseClass)e.Row.DataItem;
 
-                if (Reg.Disabled == 0)
+                if (Reg.Disabled == PublishStatus.Ativo)
                 {
                     img.ImageUrl = "images/bullet_green.png";
                 }

@@ -71,7 +71,7 @@ namespace galriVex.JALNOTO
             txtTelefone2.Text = ent.Telefone2;
             ddlUF.Text = ent.UF;
 
-            if (ent.Disabled == 0)
+            if (ent.Disabled == PublishStatus.Ativo)
             {
                 chkAtivo.Text = "SIM";
             }

@@ -133,7 +133,7 @@ namespace galriVex.JALNOTO
             {
                 BaseClass _registro = (BaseClass)e.Row.DataItem;
 
-                if (_registro.Disabled == 0)
+                if (_registro.Disabled == PublishStatus.Ativo)
                     img.ImageUrl = "images/bullet_green.png";
                 else
                 {

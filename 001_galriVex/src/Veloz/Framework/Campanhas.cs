@@ -79,9 +79,9 @@ namespace galriVex.Veloz.Framework
 		{
 			List<Campanhas> itens = new List<Campanhas>();
 			
-			int disabled = 0;
+			int disabled = (int)PublishStatus.Ativo;
 			if (Disabled)
-				disabled = 1;
+				disabled = (int)PublishStatus.Inativo;
 			
 			object[] nas = Itens("disabled = @arg1", new object[] { disabled });
 			if (nas != null)

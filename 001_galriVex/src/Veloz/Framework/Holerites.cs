@@ -1037,7 +1037,7 @@ namespace galriVex.Veloz.Framework
                         if (Matricula != "")
                         {
                             inss.ExecuteNonQuery("insert ignore into matriculas (cpf,matricula,nome,especie,nascimento) values (@arg1,@arg2,@arg3,@arg4,@arg5)", new CPF(CPF).Value, Matricula, Nome, especie, new Nascimento(Nascimento).Value);
-                            MatriculasIndexer.ExecuteNonQuery("insert ignore into nomes (cpf,matricula,nome,convenio) values (@arg1,@arg2,@arg3,@arg4)", new CPF(CPF).Value, Matricula, Nome, 1);
+                            MatriculasIndexer.ExecuteNonQuery("insert ignore into nomes (cpf,matricula,nome,convenio) values (@arg1,@arg2,@arg3,@arg4)", new CPF(CPF).Value, Matricula, Nome, (int)Convenios.INSS);
                         }
                     }
                     catch { }
@@ -1055,7 +1055,7 @@ namespace galriVex.Veloz.Framework
                         if (matricula != "")
                         {
                             inss.ExecuteNonQuery("insert ignore into matriculas (cpf,matricula,nome,especie,nascimento) values (@arg1,@arg2,@arg3,@arg4,@arg5)", new CPF(CPF).Value, matricula, nome, especie, new Nascimento(nascimento).Value);
-                            MatriculasIndexer.ExecuteNonQuery("insert ignore into nomes (cpf,matricula,nome,convenio) values (@arg1,@arg2,@arg3,@arg4)", new CPF(CPF).Value, matricula, nome, 1);
+                            MatriculasIndexer.ExecuteNonQuery("insert ignore into nomes (cpf,matricula,nome,convenio) values (@arg1,@arg2,@arg3,@arg4)", new CPF(CPF).Value, matricula, nome, (int)Convenios.INSS);
                         }
                     }
                     catch { }
@@ -1073,7 +1073,7 @@ namespace galriVex.Veloz.Framework
                         if (matricula != "")
                         {
                             inss.ExecuteNonQuery("insert ignore into matriculas (cpf,matricula,nome,especie,nascimento) values (@arg1,@arg2,@arg3,@arg4,@arg5)", new CPF(CPF).Value, matricula, nome, especie, new Nascimento(nascimento).Value);
-                            MatriculasIndexer.ExecuteNonQuery("insert ignore into nomes (cpf,matricula,nome,convenio) values (@arg1,@arg2,@arg3,@arg4)", new CPF(CPF).Value, matricula, nome, 1);
+                            MatriculasIndexer.ExecuteNonQuery("insert ignore into nomes (cpf,matricula,nome,convenio) values (@arg1,@arg2,@arg3,@arg4)", new CPF(CPF).Value, matricula, nome, (int)Convenios.INSS);
                         }
                     }
                     catch { }

@@ -78,7 +78,7 @@ namespace galriVex.Veloz.Framework
             {
                 if (b.UpdateDate < System.DateTime.Now)
                 {
-                    if (b.Disabled == 0)
+                    if (b.Disabled == PublishStatus.Ativo)
                     {
                         Session.LoggedUser = b;
                         return true;
