@@ -168,27 +168,27 @@ namespace galriVex.JALNOTO
 
                 string l = txtLogin.Text;
 
-                bool issa = false;
+                bool isAdmin = false;
                 if (l.Length > 6 && l.Substring(0, 6) == "admin@")
                 {
-                    issa = true;
+                    isAdmin = true;
                 }
 
                 ltrSideMenus.Text = "";
                 string menu = "";
-                if (Request["op"] == "view" && !issa)
+                if (Request["op"] == "view" && !isAdmin)
                 {
                     menu += "<a href=\"usuarioscad.aspx?object=usuarios&id=" + id + "&op=edit\"><li><img src=\"images/pencil.png\">Editar</img></li></a>";
                 }
 
                 if (Request["op"] == "view" || Request["op"] == "edit")
                 {
-                    if (!issa)
+                    if (!isAdmin)
                     {
                         menu += "<a href=\"usuarioscad.aspx?Object=usuarios&id=" + id + "&op=delete\"><li><img src=\"images/glyphs_delete_hover.png\">Excluir</img></li></a>";
                     }
                 }
-                if (Request["op"] == "edit" && !issa)
+                if (Request["op"] == "edit" && !isAdmin)
                 {
                     menu += "<a href=\"javascript:submitform()\"><li><img src=\"images/disk.png\">Salvar</img></li></a>";
                 }
@@ -213,7 +213,7 @@ namespace galriVex.JALNOTO
                 }
                 if (Request["op"] == "delete" || Request["op"] == "edit")
                 {
-                    if (!issa)
+                    if (!isAdmin)
                     {
                         menu += "<a href=\"usuarioscad.aspx?Object=usuarios&id=" + id + "&op=view\"><li><img src=\"images/stop_red.png\">Cancelar</img></li></a>";
                     }
@@ -222,7 +222,7 @@ namespace galriVex.JALNOTO
                 {
                     menu += "<a href=\"usuarioslist.aspx?object=usuarios&op=view\"><li><img src=\"images/stop_red.png\">Cancelar</img></li></a>";
                 }
-                if (Request["op"] == "delete" && !issa)
+                if (Request["op"] == "delete" && !isAdmin)
                 {
                     menu += "<a href=\"usuarioscad.aspx?object=usuarios&id=" + id + "&op=confirmaexclusao\"><li><img src=\"images/accept.png\">Confirmar exclusão</img></li></a>";
                 }

@@ -55,7 +55,7 @@ namespace galriVex.JALNOTO
 
                 
                 this.ltrSideMenus.Text = "";
-                string sMsg = "";
+                string menu = "";
                 string lstEmails = "";
                 var dados = SLDSession.GetObjects("select email from empresas where disabled = 0 and (select count(*) from emails where emails.email = empresas.email and emails.data < @arg1) = 0 and proximovencimento < @arg2 order by proximovencimento,plano", DateTime.Now.AddDays(-15), DateTime.Now.AddDays(-15));
                 if (dados!=null && dados.Length > 0)
@@ -65,10 +65,10 @@ namespace galriVex.JALNOTO
                         lstEmails = lstEmails + row[0] + "@@";
                     }
                     if (lstEmails != "") { 
-                        sMsg = sMsg + "<a href=\"javascript: window.open ('sendmail.aspx?email=" + JsArg(lstEmails) +"&title=Estamos sentindo sua falta&msg=Estamos sentindo sua falta no MaisCadastros. Visite-nos novamente pois o site está cheio de novidades!','mywindow','menubar=1,resizable=1,width=450,height=350');\"><li><img src=\"images/mail_replayall.png\">Email em massa</img></li></a>";
+                        menu = menu + "<a href=\"javascript: window.open ('sendmail.aspx?email=" + JsArg(lstEmails) +"&title=Estamos sentindo sua falta&msg=Estamos sentindo sua falta no MaisCadastros. Visite-nos novamente pois o site está cheio de novidades!','mywindow','menubar=1,resizable=1,width=450,height=350');\"><li><img src=\"images/mail_replayall.png\">Email em massa</img></li></a>";
                     }
                 }
-                sMsg = sMsg + "<a href=\"javascript: window.open ('vencimentosprint.aspx','mywindow','menubar=1,resizable=1,width=350,height=250');\"><li><img src=\"images/printer.png\">Imprimir</img></li></a>";
+                menu = menu + "<a href=\"javascript: window.open ('vencimentosprint.aspx','mywindow','menubar=1,resizable=1,width=350,height=250');\"><li><img src=\"images/printer.png\">Imprimir</img></li></a>";
                 
                 this.lblTitulo.Text = "Vencimentos";
                 this.lblSubTitulo.Text = "Visualiza o histórico de vencimentos dos planos ativos";
@@ -100,7 +100,7 @@ namespace galriVex.JALNOTO
                 }
                 
 
-                this.ltrSideMenus.Text = sMsg;
+                this.ltrSideMenus.Text = menu;
 
                 object[][] data = SLDSession.GetObjects("select * from empresas where disabled = 0 " + Filtro + " order by proximovencimento,plano", FiltroArgs);
                 int lastyear = 0;
