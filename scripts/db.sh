@@ -1,5 +1,5 @@
 #!/bin/bash
-# Starts Debian's MariaDB on 127.0.0.1:3306 and loads 001_galriVex/sql/*.sql (run as root; safe to run again).
+# Starts Debian's MariaDB on 127.0.0.1:3306 and loads galriVex/sql/*.sql (run as root; safe to run again).
 # With --reset it first drops the databases and the run data, so the tests start from an empty program.
 set -e
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
@@ -24,12 +24,12 @@ start() {
 up || start
 
 if [ "$1" = "--reset" ]; then
-  for f in "$ROOT"/001_galriVex/sql/*.sql; do
+  for f in "$ROOT"/galriVex/sql/*.sql; do
     mysql --protocol=socket -uroot -e "drop database if exists $(basename "$f" .sql)"
   done
   rm -rf /tmp/galrivex/mail /tmp/galrivex/pagseguro /tmp/galrivex/stubs
 fi
-for f in "$ROOT"/001_galriVex/sql/*.sql; do
+for f in "$ROOT"/galriVex/sql/*.sql; do
   mysql --protocol=socket -uroot --default-character-set=utf8mb4 < "$f"
 done
 echo "MariaDB ready on 127.0.0.1:3306"

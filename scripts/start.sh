@@ -3,7 +3,7 @@
 # --reset is handed to db.sh: the program starts from empty databases.
 set -e
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
-WEB=$ROOT/001_galriVex/src/JALNOTO
+WEB=$ROOT/galriVex/src/JALNOTO
 RUN=/tmp/galrivex
 # Stops only the processes these scripts started, by the ids they recorded.
 stop() { [ -f $RUN/$1.pid ] && kill "$(cat $RUN/$1.pid)" 2>/dev/null && sleep 1; rm -f $RUN/$1.pid; }
